@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TG_Tags : MonoBehaviour
+{
+    void Start ()
+    {
+    }
+    
+    void Update ()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TG_WayPoint : MonoBehaviour
+{
+    public bool isStartWayPoint;
+}
