@@ -93,7 +93,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         //position
         Vector3 pos = roof.transform.position;
         pos.Set(0, 0, 0);
-        roof.transform.position = pos;
+        roof.transform.localPosition = pos;
         // Rotated 90 degrees on X so the flat mesh lies horizontally, facing up.
         roof.transform.localRotation = Quaternion.Euler(new Vector3(90, 0, 0));
 

@@ -132,7 +132,7 @@ public class TG_InAppManager : MonoBehaviour
                     TG_Statistic.instance.coinTotal += theData.value;
                     TG_Statistic.instance.coinWallet += theData.value;
                 }
-                else if(theData.valueType == PriceType.VIDEO)
+                else if(theData.valueType == PriceType.GEM)
                 {
                     TG_Statistic.instance.gem += theData.value;
                 }

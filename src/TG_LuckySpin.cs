@@ -411,7 +411,7 @@ public class TG_LuckySpin : MonoBehaviour
                 break;
             case "CoinsTriple":
                 rewardGO[6].SetActive(true);
-                TG_HqManager.instance.itemShopManager.EquipItem("Double Triple", true);
+                TG_HqManager.instance.itemShopManager.EquipItem("Triple Coin", true);
                 break;
             case "Start2Heroes":
                 rewardGO[7].SetActive(true);

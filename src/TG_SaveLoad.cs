@@ -41,10 +41,10 @@ public static class TG_SaveLoad
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
-				FileStream file = File.Open(Application.persistentDataPath + "/data.tg", FileMode.Open);
-
-				savedGames = (List<TG_GameData>)bf.Deserialize(file);
-				file.Close();
+				using (FileStream file = File.Open(Application.persistentDataPath + "/data.tg", FileMode.Open))
+				{
+					savedGames = (List<TG_GameData>)bf.Deserialize(file);
+				}
 
 				TG_DataFunction.instance.gameData = savedGames[0];
 				TG_DataFunction.instance.gameData.Init();

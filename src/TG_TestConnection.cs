@@ -4,6 +4,7 @@ using UnityEngine;
 public class TG_TestConnection : MonoBehaviour
 {
     public static TG_TestConnection instance;
+    public string testURL = "http://google.com";
     void Awake()
     {
         if (instance != null)
@@ -14,7 +15,7 @@ public class TG_TestConnection : MonoBehaviour
     }
     public bool IsConnectedToInternet()
     {
-        return CheckConnection("http://google.com");
+        return CheckConnection(testURL);
 
     }
     public bool CheckConnection(string URL)

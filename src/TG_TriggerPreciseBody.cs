@@ -10,5 +10,13 @@ public class TG_TriggerPreciseBody : MonoBehaviour
 			// Any collider tagged Coin must carry TG_Coin, or this throws.
 			component.coinSave = true;
 		}
+		else if (other.tag == "PowerUp")
+		{
+			// The pickup is used up; it counts for the run and for all time, and the choice shows.
+			other.gameObject.SetActive(false);
+			TG_Statistic.instance.getPowerUpCurrent++;
+			TG_Statistic.instance.getPowerUpTotal++;
+			TG_PlayerManager.instance.ShowPowerUpUI();
+		}
 	}
 }

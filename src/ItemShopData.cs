@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class ItemShopData
+{
+	public string name;
+
+	public bool isEquipped;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TG_BuildingOrganizer : MonoBehaviour
+{
+    public GameObject roof;
+}

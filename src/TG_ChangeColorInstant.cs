@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Blinks a graphic between its own colour and changeColor every interval (unscaled), while started.
+/// </summary>
+public class TG_ChangeColorInstant : MonoBehaviour {
+	public Color changeColor = Color.red;
+	public float interval = 0.2f;
+
+	private Graphic graphic;
+	private Color normalColor;
+	private bool running;
+	private bool changed;
+	private float counter;
+
+	void Awake(){
+		graphic = GetComponent<Graphic>();
+		normalColor = graphic.color;
+	}
+
+	void Update(){
+		if (!running) return;
+		counter += Time.unscaledDeltaTime;
+		if (counter >= interval) {
+			counter = 0;
+			changed = !changed;
+			graphic.color = changed ? changeColor : normalColor;
+		}
+	}
+
+	public void StartEffect(){
+		running = true;
+		counter = 0;
+	}
+
+	public void StopEffect(){
+		running = false;
+		changed = false;
+		graphic.color = normalColor;
+	}
+}

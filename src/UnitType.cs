@@ -1,0 +1,5 @@
+public enum UnitType
+{
+	SECOND,
+	METER
+}

@@ -1,0 +1,21 @@
+// Stand-in for Unity's UnityEvent: a list of runtime listeners called in order by Invoke.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+
+		public void Invoke()
+		{
+			foreach (UnityAction call in listeners.ToArray()) call();
+		}
+	}
+}

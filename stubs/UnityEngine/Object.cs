@@ -1,0 +1,127 @@
+// Stand-in for Unity's UnityEngine.Object: base of game objects and components; Destroy (deferred) and Instantiate (clone with remapping); a destroyed object equals null.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		internal bool destroyed;
+		string objectName = "";
+
+		public virtual string name { get { return objectName; } set { objectName = value; } }
+
+		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = IsNull(a), bn = IsNull(b);
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Object other ? this == other : (o == null && IsNull(this)); }
+		public override int GetHashCode() { return base.GetHashCode(); }
+		public override string ToString() { return name + " (" + GetType().Name + ")"; }
+
+		// Kept through LoadScene: the host marks the objects that a scene's loader keeps alive.
+		public static void DontDestroyOnLoad(Object target)
+		{
+			Transform t = target is Component c ? c.transform : ((GameObject)target).transform;
+			while (t.parent != null) t = t.parent;
+			Host.kept.Add(t.gameObject);
+		}
+
+		// Deferred to the end of the frame, as in Unity.
+		public static void Destroy(Object obj) { if (!IsNull(obj)) Host.QueueDestroy(obj); }
+
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			return (T)Clone(original, null, null);
+		}
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Clone(original, position, rotation);
+		}
+
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		{
+			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
+			if (source == null) throw new ArgumentException("Cannot instantiate " + original.GetType().Name);
+
+			var map = new Dictionary<Object, Object>();
+			var pairs = new List<KeyValuePair<Component, Component>>();
+			GameObject copy = CopyTree(source, null, map, pairs);
+			copy.name = source.name + "(Clone)";
+			Transform st = source.transform, ct = copy.transform;
+			ct.localPosition = position ?? st.position;
+			ct.localRotation = rotation ?? st.rotation;
+			ct.localScale = st.localScale;
+			foreach (var p in pairs) CopyFields(p.Key, p.Value, map);
+			foreach (var p in pairs) Host.Attach(p.Value);
+			if (copy.activeSelf) GameObject.Activate(copy);
+			return map[original];
+		}
+
+		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
+		{
+			var go = new GameObject(src.name, src.transform is RectTransform);
+			go.activeSelfFlag = src.activeSelf;
+			go.tag = src.tag;
+			go.layer = src.layer;
+			map[src] = go;
+			map[src.transform] = go.transform;
+			src.transform.CopyLocalTo(go.transform);
+			if (parent != null) go.transform.AttachTo(parent);
+			foreach (Component c in src.components)
+			{
+				if (c is Transform) continue;
+				var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+				nc.gameObject = go;
+				go.components.Add(nc);
+				map[c] = nc;
+				pairs.Add(new KeyValuePair<Component, Component>(c, nc));
+			}
+			for (int i = 0; i < src.transform.childCount; i++)
+				CopyTree(src.transform.GetChild(i).gameObject, go.transform, map, pairs);
+			return go;
+		}
+
+		// Shallow copy of the fields of the component's own type chain (not the engine's bookkeeping);
+		// references into the copied hierarchy, also inside lists and arrays, point at the copies.
+		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
+		{
+			if (from is Behaviour fb) ((Behaviour)to).enabledFlag = fb.enabledFlag;
+			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					f.SetValue(to, Remap(f.GetValue(from), map));
+				}
+			}
+		}
+
+		static object Remap(object value, Dictionary<Object, Object> map)
+		{
+			if (value is Object o) return map.TryGetValue(o, out Object n) ? n : value;
+			if (value is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+			{
+				var na = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
+				for (int i = 0; i < arr.Length; i++) na.SetValue(Remap(arr.GetValue(i), map), i);
+				return na;
+			}
+			if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
+				&& typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+			{
+				var nl = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object e in list) nl.Add(Remap(e, map));
+				return nl;
+			}
+			return value;
+		}
+	}
+}
