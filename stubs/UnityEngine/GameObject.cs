@@ -68,9 +68,11 @@ namespace UnityEngine
 				if (child.gameObject.activeSelfFlag) Deactivate(child.gameObject);
 		}
 
-		public T AddComponent<T>() where T : Component
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
 		{
-			if (typeof(T) == typeof(RectTransform))
+			if (type == typeof(RectTransform))
 			{
 				if (!(transformField is RectTransform))
 				{
@@ -79,9 +81,9 @@ namespace UnityEngine
 					transformField = rt;
 					components[0] = rt;
 				}
-				return (T)(Component)transformField;
+				return transformField;
 			}
-			var c = (T)Activator.CreateInstance(typeof(T), true);
+			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
 			Host.Attach(c);
