@@ -31,6 +31,13 @@ public static class Placeholder
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
+	// An object made elsewhere that the next Activate wakes too.
+	public static void Keep(GameObject go)
+	{
+		go.SetActive(false);
+		made.Add(go);
+	}
+
 	// Wakes every object made since the last call, in the order made (Awake, OnEnable; Start on the next frame).
 	public static void Activate()
 	{
@@ -100,7 +107,13 @@ public static class Placeholder
 			if (part is MonoBehaviour) FillObject(part, child.transform, depth + 1, new string[0]);
 			return part;
 		}
-		if (type == typeof(GameObject)) return Child(name, owner, owner is RectTransform).gameObject;
+		if (type == typeof(GameObject))
+		{
+			GameObject go = Child(name, owner, owner is RectTransform);
+			// A blank UI element: a picture that can be tapped.
+			if (owner is RectTransform) { go.AddComponent<Image>(); go.AddComponent<Button>(); }
+			return go;
+		}
 		if (type == typeof(Sprite)) return BlankSprite();
 		if (type == typeof(Texture2D)) return new Texture2D(1, 1);
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
@@ -129,8 +142,14 @@ public static class Placeholder
 				if (type.IsInstanceOfType(c) && Root(c.transform) == root && c != filling) return c;
 		if (!type.Name.StartsWith("TG_") && type != typeof(Camera)) return null;
 		foreach (Component c in Host.Live<Component>())
-			if (type.IsInstanceOfType(c) && Root(c.transform).name != "Prefabs") return c;
+			if (type.IsInstanceOfType(c) && !InPrefab(c.transform)) return c;
 		return null;
+	}
+
+	static bool InPrefab(Transform t)
+	{
+		for (; t != null; t = t.parent) if (t.name == "Prefabs") return true;
+		return false;
 	}
 
 	static Transform Root(Transform t)
