@@ -11,85 +11,32 @@ public class TG_HqManagerPowerup
 	// In the order of TG_HqPowerup's rows.
 	public List<PowerupCenterData> powerupData = new List<PowerupCenterData>
 	{
-		new PowerupCenterData
-		{
-			name = "Super Motor", currentLevel = 0, maxLevel = 5,
-			upgradePrice = new List<PowerupCenterPrice>
-			{
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 10f, priceType = PriceType.COIN, price = 0 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 12f, priceType = PriceType.COIN, price = 500 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 14f, priceType = PriceType.COIN, price = 1000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 16f, priceType = PriceType.COIN, price = 2000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 18f, priceType = PriceType.COIN, price = 4000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 20f, priceType = PriceType.GEM, price = 20 }
-			}
-		},
-		new PowerupCenterData
-		{
-			name = "Coin Drone", currentLevel = 0, maxLevel = 5,
-			upgradePrice = new List<PowerupCenterPrice>
-			{
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 10f, priceType = PriceType.COIN, price = 0 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 12f, priceType = PriceType.COIN, price = 500 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 14f, priceType = PriceType.COIN, price = 1000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 16f, priceType = PriceType.COIN, price = 2000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 18f, priceType = PriceType.COIN, price = 4000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 20f, priceType = PriceType.GEM, price = 20 }
-			}
-		},
-		new PowerupCenterData
-		{
-			name = "Yellow Bird", currentLevel = 0, maxLevel = 5,
-			upgradePrice = new List<PowerupCenterPrice>
-			{
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 10f, priceType = PriceType.COIN, price = 0 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 12f, priceType = PriceType.COIN, price = 500 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 14f, priceType = PriceType.COIN, price = 1000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 16f, priceType = PriceType.COIN, price = 2000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 18f, priceType = PriceType.COIN, price = 4000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 20f, priceType = PriceType.GEM, price = 20 }
-			}
-		},
-		new PowerupCenterData
-		{
-			name = "Jumping Horsey", currentLevel = 0, maxLevel = 5,
-			upgradePrice = new List<PowerupCenterPrice>
-			{
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 10f, priceType = PriceType.COIN, price = 0 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 12f, priceType = PriceType.COIN, price = 500 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 14f, priceType = PriceType.COIN, price = 1000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 16f, priceType = PriceType.COIN, price = 2000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 18f, priceType = PriceType.COIN, price = 4000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 20f, priceType = PriceType.GEM, price = 20 }
-			}
-		},
-		new PowerupCenterData
-		{
-			name = "Shooting Drone", currentLevel = 0, maxLevel = 5,
-			upgradePrice = new List<PowerupCenterPrice>
-			{
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 10f, priceType = PriceType.COIN, price = 0 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 12f, priceType = PriceType.COIN, price = 500 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 14f, priceType = PriceType.COIN, price = 1000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 16f, priceType = PriceType.COIN, price = 2000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 18f, priceType = PriceType.COIN, price = 4000 },
-				new PowerupCenterPrice { unitType = UnitType.SECOND, upgradeValue = 20f, priceType = PriceType.GEM, price = 20 }
-			}
-		},
-		new PowerupCenterData
-		{
-			name = "Teleporting Ufo", currentLevel = 0, maxLevel = 5,
-			upgradePrice = new List<PowerupCenterPrice>
-			{
-				new PowerupCenterPrice { unitType = UnitType.METER, upgradeValue = 200f, priceType = PriceType.COIN, price = 0 },
-				new PowerupCenterPrice { unitType = UnitType.METER, upgradeValue = 250f, priceType = PriceType.COIN, price = 500 },
-				new PowerupCenterPrice { unitType = UnitType.METER, upgradeValue = 300f, priceType = PriceType.COIN, price = 1000 },
-				new PowerupCenterPrice { unitType = UnitType.METER, upgradeValue = 350f, priceType = PriceType.COIN, price = 2000 },
-				new PowerupCenterPrice { unitType = UnitType.METER, upgradeValue = 400f, priceType = PriceType.COIN, price = 4000 },
-				new PowerupCenterPrice { unitType = UnitType.METER, upgradeValue = 450f, priceType = PriceType.GEM, price = 20 }
-			}
-		}
+		Levels("Super Motor", UnitType.SECOND, 10f, 2f),
+		Levels("Coin Drone", UnitType.SECOND, 10f, 2f),
+		Levels("Yellow Bird", UnitType.SECOND, 10f, 2f),
+		Levels("Jumping Horsey", UnitType.SECOND, 10f, 2f),
+		Levels("Shooting Drone", UnitType.SECOND, 10f, 2f),
+		Levels("Teleporting Ufo", UnitType.METER, 200f, 50f)
 	};
+
+	// Every power-up costs the same per level: coins, and gems for the last one.
+	private static readonly int[] levelPrices = { 0, 500, 1000, 2000, 4000, 20 };
+
+	private static PowerupCenterData Levels(string name, UnitType unitType, float baseValue, float valueStep)
+	{
+		PowerupCenterData data = new PowerupCenterData { name = name, currentLevel = 0, maxLevel = levelPrices.Length - 1, upgradePrice = new List<PowerupCenterPrice>() };
+		for (int level = 0; level < levelPrices.Length; level++)
+		{
+			data.upgradePrice.Add(new PowerupCenterPrice
+			{
+				unitType = unitType,
+				upgradeValue = baseValue + valueStep * level,
+				priceType = level == data.maxLevel ? PriceType.GEM : PriceType.COIN,
+				price = levelPrices[level]
+			});
+		}
+		return data;
+	}
 
 	private PowerupCenterData GetPowerupByName(string name)
 	{
