@@ -196,7 +196,11 @@ public class TG_ContentScroll : MonoBehaviour
         {
             item.SetActive(status);
         }
-        TG_HeroSelectionScreen.instance.contentScroll.RefreshCostume();
+        // Hidden cards have no active parts to refresh; they are refreshed when shown again.
+        if (status)
+        {
+            TG_HeroSelectionScreen.instance.contentScroll.RefreshCostume();
+        }
     }
 
     private void PlayChosenHero()

@@ -65,7 +65,14 @@ public static class UM_InAppPurchaseManager
 			if (OnServiceConnected != null) OnServiceConnected(new UM_BillingConnectionResult { isSuccess = true });
 		}
 
-		public static bool IsProductPurchased(string id) { return bought.Contains(id); }
+		// A consumable is used up when bought: it is never owned, and restoring does not give it again.
+		public static bool IsProductPurchased(string id) { return bought.Contains(id) && !Consumable(id); }
+
+		static bool Consumable(string id)
+		{
+			UM_InAppProduct p = UltimateMobileSettings.Instance.GetProductById(id);
+			return p != null && p.IsConsumable;
+		}
 
 		public static void Purchase(string id)
 		{
@@ -75,7 +82,7 @@ public static class UM_InAppPurchaseManager
 		public static void RestorePurchases()
 		{
 			foreach (UM_InAppProduct p in UltimateMobileSettings.Instance.InAppProducts)
-				if (bought.Contains(p.id)) Finish(p.id, true);
+				if (IsProductPurchased(p.id)) Finish(p.id, true);
 		}
 
 		static void Finish(string id, bool success)

@@ -104,10 +104,11 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// Depth first, self included, active objects only.
+		// Depth first, self included, active objects only. Parents are not asked: a prefab (kept under an
+		// inactive holder) is searched as Unity searches a prefab asset.
 		public T GetComponentInChildren<T>()
 		{
-			if (!activeInHierarchy) return default(T);
+			if (destroyed || !activeSelfFlag) return default(T);
 			T found = GetComponent<T>();
 			if (found != null) return found;
 			foreach (Transform child in transformField.children)

@@ -105,17 +105,31 @@ namespace UnityEngine
 			}
 		}
 
+		// A [Serializable] class held by a component is copied by value, as Unity's serialization copies it.
+		static bool ByValue(Type t)
+		{
+			return t.IsClass && t.IsSerializable && t != typeof(string) && !typeof(IEnumerable).IsAssignableFrom(t)
+				&& !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
+		}
+
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o) return map.TryGetValue(o, out Object n) ? n : value;
-			if (value is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+			if (value != null && ByValue(value.GetType()))
+			{
+				object c = Activator.CreateInstance(value.GetType());
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(c, Remap(f.GetValue(value), map));
+				return c;
+			}
+			if (value is Array arr && (typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()) || ByValue(arr.GetType().GetElementType())))
 			{
 				var na = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
 				for (int i = 0; i < arr.Length; i++) na.SetValue(Remap(arr.GetValue(i), map), i);
 				return na;
 			}
 			if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
-				&& typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+				&& (typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]) || ByValue(value.GetType().GetGenericArguments()[0])))
 			{
 				var nl = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object e in list) nl.Add(Remap(e, map));
