@@ -14,7 +14,10 @@ public class TG_ChangeColorInstant : MonoBehaviour {
 	private bool changed;
 	private float counter;
 
-	void Awake(){
+	// The gatcha starts and stops the effect before the object has first woken, so the graphic is
+	// taken on first use.
+	void Init(){
+		if (graphic != null) return;
 		graphic = GetComponent<Graphic>();
 		normalColor = graphic.color;
 	}
@@ -30,11 +33,13 @@ public class TG_ChangeColorInstant : MonoBehaviour {
 	}
 
 	public void StartEffect(){
+		Init();
 		running = true;
 		counter = 0;
 	}
 
 	public void StopEffect(){
+		Init();
 		running = false;
 		changed = false;
 		graphic.color = normalColor;

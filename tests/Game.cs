@@ -11,7 +11,11 @@ public static class Game
 {
 	public static void Start(bool again = false)
 	{
-		if (!again) Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_tests", Guid.NewGuid().ToString("N")));
+		if (!again)
+		{
+			Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_tests", Guid.NewGuid().ToString("N")));
+			GameServer.Clear();
+		}
 		Scenes.Start();
 	}
 }
