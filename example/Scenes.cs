@@ -65,8 +65,13 @@ public static partial class Scenes
 		Placeholder.Make<TG_Appflyer>("Appflyer");
 		Placeholder.Fill(Placeholder.Make<TG_AdsManager>("AdsManager"));
 		Placeholder.Make<TG_GoogleAnalyticManager>("GoogleAnalytic");
-		Placeholder.Fill(Placeholder.Make<TG_FacebookController>("FacebookController"));
+		TG_FacebookController facebook = Placeholder.Make<TG_FacebookController>("FacebookController");
+		facebook.googlePlayUrl = "http://127.0.0.1/game";
+		facebook.featureImagesUrl = new[] { "http://127.0.0.1/share0.png" };
+		facebook.maxFriends = 10;
+		Placeholder.Fill(facebook, "myData");
 		Placeholder.Fill(Placeholder.Make<TG_InAppManager>("InAppManager"));
+		Products();
 		TG_SpecialEventManager events = Placeholder.Make<TG_SpecialEventManager>("SpecialEventManager");
 		events.eventData = new[] { new TG_SpecialEventManager.EventData { eventName = "Christmas", repeatYearly = true,
 			eventStartMonth = 12, eventStartDay = 20, eventEndMonth = 1, eventEndDay = 5, eventReward = new TG_SpecialEventManager.EventReward[0] } };
@@ -99,6 +104,7 @@ public static partial class Scenes
 			manager.allCostumes.Add(costume);
 		}
 		manager.selectedCostume = manager.allCostumes[2];
+		manager.gathacableCostumes = manager.allCostumes.GetRange(2, costumeIds.Length - 2);
 		Placeholder.Fill(manager);
 	}
 
@@ -156,6 +162,8 @@ public static partial class Scenes
 			challenge.title = "Challenge " + i;
 			challenge.type = types[i % types.Length];
 			challenge.bonusCoin = 50;
+			switch (challenge.type) { case "distance": challenge.distanceOneTime = 50 * (i + 1); break; case "coin": challenge.collectCoinTotal = 20; break;
+				case "killEnemy": challenge.killEnemyTotal = 10; break; case "jump": challenge.jumpOneTime = 3; break; default: challenge.getPowerUpTotal = 2; break; }
 			Placeholder.Fill(challenge);
 			manager.allChallenges.Add(challenge);
 		}
@@ -182,7 +190,7 @@ public static partial class Scenes
 		Screens(vars);
 		ServiceScreens(vars);
 		Placeholder.Make<TG_PlayerManager>("PlayerManager");
-		Placeholder.Fill(vars, "player");
+		Placeholder.Fill(vars, "player", "enemyTutorial", "obsTutorial", "coinTutorial");
 		Placeholder.Make<TG_Initializer>("Initializer");
 		Placeholder.Activate();
 	}

@@ -1,0 +1,169 @@
+// The outside services as a player meets them: sign-in, leaderboard, game service panel, Facebook, saving
+// and loading, the update prompt, fades, sound, analytics and push. Starts from a new phone (its own data
+// folder) with Scenes.Start().
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static partial class Session
+{
+	public static void Services()
+	{
+		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		ServiceNewPhone();
+		Scenes.Start();
+		Host.Seconds(1f);
+		TG_MobileManager mobile = TG_MobileManager.instance;
+		Console.WriteLine("Job 29 Transitions: faded from \"" + TG_Transition.instance.lastScene + "\" into " + SceneManager.GetActiveScene().name);
+
+		// Sign-in starts by itself on the first start, through the connection check against the game's server.
+		Console.WriteLine("Job 22 Game service: signed in at start " + mobile.connected + " as " + mobile.playerName + " (" + mobile.playerID + ")");
+		mobile.Disconnect(); // as the settings' log-out button does
+		TG_PlayGamesUI playGames = TG_StaticVars.instance.playGamesUI;
+		ServiceClick(ServiceField<Button>(playGames, "playServiceButton"));
+		bool checking = TG_StaticVars.instance.checkInternetScreen.activeSelf;
+		Host.Seconds(1f);
+		Console.WriteLine("Job 22 Game service: the service button signs in (connection check shown " + checking + "): signed in " + mobile.connected + " as " + mobile.playerName + ", panel open " + playGames.playgamesPanel.activeSelf);
+		ServiceClick(ServiceField<Button>(playGames, "playServiceButton"));
+		Console.WriteLine("Job 22 Game service: panel open " + playGames.playgamesPanel.activeSelf + ", name shown \"" + ServiceField<Text>(playGames, "playerName").text + "\"");
+		ServiceClick(ServiceField<Button>(playGames, "achievementButton"));
+		ServiceClick(ServiceField<Button>(playGames, "closeButton"));
+		TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[0];
+		challenge.SubmitAchievementComplete(); // as the challenges screen does for a completed challenge
+		Console.WriteLine("Job 22 Game service: UIs shown [" + string.Join(", ", UM_GameServiceManager.ShownUIs) + "], achievements unlocked " + UM_GameServiceManager.UnlockedAchievements.Count);
+
+		// Other players' scores; the player's own comes from the challenges screen's submit after a run.
+		string board = mobile.androidLeaderBoardID;
+		UM_Player friend = new UM_Player("friend-1", "Friend One");
+		UM_GameServiceManager.Friends.Clear();
+		UM_GameServiceManager.Friends.Add(friend);
+		UM_GameServiceManager.PostScore(board, new UM_Player("rival-1", "Rival One"), 900);
+		UM_GameServiceManager.PostScore(board, friend, 150);
+		mobile.SubmitScore(420);
+		ServiceClick(TG_StaticVars.instance.mainMenuBar.leaderboardButtonObject.GetComponent<Button>());
+		Host.Frames(3);
+		TG_LeaderboardScreen leaderboard = TG_StaticVars.instance.leaderboardScreen;
+		Console.WriteLine("Job 21 Leaderboard: global " + ServiceRows(leaderboard));
+		ServiceClick(ServiceField<Button>(leaderboard, "friendButton"));
+		Host.Frames(3);
+		Console.WriteLine("Job 21 Leaderboard: friends " + ServiceRows(leaderboard));
+		ServiceClick(ServiceField<Button>(leaderboard, "backButton"));
+		Host.Frames(2);
+
+		// Facebook: the panel's buttons.
+		FB.LocalUser = new FBUser("1000", "Local Player");
+		FB.Friends = new System.Collections.Generic.List<FBUser> { new FBUser("2001", "Ann"), new FBUser("2002", "Bo") };
+		GameServer.BestDistances["2001"] = "350";
+		TG_Statistic.instance.distanceBest = 500;
+		GameObject panel = TG_StaticVars.instance.facebookPanel;
+		ServiceClick(ServicePanelButton(panel, "LoginButton"));
+		ServiceWait(() => TG_FacebookController.instance.doneLoadingData);
+		TG_FacebookController facebook = TG_FacebookController.instance;
+		Console.WriteLine("Job 23 Facebook: logged in as " + facebook.myData.name + ", ranked " + string.Join(", ", facebook.friendDatas.Select(d => d.name + " " + d.score + "m")));
+		ServiceWait(() => GameServer.BestDistances.ContainsKey("1000"));
+		Console.WriteLine("Job 23 Facebook: best distance on the game's server " + GameServer.BestDistances["1000"]);
+		ServiceClick(ServicePanelButton(panel, "ShareButton"));
+		ServiceClick(ServicePanelButton(panel, "InviteButton"));
+		Host.Seconds(0.5f);
+		Console.WriteLine("Job 23 Facebook: shares " + FB.SharesDone + ", share bonus given " + facebook.GetBonusStatus() + ", invites " + FB.InvitesDone);
+
+		// Sound, through the settings' sound button.
+		TG_SoundManager sound = TG_SoundManager.instance;
+		Console.WriteLine("Job 30 Sound: music playing " + sound.musicSource.isPlaying + ", volume " + sound.musicSource.volume);
+		TG_StaticVars.instance.settingScreen.Show();
+		Host.Frame();
+		ServiceClick(TG_StaticVars.instance.settingScreen.soundOn);
+		Console.WriteLine("Job 30 Sound: muted: sound on " + sound.isSoundOn + ", music volume " + sound.musicSource.volume);
+
+		// Push: the device id goes to the game's server.
+		mobile.RegisterDevice();
+		ServiceWait(() => GameServer.DeviceIds.ContainsKey(UM_NotificationController.DeviceId));
+		Console.WriteLine("Job 32 Push: server knows device " + UM_NotificationController.DeviceId + " (" + GameServer.DeviceIds[UM_NotificationController.DeviceId] + "), kept as " + mobile.oldDeviceID);
+
+		// Earn coins and a hero, then go back to the menu: the game saves a second after the load.
+		TG_Statistic.instance.coinWallet += 250; // as collected coins do
+		TG_CostumeManager.instance.allCostumes[3].isLocked = false; // as a purchase does
+		TG_DataFunction.instance.gameData.dailyRewardTime = 3600; // as the daily reward screen does
+		GameServer.CurrentVersion = "1.1.0";
+		TG_Transition.instance.sceneName = "InGame";
+		TG_Transition.instance.FadeIn();
+		Host.Seconds(TG_Transition.instance.fadeDuration / 2);
+		Console.WriteLine("Job 29 Transitions: half-way the fade is at alpha " + TG_Transition.instance.GetComponent<Image>().color.a.ToString("0.00") + " in " + SceneManager.GetActiveScene().name);
+		Host.Seconds(1.5f);
+		Console.WriteLine("Job 29 Transitions: loaded " + SceneManager.GetActiveScene().name + " from " + TG_Transition.instance.lastScene + ", overlay shown " + TG_Transition.instance.GetComponent<Image>().enabled);
+
+		// Already signed in, the new scene checks for an update.
+		ServiceWait(() => TG_StaticVars.instance.updateScreen.gameObject.activeSelf);
+		TG_UpdateScreen update = TG_StaticVars.instance.updateScreen;
+		Console.WriteLine("Job 27 Update: prompt " + update.gameObject.activeSelf + " \"" + update.updateText.text + "\", can dismiss " + update.noUpdate.gameObject.activeSelf);
+		ServiceClick(update.downloadUpdate);
+		Console.WriteLine("Job 27 Update: download opens " + Application.lastOpenedURL);
+		ServiceClick(update.noUpdate);
+		GameServer.CurrentVersion = null;
+
+		Console.WriteLine("Job 31 Analytics: Google hits " + SA.Analytics.Google.Manager.Hits.Count + " [" + string.Join("; ", SA.Analytics.Google.Manager.Hits.Take(4)) + "], AppsFlyer events " + AppsFlyer.events.Count + " [" + string.Join("; ", AppsFlyer.events.Take(4).Select(e => e.name)) + "]");
+
+		// A second start of the game on the same phone.
+		ServiceWait(() => GameServer.SavedData.ContainsKey(mobile.playerID));
+		int wallet = TG_Statistic.instance.coinWallet;
+		Scenes.Start();
+		Host.Seconds(1f);
+		Console.WriteLine("Job 26 Save/load: after a restart wallet " + TG_Statistic.instance.coinWallet + " (before: " + wallet + "), " + TG_CostumeManager.instance.allCostumes[3].id + " unlocked " + !TG_CostumeManager.instance.allCostumes[3].isLocked + ", sound on " + TG_SoundManager.instance.isSoundOn + ", device " + TG_MobileManager.instance.oldDeviceID);
+		float timer = TG_DataFunction.instance.gameData.dailyRewardTime;
+		Host.Seconds(2f);
+		Console.WriteLine("Job 26 Save/load: daily reward timer " + timer.ToString("0.0") + " s, 2 s later " + TG_DataFunction.instance.gameData.dailyRewardTime.ToString("0.0") + " s");
+
+		// A new phone: sign-in brings the progress back from the game's server.
+		ServiceNewPhone();
+		Scenes.Start();
+		Host.Seconds(1f);
+		// The first start signs in by itself; otherwise the game service button does.
+		if (!TG_MobileManager.instance.connected) ServiceClick(ServiceField<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
+		ServiceWait(() => TG_Statistic.instance.coinWallet == wallet);
+		Console.WriteLine("Job 26 Save/load: new phone, signed in " + TG_MobileManager.instance.connected + ", wallet loaded online " + TG_Statistic.instance.coinWallet);
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
+	}
+
+	static void ServiceNewPhone()
+	{
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_session", Guid.NewGuid().ToString("N")));
+	}
+
+	static string ServiceRows(TG_LeaderboardScreen leaderboard)
+	{
+		return string.Join(", ", leaderboard.leaderboardContents.Where(r => r.gameObject.activeSelf)
+			.Select(r => "#" + r.rankText.text + " " + r.nameText.text + " " + r.scoreText.text + (r.nameText.color == Color.red ? " (red)" : "")));
+	}
+
+	static void ServiceClick(Button button)
+	{
+		if (button.interactable) button.onClick.Invoke();
+	}
+
+	// Frames until the condition holds (a request to the game's server answers in the background), at most 500 frames.
+	static void ServiceWait(Func<bool> condition)
+	{
+		for (int i = 0; i < 500 && !condition(); i++)
+		{
+			System.Threading.Thread.Sleep(2);
+			Host.Frame();
+		}
+	}
+
+	static Button ServicePanelButton(GameObject panel, string name)
+	{
+		for (int i = 0; i < panel.transform.childCount; i++)
+			if (panel.transform.GetChild(i).name == name) return panel.transform.GetChild(i).GetComponent<Button>();
+		return null;
+	}
+
+	static T ServiceField<T>(object target, string name)
+	{
+		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+}

@@ -1,0 +1,408 @@
+// The outside services through the game's own code: sign-in, leaderboard, game service panel, Facebook,
+// saving and loading, the update prompt, fades, sound, analytics and push.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class ServiceTests
+{
+	[Fact]
+	public void Job21_Leaderboard_RanksSubmittedScoresGlobalAndFriendsWithOwnRowRed()
+	{
+		Game.Start();
+		TG_MobileManager mobile = TG_MobileManager.instance;
+		SignIn();
+		UM_Player friend = new UM_Player("friend-1", "Friend One");
+		UM_GameServiceManager.Friends.Clear();
+		UM_GameServiceManager.Friends.Add(friend);
+		UM_GameServiceManager.PostScore(mobile.androidLeaderBoardID, new UM_Player("rival-1", "Rival One"), 900);
+		UM_GameServiceManager.PostScore(mobile.androidLeaderBoardID, friend, 150);
+		mobile.SubmitScore(420);
+
+		Click(TG_StaticVars.instance.mainMenuBar.leaderboardButtonObject.GetComponent<Button>());
+		Host.Frames(3);
+		TG_LeaderboardScreen screen = TG_StaticVars.instance.leaderboardScreen;
+		Assert.True(screen.gameObject.activeSelf);
+		Assert.Equal(new[] { "1 Rival One 900", "2 Player 420", "3 Friend One 150" }, Rows(screen));
+		Assert.Equal(Color.red, screen.leaderboardContents[1].nameText.color);
+		Assert.Equal(Color.white, screen.leaderboardContents[0].nameText.color);
+
+		Click(Field<Button>(screen, "friendButton"));
+		Host.Frames(3);
+		Assert.Equal(new[] { "1 Player 420", "2 Friend One 150" }, Rows(screen));
+		Assert.Equal(Color.red, screen.leaderboardContents[0].nameText.color);
+
+		Click(Field<Button>(screen, "backButton"));
+		Host.Frames(2);
+		Assert.False(screen.gameObject.activeSelf);
+		UM_GameServiceManager.Friends.Clear();
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job22_GameService_ButtonSignsInThenOpensPanelWithAchievements()
+	{
+		Game.Start();
+		TG_MobileManager mobile = TG_MobileManager.instance;
+		mobile.Disconnect();
+		TG_PlayGamesUI ui = TG_StaticVars.instance.playGamesUI;
+
+		Click(Field<Button>(ui, "playServiceButton"));
+		Assert.True(TG_StaticVars.instance.checkInternetScreen.activeSelf);
+		Host.Seconds(1f);
+		Assert.True(mobile.connected);
+		Assert.Equal("local-player", mobile.playerID);
+		Assert.False(TG_StaticVars.instance.checkInternetScreen.activeSelf);
+		Assert.False(ui.playgamesPanel.activeSelf);
+
+		Click(Field<Button>(ui, "playServiceButton"));
+		Assert.True(ui.playgamesPanel.activeSelf);
+		Assert.Equal("Player", Field<Text>(ui, "playerName").text);
+		Assert.Equal(0f, Time.timeScale);
+		Click(Field<Button>(ui, "achievementButton"));
+		Assert.Contains("achievements", UM_GameServiceManager.ShownUIs);
+		Click(Field<Button>(ui, "closeButton"));
+		Assert.False(ui.playgamesPanel.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+
+		// A completed challenge unlocks its achievement, as the challenges screen calls it.
+		TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[0];
+		challenge.androidAchievementID = "achievement-0";
+		challenge.SubmitAchievementComplete();
+		Assert.Equal(new[] { "achievement-0" }, UM_GameServiceManager.UnlockedAchievements);
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job23_Facebook_LogsInLoadsFriendsPostsBestDistanceSharesAndInvites()
+	{
+		Game.Start();
+		FB.LocalUser = new FBUser("1000", "Local Player");
+		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann"), new FBUser("2002", "Bo") };
+		GameServer.BestDistances["2001"] = "350";
+		GameServer.BestDistances["2002"] = "80";
+		TG_Statistic.instance.distanceBest = 500;
+		GameObject panel = TG_StaticVars.instance.facebookPanel;
+		TG_FacebookController facebook = TG_FacebookController.instance;
+
+		Click(PanelButton(panel, "LoginButton"));
+		Wait(() => facebook.doneLoadingData && GameServer.BestDistances.ContainsKey("1000"));
+		Assert.True(facebook.GetLoginStatus());
+		Assert.Equal("Local Player", facebook.myData.name);
+		Assert.Equal("1000,2001,2002", facebook.allIds);
+		Assert.Equal(new[] { "Ann", "Bo", "Local Player" }, facebook.friendDatas.Select(d => d.name).ToArray());
+		Assert.Equal("350", facebook.friendDatas[0].score);
+		Assert.Equal("500", GameServer.BestDistances["1000"]);
+		Assert.Equal(2, TG_StaticVars.instance.papans.Count);
+
+		Click(PanelButton(panel, "ShareButton"));
+		Click(PanelButton(panel, "InviteButton"));
+		Host.Seconds(0.5f);
+		Assert.Equal(1, FB.SharesDone);
+		Assert.True(facebook.GetBonusStatus());
+		Assert.Equal(1, FB.InvitesDone);
+		GameServer.Clear();
+		FB.Friends = new List<FBUser>();
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job26_SaveLoad_RestartKeepsLastingProgressAndSettings()
+	{
+		Game.Start();
+		TG_Statistic.instance.coinWallet += 250;
+		TG_Statistic.instance.gem = 7;
+		TG_Statistic.instance.distanceBest = 640;
+		TG_Statistic.instance.distanceCurrent = 120;
+		TG_CostumeManager.instance.allCostumes[3].isLocked = false;
+		TG_CostumeManager.instance.selectedCostume = TG_CostumeManager.instance.allCostumes[3];
+		TG_HostageManager.instance.allHostages[1].isLocked = false;
+		TG_GameManager.instance.tutorialOn = false;
+		TG_SoundManager.instance.MuteAll();
+		TG_LanguageManager.instance.SetManualLanguage("Indonesian");
+		TG_MobileManager.instance.oldDeviceID = "device-7";
+		TG_DataFunction.instance.gameData.giftTime = 3600;
+		// The game saves a second after each scene load.
+		ReloadInGame();
+
+		Game.Start(again: true);
+		Assert.True(TG_SaveLoad.isDataLoaded);
+		Assert.Equal(250, TG_Statistic.instance.coinWallet);
+		Assert.Equal(7, TG_Statistic.instance.gem);
+		Assert.Equal(640, TG_Statistic.instance.distanceBest);
+		Assert.Equal(0, TG_Statistic.instance.distanceCurrent);
+		Assert.False(TG_CostumeManager.instance.allCostumes[3].isLocked);
+		Assert.Equal("hero2", TG_CostumeManager.instance.selectedCostume.id);
+		Assert.False(TG_HostageManager.instance.allHostages[1].isLocked);
+		Assert.True(TG_HostageManager.instance.allHostages[2].isLocked);
+		Assert.False(TG_GameManager.instance.tutorialOn);
+		Assert.False(TG_SoundManager.instance.isSoundOn);
+		Assert.Equal(0f, TG_SoundManager.instance.musicSource.volume);
+		Assert.Equal("Indonesian", TG_LanguageManager.instance.languageID);
+		Assert.Equal("device-7", TG_MobileManager.instance.oldDeviceID);
+		Assert.InRange(TG_DataFunction.instance.gameData.giftTime, 3590f, 3600f);
+		Assert.Equal("hero2", TG_PlayerManager.instance.mainCharControl.costume.id);
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void SaveLoad_SignInOnANewPhoneLoadsTheOnlineProgress()
+	{
+		GameServer.Clear();
+		Game.Start();
+		SignIn();
+		TG_Statistic.instance.coinWallet = 777;
+		TG_CostumeManager.instance.allCostumes[4].isLocked = false;
+		ReloadInGame();
+		Wait(() => GameServer.SavedData.ContainsKey("local-player"));
+		Assert.True(GameServer.SavedData.ContainsKey("local-player"));
+
+		// A new phone: an empty data folder, the same game server.
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_tests", Guid.NewGuid().ToString("N")));
+		Game.Start(again: true);
+		SignIn();
+		Wait(() => TG_Statistic.instance.coinWallet == 777);
+		Assert.Equal(777, TG_Statistic.instance.coinWallet);
+		Assert.False(TG_CostumeManager.instance.allCostumes[4].isLocked);
+		GameServer.Clear();
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void SaveLoad_CorruptFileIsReportedAndNeverSavedOver()
+	{
+		Game.Start();
+		string file = Path.Combine(Application.persistentDataPath, "data.tg");
+		byte[] corrupt = { 1, 2, 3, 4, 5, 6, 7, 8 };
+		File.WriteAllBytes(file, corrupt);
+
+		Game.Start(again: true);
+		Assert.False(TG_SaveLoad.isDataLoaded);
+		Assert.Equal("Load Data Failed !", MobileNativeDialog.LastTitle);
+		Assert.Equal(0, TG_Statistic.instance.coinWallet);
+
+		// Save before a load refuses: the scene's own save and a direct one leave the file as it was.
+		TG_Statistic.instance.coinWallet = 100;
+		ReloadInGame();
+		TG_SaveLoad.Save();
+		Assert.Equal(corrupt, File.ReadAllBytes(file));
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void SaveLoad_TimersCountDownInRealTimeToExactlyZero()
+	{
+		Game.Start();
+		TG_GameData data = TG_DataFunction.instance.gameData;
+		data.dailyRewardTime = 2f;
+		data.giftTime = 1f;
+		data.skipTime = 0.5f;
+		Time.timeScale = 0f;
+		Host.Seconds(1.2f);
+		Assert.InRange(data.dailyRewardTime, 0.75f, 0.85f);
+		Assert.Equal(0f, data.giftTime);
+		Assert.Equal(0f, data.skipTime);
+		Host.Seconds(1f);
+		Assert.Equal(0f, data.dailyRewardTime);
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job27_Update_PromptsOnlyForAnotherVersionAndOpensTheLink()
+	{
+		Game.Start();
+		SignIn();
+		TG_DataFunction.instance.gameData.dailyRewardTime = 3600; // the daily reward was taken today
+		TG_UpdateScreen update = TG_StaticVars.instance.updateScreen;
+		try
+		{
+			GameServer.CurrentVersion = TG_MobileManager.instance.version;
+			ReloadInGame();
+			Wait(() => false, 100); // the server's "none" arrives
+			Assert.False(TG_StaticVars.instance.updateScreen.gameObject.activeSelf);
+
+			GameServer.CurrentVersion = "9.0.0";
+			GameServer.ForceUpdate = true;
+			ReloadInGame();
+			update = TG_StaticVars.instance.updateScreen;
+			Wait(() => update.gameObject.activeSelf);
+			Assert.True(update.gameObject.activeSelf);
+			Assert.Equal(GameServer.UpdateText, update.updateText.text);
+			Assert.False(update.noUpdate.gameObject.activeSelf);
+			Assert.Equal(0f, Time.timeScale);
+			Click(update.downloadUpdate);
+			Assert.Equal(GameServer.UpdateLink, Application.lastOpenedURL);
+		}
+		finally
+		{
+			GameServer.CurrentVersion = null;
+			GameServer.ForceUpdate = false;
+		}
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job29_Transitions_FadeOutLoadsTheSceneAndFadesBackIn()
+	{
+		Game.Start();
+		TG_Transition transition = TG_Transition.instance;
+		Image overlay = transition.GetComponent<Image>();
+		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+		Assert.False(overlay.enabled);
+
+		transition.sceneName = "HeadquarterScene";
+		Time.timeScale = 0f;
+		transition.FadeIn();
+		Host.Seconds(transition.fadeDuration / 2);
+		Assert.True(overlay.enabled);
+		Assert.InRange(overlay.color.a, 0.1f, 0.99f);
+		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+		Host.Seconds(transition.fadeDuration * 3);
+		Assert.Equal("HeadquarterScene", SceneManager.GetActiveScene().name);
+		Assert.Equal("InGame", transition.lastScene);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(overlay.enabled);
+		Assert.Equal(0f, overlay.color.a);
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job30_Sound_MusicPlaysAndTheSettingsButtonsMuteAndRestore()
+	{
+		Game.Start();
+		TG_SoundManager sound = TG_SoundManager.instance;
+		Assert.True(sound.musicSource.isPlaying);
+		float volume = sound.musicSource.volume;
+		TG_SettingsScreen settings = TG_StaticVars.instance.settingScreen;
+		settings.Show();
+		Host.Frame();
+
+		Click(settings.soundOn);
+		Assert.False(sound.isSoundOn);
+		Assert.Equal(0f, sound.musicSource.volume);
+		Assert.Equal(0f, sound.sfxUISound.volume);
+		Assert.True(settings.soundOff.gameObject.activeSelf);
+
+		Click(settings.soundOff);
+		Assert.True(sound.isSoundOn);
+		Assert.Equal(volume, sound.musicSource.volume);
+		Assert.True(settings.soundOn.gameObject.activeSelf);
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job31_Analytics_ScreensAndEventsReachGoogleAndAppsFlyer()
+	{
+		Game.Start();
+		Assert.Contains("screen|In-Game Screen", SA.Analytics.Google.Manager.Hits);
+		TG_StaticVars.instance.settingScreen.Show();
+		Assert.Contains("screen|Setting Screen", SA.Analytics.Google.Manager.Hits);
+		AppsFlyer.TrackedEvent last = AppsFlyer.events.Last();
+		Assert.Equal("Game Screen", last.name);
+		Assert.Equal("Setting Screen", last.values["Screen"]);
+
+		TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[0];
+		challenge.SubmitAchievementComplete();
+		Assert.Contains("event|Achievement Completed|" + challenge.title + "|" + challenge.androidAchievementID + "|" + challenge.bonusCoin, SA.Analytics.Google.Manager.Hits);
+		Assert.Equal("Achievement Completed", AppsFlyer.events.Last().name);
+		NoServiceErrors();
+	}
+
+	[Fact]
+	public void Job32_Push_SendsTheDeviceIdToTheServerAndReplacesTheOldOne()
+	{
+		GameServer.Clear();
+		Game.Start();
+		TG_MobileManager mobile = TG_MobileManager.instance;
+		string first = UM_NotificationController.DeviceId;
+		try
+		{
+			mobile.RegisterDevice();
+			Wait(() => GameServer.DeviceIds.ContainsKey(first));
+			Assert.Equal("android", GameServer.DeviceIds[first]);
+			Assert.Equal(first, mobile.oldDeviceID);
+
+			UM_NotificationController.DeviceId = "device-2";
+			mobile.RegisterDevice();
+			Wait(() => GameServer.DeviceIds.ContainsKey("device-2"));
+			Assert.False(GameServer.DeviceIds.ContainsKey(first));
+			Assert.Equal("device-2", mobile.oldDeviceID);
+		}
+		finally
+		{
+			UM_NotificationController.DeviceId = first;
+			GameServer.Clear();
+		}
+		NoServiceErrors();
+	}
+
+	// ---- helpers ----
+
+	static readonly string[] serviceTypes = { "TG_LeaderboardScreen", "TG_LeaderboardItem", "TG_PlayGamesUI", "TG_UpdateScreen",
+		"TG_TestConnection", "TG_MobileManager", "TG_FacebookController", "TG_Papan", "TG_DataFunction", "TG_SaveLoad",
+		"TG_Transition", "TG_SoundManager", "TG_GoogleAnalyticManager", "TG_Appflyer" };
+
+	// No script error from the services' side (other parts' errors are theirs).
+	static void NoServiceErrors()
+	{
+		Assert.DoesNotContain(Debug.errors, e => serviceTypes.Any(e.Contains));
+	}
+
+	// Signs in as the settings' log-in button does, unless the start already did.
+	static void SignIn()
+	{
+		if (!TG_MobileManager.instance.connected) TG_MobileManager.instance.Connect(true);
+		Host.Seconds(1f);
+		Assert.True(TG_MobileManager.instance.connected);
+	}
+
+	// Back to the menu through the fade; the game saves a second after the load.
+	static void ReloadInGame()
+	{
+		TG_Transition.instance.sceneName = "InGame";
+		TG_Transition.instance.FadeIn();
+		Host.Seconds(2f);
+		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+	}
+
+	static string[] Rows(TG_LeaderboardScreen screen)
+	{
+		return screen.leaderboardContents.Where(r => r.gameObject.activeSelf)
+			.Select(r => r.rankText.text + " " + r.nameText.text + " " + r.scoreText.text).ToArray();
+	}
+
+	static void Click(Button button)
+	{
+		Assert.True(button.interactable);
+		button.onClick.Invoke();
+	}
+
+	// Frames until the condition holds: the game's server answers in the background, in real time.
+	static void Wait(Func<bool> condition, int frames = 500)
+	{
+		for (int i = 0; i < frames && !condition(); i++)
+		{
+			System.Threading.Thread.Sleep(2);
+			Host.Frame();
+		}
+	}
+
+	static Button PanelButton(GameObject panel, string name)
+	{
+		for (int i = 0; i < panel.transform.childCount; i++)
+			if (panel.transform.GetChild(i).name == name) return panel.transform.GetChild(i).GetComponent<Button>();
+		return null;
+	}
+
+	static T Field<T>(object target, string name)
+	{
+		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+}
