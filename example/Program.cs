@@ -1,13 +1,21 @@
-// The start: plays the host's part for the game's scripts and prints what the game did.
+// The start: plays the Unity player's part for the game's scripts. It plays one session through every job
+// of the game, as a player would, and prints what the game's own code computed.
 using System;
+using System.IO;
 using UnityEngine;
 
 public static class Program
 {
 	public static void Main()
 	{
-		Scenes.Start();
-		Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-		foreach (string e in Debug.errors) Console.WriteLine("error: " + string.Join(" | ", e.Split('\n'), 0, Math.Min(3, e.Split('\n').Length)));
+		// A first start: the phone has no saved progress yet, unless TG_DATA_PATH names one.
+		if (Environment.GetEnvironmentVariable("TG_DATA_PATH") == null)
+			Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_session", Guid.NewGuid().ToString("N")));
+		Session.Run();
+		Session.Screens();
+		Session.Services();
+		Session.Menus();
+		Console.WriteLine("Script errors logged by the game: " + Debug.errors.Count);
+		foreach (string e in Debug.errors) Console.WriteLine("  " + e.Split('\n')[0]);
 	}
 }

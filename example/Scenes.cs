@@ -13,6 +13,8 @@ public static partial class Scenes
 	public static void Start()
 	{
 		Host.Reset();
+		// The same phone each time: the example and the tests replay the same draws.
+		Random.InitState(1);
 		TG_SaveLoad.isDataLoaded = false;
 		Register();
 		if (I2.Loc.LocalizationManager.Terms.Count == 0) Terms();

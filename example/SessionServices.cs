@@ -80,8 +80,7 @@ public static partial class Session
 		ServiceClick(TG_StaticVars.instance.settingScreen.soundOn);
 		Console.WriteLine("Job 30 Sound: muted: sound on " + sound.isSoundOn + ", music volume " + sound.musicSource.volume);
 
-		// Push: the device id goes to the game's server.
-		mobile.RegisterDevice();
+		// Push: at start the device id went to the game's server.
 		ServiceWait(() => GameServer.DeviceIds.ContainsKey(UM_NotificationController.DeviceId));
 		Console.WriteLine("Job 32 Push: server knows device " + UM_NotificationController.DeviceId + " (" + GameServer.DeviceIds[UM_NotificationController.DeviceId] + "), kept as " + mobile.oldDeviceID);
 

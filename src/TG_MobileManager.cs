@@ -52,6 +52,7 @@ public class TG_MobileManager : MonoBehaviour
         UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
         UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
 
+        RegisterDevice();
     }
 
     void OnLevelWasLoaded()

@@ -55,7 +55,7 @@ public class TG_PosXLimiter : MonoBehaviour
 			{
 				controller.flyTarget.x -= maxX;
 			}
-			if (controller != null && controller.flyOn && controller.ufoOn)
+			if (controller != null && (controller.flyOn || controller.ufoOn))
 			{
 				Debug.Log("pos X limiters");
 				Debug.Log("flyStartPos.x before = " + controller.flyStartPos.x);
@@ -84,7 +84,7 @@ public class TG_PosXLimiter : MonoBehaviour
 				{
 					controller.flyTarget.x -= maxX;
 				}
-				if (controller != null && controller.flyOn && controller.ufoOn)
+				if (controller != null && (controller.flyOn || controller.ufoOn))
 				{
 					controller.flyStartPos.x -= maxX;
 				}

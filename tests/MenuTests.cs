@@ -59,8 +59,8 @@ public class MenuTests
 		Session.Press(scroll.restoreButton);
 		Host.Seconds(1f);
 		Assert.False(TG_CostumeManager.instance.FindCostumeWithID("hero3").isLocked);
-		Assert.True(scroll.loadingPanelGO.activeSelf);
-		Session.Press(scroll.backButton);
+		// Signed in at start, the restore waits on the online load, which then closes the loading panel.
+		Assert.True(TG_MobileManager.instance.connected);
 		Assert.False(scroll.loadingPanelGO.activeSelf);
 		Assert.Equal("2/6", scroll.pageNumberText.text);
 

@@ -127,7 +127,6 @@ public class ServiceTests
 		TG_GameManager.instance.tutorialOn = false;
 		TG_SoundManager.instance.MuteAll();
 		TG_LanguageManager.instance.SetManualLanguage("Indonesian");
-		TG_MobileManager.instance.oldDeviceID = "device-7";
 		TG_DataFunction.instance.gameData.giftTime = 3600;
 		// The game saves a second after each scene load.
 		ReloadInGame();
@@ -146,7 +145,6 @@ public class ServiceTests
 		Assert.False(TG_SoundManager.instance.isSoundOn);
 		Assert.Equal(0f, TG_SoundManager.instance.musicSource.volume);
 		Assert.Equal("Indonesian", TG_LanguageManager.instance.languageID);
-		Assert.Equal("device-7", TG_MobileManager.instance.oldDeviceID);
 		Assert.InRange(TG_DataFunction.instance.gameData.giftTime, 3590f, 3600f);
 		Assert.Equal("hero2", TG_PlayerManager.instance.mainCharControl.costume.id);
 		NoServiceErrors();
@@ -320,20 +318,19 @@ public class ServiceTests
 	{
 		GameServer.Clear();
 		Game.Start();
-		TG_MobileManager mobile = TG_MobileManager.instance;
 		string first = UM_NotificationController.DeviceId;
 		try
 		{
-			mobile.RegisterDevice();
 			Wait(() => GameServer.DeviceIds.ContainsKey(first));
 			Assert.Equal("android", GameServer.DeviceIds[first]);
-			Assert.Equal(first, mobile.oldDeviceID);
+			Assert.Equal(first, TG_MobileManager.instance.oldDeviceID);
 
+			// The next start on a phone whose push id changed replaces the old id on the server.
 			UM_NotificationController.DeviceId = "device-2";
-			mobile.RegisterDevice();
+			Game.Start(again: true);
 			Wait(() => GameServer.DeviceIds.ContainsKey("device-2"));
 			Assert.False(GameServer.DeviceIds.ContainsKey(first));
-			Assert.Equal("device-2", mobile.oldDeviceID);
+			Assert.Equal("device-2", TG_MobileManager.instance.oldDeviceID);
 		}
 		finally
 		{

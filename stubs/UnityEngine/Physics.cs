@@ -103,6 +103,8 @@ namespace UnityEngine
 
 		static void Step(float dt)
 		{
+			// As Unity's fixed step: nothing moves or touches while time is stopped (timeScale 0).
+			if (dt <= 0) return;
 			var colliders = LiveColliders();
 			int n = colliders.Count;
 			var min = new Vector3[n];

@@ -1,6 +1,7 @@
 // Stand-in for Unity's WWW and WWWForm: a real HTTP request (GET, or POST of the form as
 // application/x-www-form-urlencoded) started at construction and completed in the background; a coroutine
-// that yields it waits until it is done. Only this machine (127.0.0.1 / localhost) is reachable.
+// that yields it waits until it is done (at most 10 s, so a frame loop faster than real time does not race
+// the answer). Only this machine (127.0.0.1 / localhost) is reachable.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -21,6 +22,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
 
+		readonly Task request;
 		volatile bool done;
 		string failure;
 		byte[] data = new byte[0];
@@ -29,7 +31,7 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
-			Task.Run(async () =>
+			request = Task.Run(async () =>
 			{
 				try
 				{
@@ -46,7 +48,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done; } }
-		public override bool keepWaiting { get { return !done; } }
+		public override bool keepWaiting { get { request.Wait(TimeSpan.FromSeconds(10)); return !done; } }
 		public string error { get { return failure; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 

@@ -1,0 +1,238 @@
+// The run played as a player would: taps to start, to jump and to double-jump, and the buttons of the
+// run's screens. Each line prints what the game's own code computed.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Session
+{
+	// Starts fresh (Scenes.Start): the menu, the tutorial switched off in the settings, then one run
+	// until the party falls into a gap.
+	public static void Run()
+	{
+		Scenes.Start();
+		UnityEngine.Random.InitState(2);	// the host picks the dice, so the printed run is the same each time
+		TG_StaticVars vars = TG_StaticVars.instance;
+		TG_PlayerManager players = TG_PlayerManager.instance;
+		TG_Statistic stats = TG_Statistic.instance;
+		Console.WriteLine($"Job 01 Start: scene InGame, leader {players.mainCharControl.costume.id} on the roof (grounded {players.mainCharControl.grounded}), menu shown {vars.mainMenuBar.showComplete}, run started {vars.gameStarted}");
+
+		RunPlayer.TutorialOff();
+		RunPlayer.Tap();
+		Host.Frames(3);
+		Console.WriteLine($"Job 02 Run: a tap starts the run: started {vars.gameStarted}, menu hiding {vars.mainMenuBar.hiding}, tutorial {vars.tutorialOn}");
+		var world = new RunPlayer.World();
+		RunPlayer.Play(6f, world);
+		Console.WriteLine($"Job 02 Run: after 6 s distance {stats.distanceCurrent:0} m, leader x {players.mainPlayer.transform.position.x:0.0} speed {players.mainCharControl.hSpeed:0.0}, camera x {Camera.main.transform.position.x:0.0}");
+		Console.WriteLine($"Job 02 Run: buildings built {world.built}, recycled {world.recycled} (pooled Building_city {RunPlayer.Pooled("Building_city")}); live: {RunPlayer.Grounds()}");
+		Console.WriteLine($"Job 02 Run: clouds {vars.CloudParent.transform.childCount}, backgrounds {vars.Background0Parent.transform.childCount}/{vars.Background1Parent.transform.childCount}/{vars.Background2Parent.transform.childCount}, foreground {vars.ForegroundParent.transform.childCount}");
+
+		// Jump and double jump at the next roof's end.
+		do
+		{
+			RunPlayer.Resume();
+			RunPlayer.Play(30f, world, () => Time.timeScale == 0 || players.mainCharControl.grounded && !RunPlayer.GroundAhead(players.mainCharControl.hSpeed * 0.15f));
+		} while (Time.timeScale == 0);
+		int jumps = stats.jumpTimesCurrent;
+		RunPlayer.Tap();
+		Host.Frames(2);
+		Console.WriteLine($"Job 03 Jump: tap at the roof's end -> jumps {stats.jumpTimesCurrent - jumps}, rising at {players.mainCharControl.rigidBody.velocity.y:0.0}, grounded {players.mainCharControl.grounded}");
+		for (int i = 0; i < 300 && players.mainCharControl.rigidBody.velocity.y > 2; i++) Host.Frame();
+		RunPlayer.Tap();
+		Host.Frames(2);
+		Console.WriteLine($"Job 03 Jump: tap in the air -> double jump: jumps {stats.jumpTimesCurrent - jumps}, rising at {players.mainCharControl.rigidBody.velocity.y:0.0}, animator doubleJump {players.mainCharControl.animator.GetBool("doubleJump")}");
+		RunPlayer.Tap();
+		Host.Frames(2);
+		Console.WriteLine($"Job 03 Jump: a third tap: jumps {stats.jumpTimesCurrent - jumps} (at most {players.mainCharControl.jumpMaxNum} in the air; grounded {players.mainCharControl.grounded})");
+
+		// Play on: coins, enemies, a new hero, a power-up, letters.
+		bool heroJoined = false, powerUpShown = false, halfFuel = false, powerUpEnded = false, wordDone = false;
+		float end = Time.realtimeSinceStartup + 300f;
+		while (Time.realtimeSinceStartup < end && !(heroJoined && powerUpEnded && wordDone))
+		{
+			RunPlayer.Play(1f, world, () => Time.timeScale == 0 || (players.mainCharControl.flyOn && !wordDone)
+				|| (powerUpShown && players.powerUpOn && !halfFuel && vars.inGameMenuBar.sliderFuel.value <= 0.5f) || (powerUpShown && !powerUpEnded && !players.powerUpOn));
+			if (players.mainCharControl == null) break;
+			if (vars.newHeroJoinsUI.gameObject.activeSelf && Time.timeScale == 0)
+			{
+				Console.WriteLine($"Job 04 Enemies: smashed {stats.enemyKilledCurrent} this run ({stats.enemyKilledTotal} in all)");
+				Console.WriteLine($"Job 06 New hero: {stats.enemyKilledCurrent} kills -> new hero screen shown, paused (timeScale {Time.timeScale}), next hero after {stats.enemyNeededToBeKilledToGetNewHero} more");
+				RunPlayer.Click(vars.newHeroJoinsUI, "Join");
+				Host.Seconds(0.6f);
+				Console.WriteLine($"Job 06 New hero: Join -> party of {players.allPlayers.Count}: leader {players.mainCharControl.costume.id}, newcomer {players.lastCostumePicked.id} dropped in {-RunPlayer.FollowerGap():0.0} ahead");
+				RunPlayer.Play(3f, world, () => Time.timeScale == 0);
+				Console.WriteLine($"Job 06 New hero: 3 s later the newcomer follows {RunPlayer.FollowerGap():0.0} behind the leader, replaying its jumps");
+				heroJoined = true;
+			}
+			TG_PowerUpUI shown = RunPlayer.PowerUpScreen();
+			if (shown != null && Time.timeScale == 0)
+			{
+				if (!powerUpShown) Console.WriteLine($"Job 07 Power-up: picked -> '{shown.name}' (type {players.powerUpType}), paused {Time.timeScale == 0}, pick-ups run {stats.getPowerUpCurrent} total {stats.getPowerUpTotal}");
+				RunPlayer.Click(shown, "OK");
+				Host.Frame();
+				if (!powerUpShown && players.powerUpOn)
+				{
+					powerUpShown = true;
+					Console.WriteLine($"Job 07 Power-up: on, fuel {vars.inGameMenuBar.sliderFuel.value:0.00} for {players.powerUpTime:0} s");
+				}
+			}
+			if (powerUpShown && players.powerUpOn && !halfFuel && vars.inGameMenuBar.sliderFuel.value <= 0.5f)
+			{
+				halfFuel = true;
+				Console.WriteLine($"Job 07 Power-up: fuel drains: {vars.inGameMenuBar.sliderFuel.value:0.00}");
+			}
+			if (powerUpShown && !powerUpEnded && !players.powerUpOn)
+			{
+				powerUpEnded = true;
+				Console.WriteLine($"Job 07 Power-up: fuel {vars.inGameMenuBar.sliderFuel.value:0.00} -> off, fuel bar fading out, blasts {RunPlayer.Pooled("Boom")} pooled");
+			}
+			if (players.mainCharControl.flyOn && !wordDone)
+			{
+				Console.WriteLine($"Job 08 Letters: '{vars.textCurrent}' letters taken {vars.textIndex} -> the party flies: fly {players.mainCharControl.flyOn}, for {players.mainCharControl.flyDistance} m");
+				wordDone = true;
+			}
+			if (Time.timeScale == 0 && RunPlayer.PowerUpScreen() == null && !vars.newHeroJoinsUI.gameObject.activeSelf)
+			{
+				Console.WriteLine("paused by another screen");
+				break;
+			}
+		}
+		Console.WriteLine($"Job 04 Enemies: smashed {stats.enemyKilledCurrent}, obstacles {RunPlayer.Pooled("Obstacle(Clone)") + RunPlayer.Pooled("Obstacle")} pooled, barrels {RunPlayer.Pooled("Barrel")} pooled, missiles {RunPlayer.Pooled("Missile")} pooled");
+		Console.WriteLine($"Job 05 Coins: run {stats.coinCurrent}, wallet {stats.coinWallet}, lifetime {stats.coinTotal}; coins pooled {RunPlayer.Pooled("Coin")}");
+		Console.WriteLine($"Job 02 Run: distance {stats.distanceCurrent:0} m, difficulty {vars.difficulty}: gaps {vars.groundGapRangeMin:0.0}-{vars.groundGapRangeMax:0.0}, steps {vars.groundHeightDiffMin:0.0}-{vars.groundHeightDiffMax:0.0}; world shifted back (leader x {players.mainPlayer.transform.position.x:0})");
+
+		// The player stops tapping: the party falls into the next gap.
+		for (int i = 0; i < 10 && players.allPlayers.Count > 0; i++)
+		{
+			RunPlayer.Resume();
+			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
+		}
+		Console.WriteLine($"Job 12 Death: party fell into a gap: heroes left {players.allPlayers.Count}, distance counting {vars.canAddDistance}");
+		Host.Seconds(7f);
+		Console.WriteLine($"Job 12 Death: no Life Insurance built, so no revive offer ({vars.inGameMenuBar.reviveUI.activeSelf}); the end of the run is Session.Screens' part");
+	}
+}
+
+// The player's hand and eyes in the run: taps, and what the game shows.
+public static class RunPlayer
+{
+	public static TG_CharacterController Leader => TG_PlayerManager.instance.mainCharControl;
+
+	public static void Tap() { Host.Tap(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f)); }
+
+	// The menu's settings, the tutorial switch, back: before the run.
+	public static void TutorialOff()
+	{
+		TG_StaticVars.instance.mainMenuBar.settingButton.GetComponent<Button>().onClick.Invoke();
+		Host.Frames(2);
+		TG_StaticVars.instance.settingScreen.tutorialOn.onClick.Invoke();
+		TG_StaticVars.instance.settingScreen.back.onClick.Invoke();
+		Host.Frames(30);
+	}
+
+	// Closes a screen that paused the run (a power-up choice, a new hero) with its button.
+	public static void Resume()
+	{
+		TG_PowerUpUI ui = PowerUpScreen();
+		if (ui != null) Click(ui, "OK");
+		else if (TG_StaticVars.instance.newHeroJoinsUI.gameObject.activeSelf) Click(TG_StaticVars.instance.newHeroJoinsUI, "Join");
+		Host.Frame();
+	}
+
+	// A button of a screen, by name, pressed.
+	public static void Click(Component screen, string name)
+	{
+		foreach (Button b in Host.Live<Button>())
+			if (b.name == name && b.transform.parent == screen.transform) { b.onClick.Invoke(); return; }
+	}
+
+	public static int Pooled(string name)
+	{
+		return TG_ObjectPooler.instance.pooler.TryGetValue(name, out List<GameObject> list) ? list.Count : 0;
+	}
+
+	public static TG_PowerUpUI PowerUpScreen()
+	{
+		TG_StaticVars v = TG_StaticVars.instance;
+		foreach (TG_PowerUpUI ui in new[] { v.motorPowerUpUI, v.dronePowerUpUI, v.planePowerUpUI, v.horseyPowerUpUI, v.shootDronePowerUpUI, v.ufoPowerUpUI })
+			if (ui.gameObject.activeSelf) return ui;
+		return null;
+	}
+
+	public static float FollowerGap()
+	{
+		List<GameObject> all = TG_PlayerManager.instance.allPlayers;
+		return all[0].transform.position.x - all[all.Count - 1].transform.position.x;
+	}
+
+	public static string Grounds()
+	{
+		var parts = new List<string>();
+		GameObject last = null;
+		foreach (GameObject g in TG_Updater.instance.grounds)
+		{
+			float half = Half(g);
+			float x = g.transform.position.x;
+			string gap = last == null ? "" : $"gap {x - half - last.transform.position.x - Half(last):0.0} ";
+			parts.Add($"{gap}[{x - half:0}..{x + half:0} top {g.transform.position.y:0.0}]");
+			last = g;
+		}
+		return string.Join(" ", parts);
+	}
+
+	static float Half(GameObject g)
+	{
+		return g.GetComponent<TG_BuildingOrganizer>().roof.GetComponent<MeshRenderer>().bounds.size.x * 0.5f;
+	}
+
+	// True when there is a roof under the point ahead of the leader.
+	public static bool GroundAhead(float ahead)
+	{
+		Vector3 p = Leader.transform.position + new Vector3(ahead, 1, 0);
+		return Physics.Linecast(p, p + Vector3.down * 200, TG_StaticVars.instance.layerMaskGround);
+	}
+
+	// Something ahead that hurts: an obstacle, a pushed barrel or a missile about to reach the leader.
+	static bool DangerAhead()
+	{
+		Vector3 p = Leader.transform.position;
+		float reach = Leader.hSpeed * 0.35f;
+		foreach (TG_ObstacleController o in Host.Live<TG_ObstacleController>())
+			if (o.gameObject.activeInHierarchy && o.canHit && Near(o.transform.position, p, reach)) return true;
+		foreach (TG_BarrelRigidBody b in Host.Live<TG_BarrelRigidBody>())
+			if (b.gameObject.activeInHierarchy && b.canHit && Near(b.transform.position, p, reach + 4)) return true;
+		foreach (TG_Missile m in Host.Live<TG_Missile>())
+			if (m.gameObject.activeInHierarchy && m.canHit && Near(m.transform.position, p, reach + 8)) return true;
+		return false;
+	}
+
+	static bool Near(Vector3 thing, Vector3 leader, float reach)
+	{
+		float dx = thing.x - leader.x;
+		return dx > 0 && dx < reach && Mathf.Abs(thing.y - leader.y) < 3;
+	}
+
+	public class World
+	{
+		public int built, recycled;
+		public HashSet<GameObject> seen = new HashSet<GameObject>();
+		public List<GameObject> last = new List<GameObject>();
+	}
+
+	// Runs for a while (or until `until` holds), jumping each gap and each danger as it comes.
+	public static void Play(float seconds, World world, Func<bool> until = null, bool jump = true)
+	{
+		float end = Time.realtimeSinceStartup + seconds;
+		while (Time.realtimeSinceStartup < end)
+		{
+			if (until != null && until()) break;
+			if (jump && Leader != null && Leader.grounded && Time.timeScale > 0 && (!GroundAhead(Leader.hSpeed * 0.15f) || DangerAhead())) Tap();
+			Host.Frame();
+			List<GameObject> grounds = TG_Updater.instance.grounds;
+			foreach (GameObject g in world.last) if (!grounds.Contains(g)) world.recycled++;
+			foreach (GameObject g in grounds) if (!world.last.Contains(g)) world.built++;
+			world.last = new List<GameObject>(grounds);
+		}
+	}
+}

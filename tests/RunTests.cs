@@ -1,0 +1,255 @@
+// The run (jobs 2 to 10 and 34) played through the game's own code: taps, buttons and frames from a start.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	static TG_StaticVars Vars => TG_StaticVars.instance;
+	static TG_PlayerManager Players => TG_PlayerManager.instance;
+	static TG_Statistic Stats => TG_Statistic.instance;
+
+	// A start, the tutorial switched off in the settings, a tap: the run is on.
+	static RunPlayer.World StartRun()
+	{
+		Game.Start();
+		UnityEngine.Random.InitState(1);
+		RunPlayer.TutorialOff();
+		RunPlayer.Tap();
+		Host.Frames(3);
+		return new RunPlayer.World();
+	}
+
+	// Plays on, closing what pauses the run, until the condition holds (or the time is up).
+	static void PlayUntil(RunPlayer.World world, System.Func<bool> done, float seconds = 120)
+	{
+		float end = Time.realtimeSinceStartup + seconds;
+		while (!done() && Time.realtimeSinceStartup < end && Players.mainCharControl != null)
+		{
+			if (Time.timeScale == 0) RunPlayer.Resume();
+			RunPlayer.Play(1f, world, () => done() || Time.timeScale == 0);
+		}
+	}
+
+	[Fact]
+	public void Job02_Run_BuildsAheadAndRecyclesBehind()
+	{
+		var world = StartRun();
+		Assert.True(Vars.gameStarted);
+		PlayUntil(world, () => Stats.distanceCurrent > 80, 12f);
+		Assert.True(Stats.distanceCurrent > 80);
+		Assert.True(world.built >= 2 && world.recycled >= 1);
+		Assert.True(RunPlayer.Pooled("Building_city") + world.recycled > 0);
+		List<GameObject> grounds = TG_Updater.instance.grounds;
+		float lastRight = grounds.Last().transform.position.x + grounds.Last().GetComponent<TG_BuildingOrganizer>().roof.GetComponent<MeshRenderer>().bounds.size.x / 2;
+		Assert.True(lastRight >= Players.mainPlayer.transform.position.x + Vars.groundCreateMinDistanceFromPlayer);
+		Assert.True(Camera.main.transform.position.x > Players.mainPlayer.transform.position.x);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void Job03_Jump_SingleThenDoubleThenRefused()
+	{
+		var world = StartRun();
+		RunPlayer.Play(2f, world);
+		TG_CharacterController leader = Players.mainCharControl;
+		while (!leader.grounded || Time.timeScale == 0) { RunPlayer.Resume(); Host.Frame(); }
+		int jumps = Stats.jumpTimesCurrent;
+		RunPlayer.Tap();
+		Host.Frames(2);
+		Assert.Equal(jumps + 1, Stats.jumpTimesCurrent);
+		Assert.True(leader.rigidBody.velocity.y > 5);
+		for (int i = 0; i < 300 && leader.rigidBody.velocity.y > 2; i++) Host.Frame();
+		RunPlayer.Tap();
+		Host.Frames(2);
+		Assert.Equal(jumps + 2, Stats.jumpTimesCurrent);
+		Assert.True(leader.animator.GetBool("doubleJump"));
+		RunPlayer.Tap();
+		Host.Frames(2);
+		Assert.Equal(jumps + 2, Stats.jumpTimesCurrent);
+	}
+
+	[Fact]
+	public void Job04_Enemies_SmashedOnTouchAreCounted()
+	{
+		var world = StartRun();
+		PlayUntil(world, () => Stats.enemyKilledCurrent >= 2);
+		Assert.True(Stats.enemyKilledCurrent >= 2);
+		Assert.Equal(Stats.enemyKilledCurrent, Stats.enemyKilledTotal);
+		Assert.True(RunPlayer.Pooled("Pow") + Host.Live<ParticleSystem>().Count(p => p.name == "Pow" && p.gameObject.activeInHierarchy) > 0);
+	}
+
+	[Fact]
+	public void Job05_Coins_CountIntoRunWalletAndLifetime()
+	{
+		var world = StartRun();
+		PlayUntil(world, () => Stats.coinCurrent >= 3);
+		Assert.True(Stats.coinCurrent >= 3);
+		Assert.Equal(Stats.coinCurrent, Stats.coinWallet);
+		Assert.Equal(Stats.coinCurrent, Stats.coinTotal);
+		Assert.True(RunPlayer.Pooled("Coin") > 0);
+	}
+
+	[Fact]
+	public void Job06_NewHero_JoinsAfterFiveKillsAndFollows()
+	{
+		var world = StartRun();
+		PlayUntil(world, () => Vars.newHeroJoinsUI.gameObject.activeSelf, 200);
+		Assert.True(Vars.newHeroJoinsUI.gameObject.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Stats.enemyKilledCurrent >= 5);
+		Assert.Equal(10, Stats.enemyNeededToBeKilledToGetNewHero);
+		RunPlayer.Click(Vars.newHeroJoinsUI, "Join");
+		Host.Seconds(0.6f);
+		Assert.Equal(2, Players.allPlayers.Count);
+		TG_CharacterController follower = Players.allPlayers[1].GetComponent<TG_CharacterController>();
+		Assert.Same(Players.mainPlayer, follower.whoToFollow);
+		// The newcomer lands ahead, waits, then trails the leader.
+		RunPlayer.Play(10f, world, () => Time.timeScale == 0 || RunPlayer.FollowerGap() > 0.5f);
+		Assert.InRange(RunPlayer.FollowerGap(), 0.5f, 5f);
+	}
+
+	[Fact]
+	public void Job07_PowerUp_PickedFuelDrainsAndEnds()
+	{
+		var world = StartRun();
+		Players.isTestingPowerup = true;
+		Players.powerupCodeTest = 1;
+		PlayUntil(world, () => Stats.getPowerUpCurrent > 0 && Time.timeScale == 0, 200);
+		Assert.Equal(1, Stats.getPowerUpCurrent);
+		Assert.Equal(1, Stats.getPowerUpTotal);
+		Assert.True(Vars.dronePowerUpUI.gameObject.activeSelf);
+		RunPlayer.Click(Vars.dronePowerUpUI, "OK");
+		Host.Frame();
+		Assert.True(Players.powerUpOn && Players.mainCharControl.droneOn);
+		Assert.Equal(1f, Vars.inGameMenuBar.sliderFuel.value, 2);
+		RunPlayer.Play(Players.powerUpTime * 0.5f, world, () => Time.timeScale == 0);
+		Assert.InRange(Vars.inGameMenuBar.sliderFuel.value, 0.3f, 0.7f);
+		PlayUntil(world, () => !Players.powerUpOn);
+		Assert.False(Players.powerUpOn);
+		Assert.False(Players.mainCharControl.droneOn);
+	}
+
+	[Fact]
+	public void Job08_Letters_WordCompletedMakesThePartyFly()
+	{
+		var world = StartRun();
+		string word = Vars.textCurrent;
+		PlayUntil(world, () => Players.mainCharControl.flyOn, 200);
+		Assert.True(Players.mainCharControl.flyOn);
+		Assert.Equal(word.Length, Vars.textIndex);
+		Assert.Equal(word.Length * 100f, Players.mainCharControl.flyDistance);
+		PlayUntil(world, () => !Players.mainCharControl.flyOn, 60);
+		Assert.False(Players.mainCharControl.flyOn);
+		Assert.True(Vars.textIndex < word.Length);
+	}
+
+	[Fact]
+	public void Job34_Effects_PooledCloudsLayersShadowAndTrail()
+	{
+		var world = StartRun();
+		RunPlayer.Play(8f, world);
+		Assert.Equal(4, Vars.CloudParent.transform.childCount);
+		Assert.True(Vars.Background0Parent.transform.childCount >= 4 && Vars.ForegroundParent.transform.childCount >= 4);
+		TG_CharacterController leader = Players.mainCharControl;
+		Assert.True(leader.particleTrailIndividual.activeInHierarchy);
+		while (!leader.grounded || Time.timeScale == 0) { RunPlayer.Resume(); Host.Frame(); }
+		Host.Frames(2);
+		Assert.True(leader.blobProjector.transform.position.y < leader.transform.position.y);
+		Assert.Equal(leader.transform.position.x, leader.blobProjector.transform.position.x, 2);
+	}
+
+	// Rules: each roof after the first holds 1 or 2 enemies (min 1, max 3 exclusive), no barrel pushers
+	// before 50 m; gaps and steps stay within the settings.
+	[Fact]
+	public void Rules_Spawn_CountsAndRanges()
+	{
+		Game.Start();
+		List<GameObject> grounds = TG_Updater.instance.grounds;
+		Assert.True(grounds.Count >= 1);
+		RunPlayer.TutorialOff();
+		RunPlayer.Tap();
+		var world = new RunPlayer.World();
+		RunPlayer.Play(3f, world);
+		float initY = Vars.groundInitY;
+		for (int i = 1; i < grounds.Count; i++)
+		{
+			TG_Building b = grounds[i].GetComponent<TG_Building>();
+			Assert.InRange(b.enemies.Count, 1, 2);
+			Assert.InRange(grounds[i].transform.position.y, initY - 0.01f, initY + Vars.groundHeightDiffMax + 0.01f);
+			float gap = grounds[i].transform.position.x - grounds[i].GetComponent<TG_BuildingOrganizer>().roof.GetComponent<MeshRenderer>().bounds.size.x / 2
+				- grounds[i - 1].transform.position.x - grounds[i - 1].GetComponent<TG_BuildingOrganizer>().roof.GetComponent<MeshRenderer>().bounds.size.x / 2;
+			Assert.InRange(gap, Vars.groundGapRangeMin - 0.01f, Vars.groundGapRangeMax + 0.01f);
+		}
+		Assert.DoesNotContain(Host.Live<TG_EnemyPushBarrel>(), e => e.gameObject.activeInHierarchy);
+	}
+
+	// Rules: every 100 m the difficulty rises one step: gaps +0.2 up to the cap of 10, heights up to 5.
+	[Fact]
+	public void Rules_Difficulty_StepsWithDistanceUpToCaps()
+	{
+		var world = StartRun();
+		PlayUntil(world, () => Vars.difficulty >= 3, 200);
+		Assert.Equal(3, Vars.difficulty);
+		Assert.Equal(8.4f, Vars.groundGapRangeMax, 2);
+		Assert.Equal(3.4f, Vars.groundGapRangeMin, 2);
+		Assert.Equal(4.4f, Vars.groundHeightDiffMax, 2);
+		PlayUntil(world, () => Vars.difficulty >= 12, 300);
+		Assert.Equal(10f, Vars.groundGapRangeMax);
+		Assert.Equal(5f, Vars.groundHeightDiffMax);
+		Assert.True(Vars.groundGapRangeMax - Vars.groundGapRangeMin >= 5f - 0.01f);
+	}
+
+	// Rules: the new hero comes at 5 kills, the next 10 kills later; a full party keeps counting.
+	[Fact]
+	public void Rules_NewHero_KillThresholds()
+	{
+		var world = StartRun();
+		Assert.Equal(5, Stats.enemyNeededToBeKilledToGetNewHero);
+		Players.maxHeroes = 1;
+		PlayUntil(world, () => Stats.enemyKilledCountToGetNewHero >= 6, 200);
+		Assert.False(Vars.newHeroJoinsUI.gameObject.activeSelf);
+		Players.maxHeroes = 5;
+		int kills = Stats.enemyKilledCurrent;
+		PlayUntil(world, () => Vars.newHeroJoinsUI.gameObject.activeSelf, 200);
+		Assert.Equal(kills + 1, Stats.enemyKilledCurrent);
+		Assert.Equal(0, Stats.enemyKilledCountToGetNewHero);
+		Assert.Equal(10, Stats.enemyNeededToBeKilledToGetNewHero);
+	}
+
+	// Rules: falling into a gap offers the revive only with Life Insurance built and gems or an ad;
+	// otherwise the run ends on the lucky spin.
+	[Fact]
+	public void Rules_Revive_OnlyWithLifeInsuranceAndMeans()
+	{
+		var world = StartRun();
+		FallIntoGap(world);
+		Assert.False(Vars.inGameMenuBar.reviveUI.activeSelf);
+		Assert.False(Vars.canAddDistance);
+
+		Game.Start();
+		TG_HqManager.instance.buildingManager.hqBuildingsData.First(b => b.name == "Life Insurance").isBuilt = true;
+		Assert.True(TG_GameManager.instance.canRevive);
+		RunPlayer.TutorialOff();
+		RunPlayer.Tap();
+		world = new RunPlayer.World();
+		FallIntoGap(world);
+		Assert.True(Vars.inGameMenuBar.reviveUI.activeSelf);
+		Assert.False(TG_GameManager.instance.canRevive);
+		RunPlayer.Click(Vars.inGameMenuBar.reviveUI.transform, "reviveAds");
+		Host.Frames(3);
+		Assert.Single(Players.allPlayers);
+	}
+
+	static void FallIntoGap(RunPlayer.World world)
+	{
+		for (int i = 0; i < 10 && Players.allPlayers.Count > 0; i++)
+		{
+			RunPlayer.Resume();
+			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || Players.allPlayers.Count == 0, jump: false);
+		}
+		Assert.Empty(Players.allPlayers);
+		Host.Seconds(6f);
+	}
+}
