@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// On TG_StaticVars.GroundParent, with TG_EnemyCreator and TG_ObstacleCreator. Keeps a row of
 /// buildings with gaps from the screen's left edge to groundCreateMinDistanceFromPlayer ahead of
-/// the player, fills each roof after the first, and sends the buildings that left the screen back
+/// the player, fills each roof after the first (the tutorial's enemy on the first), and sends the buildings that left the screen back
 /// to the pool. TG_Updater.grounds holds the live buildings, left to right. A building's object
 /// sits at the middle of its roof top, and its pieces are its children.
 /// </summary>
@@ -127,9 +127,14 @@ public class TG_CreateGrounds : MonoBehaviour
         PlacePiece(pieces.sideRight, building, 270, 2, wallTop - bottom, x + width * 0.5f, wallTop, 0);
 
         grounds.Add(building);
-        // The first building, where the run starts, stays empty.
+        // The first building, where the run starts, stays empty, but for the tutorial's first lesson
+        // (where a tap does not jump yet): its enemy.
         if (last == null)
         {
+            if (vars.tutorialOn)
+            {
+                enemyCreator.CreateEnemies(roof, building);
+            }
             return;
         }
 

@@ -14,7 +14,7 @@ public class RunTests
 	static RunPlayer.World StartRun()
 	{
 		Game.Start();
-		UnityEngine.Random.InitState(1);
+		UnityEngine.Random.InitState(2);
 		RunPlayer.TutorialOff();
 		RunPlayer.Tap();
 		Host.Frames(3);
@@ -143,6 +143,29 @@ public class RunTests
 		PlayUntil(world, () => !Players.mainCharControl.flyOn, 60);
 		Assert.False(Players.mainCharControl.flyOn);
 		Assert.True(Vars.textIndex < word.Length);
+	}
+
+	[Fact]
+	public void Job10_Tutorial_TheEnemyLessonPausesAndATapGoesOn()
+	{
+		Game.Start();
+		Assert.True(Vars.tutorialOn);
+		Assert.NotNull(Vars.enemyTutorial);
+		RunPlayer.Tap();
+		float end = Time.realtimeSinceStartup + 30;
+		while (!Vars.tutorialPaused && Time.realtimeSinceStartup < end)
+		{
+			if (Time.timeScale == 0) RunPlayer.Resume();
+			Host.Frame();
+		}
+		Assert.Equal(0, Vars.tutorialStep);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Players.mainCharControl.balloonChatGameObject.activeInHierarchy);
+		Assert.True(Vector3.Distance(Players.mainPlayer.transform.position, Vars.enemyTutorial.position) <= 5f);
+		for (int i = 0; i < 10 && Vars.tutorialStep == 0; i++) { RunPlayer.Tap(); Host.Seconds(1f); }
+		Assert.Equal(1, Vars.tutorialStep);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Debug.errors);
 	}
 
 	[Fact]
