@@ -12,6 +12,7 @@ public static class Program
 		if (Environment.GetEnvironmentVariable("TG_DATA_PATH") == null)
 			Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_session", Guid.NewGuid().ToString("N")));
 		Session.Run();
+		Session.TutorialAndBoards();
 		Session.Screens();
 		Session.Services();
 		Session.Menus();

@@ -2,6 +2,7 @@
 // run's screens. Each line prints what the game's own code computed.
 using System;
 using System.Collections.Generic;
+using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -111,6 +112,52 @@ public static partial class Session
 		Console.WriteLine($"Job 12 Death: party fell into a gap: heroes left {players.allPlayers.Count}, distance counting {vars.canAddDistance}");
 		Host.Seconds(7f);
 		Console.WriteLine($"Job 12 Death: no Life Insurance built, so no revive offer ({vars.inGameMenuBar.reviveUI.activeSelf}); the end of the run is Session.Screens' part");
+	}
+
+	// Starts fresh with the tutorial on (its first lesson), then a run signed in to Facebook, past a
+	// friend's board.
+	public static void TutorialAndBoards()
+	{
+		// A new phone: the tutorial is on until a player switches it off.
+		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", System.IO.Path.Combine(phone, "new phone"));
+		Scenes.Start();
+		TG_StaticVars vars = TG_StaticVars.instance;
+		RunPlayer.Tap();
+		float end = Time.realtimeSinceStartup + 30;
+		while (!vars.tutorialPaused && Time.realtimeSinceStartup < end)
+		{
+			if (Time.timeScale == 0) RunPlayer.Resume();
+			Host.Frame();
+		}
+		Console.WriteLine($"Job 10 Tutorial: step {vars.tutorialStep}: near the lesson's enemy the game pauses (timeScale {Time.timeScale}) and the hero says \"{TG_PlayerManager.instance.mainCharControl.balloonChatText.text}\"");
+		for (int i = 0; i < 10 && vars.tutorialStep == 0; i++) { RunPlayer.Tap(); Host.Seconds(1f); }
+		Console.WriteLine($"Job 10 Tutorial: taps go on: step {vars.tutorialStep}, timeScale {Time.timeScale}");
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
+
+		Scenes.Start();
+		vars = TG_StaticVars.instance;
+		RunPlayer.TutorialOff();
+		RunPlayer.Tap();
+		FB.LocalUser = new FBUser("1000", "Me");
+		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann") };
+		GameServer.BestDistances["2001"] = "120";
+		GameObject panel = vars.facebookPanel;
+		for (int i = 0; i < panel.transform.childCount; i++)
+			if (panel.transform.GetChild(i).name == "LoginButton") panel.transform.GetChild(i).GetComponent<Button>().onClick.Invoke();
+		for (int i = 0; i < 300 && !TG_FacebookController.instance.doneLoadingData; i++) Host.Frame();
+		TG_Papan ann = vars.papans.Find(p => p.playerName.text == "Ann");
+		Console.WriteLine($"Job 09 Boards: signed in to Facebook, {ann.playerName.text}'s board at {ann.distance.text}");
+		var world = new RunPlayer.World();
+		end = Time.realtimeSinceStartup + 60;
+		while (!ann.passed && Time.realtimeSinceStartup < end && TG_PlayerManager.instance.mainCharControl != null)
+		{
+			RunPlayer.Resume();
+			RunPlayer.Play(1f, world, () => ann.passed || Time.timeScale == 0);
+		}
+		Console.WriteLine($"Job 09 Boards: board placed {ann.placedPos}; at {TG_Statistic.instance.distanceCurrent:0} m the game says \"{vars.textPassed.text}\"");
+		FB.Friends = new List<FBUser>();
+		GameServer.Clear();
 	}
 }
 

@@ -1,7 +1,9 @@
 // The run (jobs 2 to 10 and 34) played through the game's own code: taps, buttons and frames from a start.
 using System.Collections.Generic;
 using System.Linq;
+using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RunTests
@@ -143,6 +145,34 @@ public class RunTests
 		PlayUntil(world, () => !Players.mainCharControl.flyOn, 60);
 		Assert.False(Players.mainCharControl.flyOn);
 		Assert.True(Vars.textIndex < word.Length);
+	}
+
+	[Fact]
+	public void Job09_FriendsBoards_StandAlongTheRunAndPassingOneSaysSo()
+	{
+		var world = StartRun();
+		FB.LocalUser = new FBUser("1000", "Me");
+		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann") };
+		GameServer.BestDistances["2001"] = "120";
+		try
+		{
+			// Signed in through the Facebook panel's button: the friends' best distances come from the game's server.
+			GameObject panel = Vars.facebookPanel;
+			for (int i = 0; i < panel.transform.childCount; i++)
+				if (panel.transform.GetChild(i).name == "LoginButton") panel.transform.GetChild(i).GetComponent<Button>().onClick.Invoke();
+			for (int i = 0; i < 300 && !TG_FacebookController.instance.doneLoadingData; i++) Host.Frame();
+			TG_Papan ann = Vars.papans.Find(p => p.playerName.text == "Ann");
+			Assert.Equal(120f, ann.realDistance);
+			PlayUntil(world, () => ann.passed, 60);
+			Assert.True(ann.placedPos);
+			Assert.True(Vars.textPassed.gameObject.activeSelf);
+			Assert.Equal("Passed Ann", Vars.textPassed.text);
+		}
+		finally
+		{
+			FB.Friends = new List<FBUser>();
+			GameServer.Clear();
+		}
 	}
 
 	[Fact]
