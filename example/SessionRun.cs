@@ -139,7 +139,8 @@ public static partial class Session
 		vars = TG_StaticVars.instance;
 		RunPlayer.TutorialOff();
 		RunPlayer.Tap();
-		FB.LocalUser = new FBUser("1000", "Me");
+		FBUser player = FB.LocalUser;
+		FB.LocalUser = new FBUser("3000", "Me");
 		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann") };
 		GameServer.BestDistances["2001"] = "120";
 		GameObject panel = vars.facebookPanel;
@@ -156,6 +157,7 @@ public static partial class Session
 			RunPlayer.Play(1f, world, () => ann.passed || Time.timeScale == 0);
 		}
 		Console.WriteLine($"Job 09 Boards: board placed {ann.placedPos}; at {TG_Statistic.instance.distanceCurrent:0} m the game says \"{vars.textPassed.text}\"");
+		FB.LocalUser = player;
 		FB.Friends = new List<FBUser>();
 		GameServer.Clear();
 	}

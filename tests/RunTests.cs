@@ -151,7 +151,8 @@ public class RunTests
 	public void Job09_FriendsBoards_StandAlongTheRunAndPassingOneSaysSo()
 	{
 		var world = StartRun();
-		FB.LocalUser = new FBUser("1000", "Me");
+		FBUser player = FB.LocalUser;
+		FB.LocalUser = new FBUser("3000", "Me");
 		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann") };
 		GameServer.BestDistances["2001"] = "120";
 		try
@@ -170,6 +171,7 @@ public class RunTests
 		}
 		finally
 		{
+			FB.LocalUser = player;
 			FB.Friends = new List<FBUser>();
 			GameServer.Clear();
 		}

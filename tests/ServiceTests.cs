@@ -97,8 +97,10 @@ public class ServiceTests
 		Assert.True(facebook.GetLoginStatus());
 		Assert.Equal("Local Player", facebook.myData.name);
 		Assert.Equal("1000,2001,2002", facebook.allIds);
-		Assert.Equal(new[] { "Ann", "Bo", "Local Player" }, facebook.friendDatas.Select(d => d.name).ToArray());
-		Assert.Equal("350", facebook.friendDatas[0].score);
+		// Ranked by best distance; the player's own may reach the server before or after the list is read.
+		Assert.Equal(new[] { "Ann", "Bo", "Local Player" }, facebook.friendDatas.Select(d => d.name).OrderBy(n => n).ToArray());
+		Assert.Equal(facebook.friendDatas.Select(d => int.Parse(d.score)).OrderByDescending(d => d), facebook.friendDatas.Select(d => int.Parse(d.score)));
+		Assert.Equal("350", facebook.friendDatas.Find(d => d.name == "Ann").score);
 		Assert.Equal("500", GameServer.BestDistances["1000"]);
 		Assert.Equal(2, TG_StaticVars.instance.papans.Count);
 
