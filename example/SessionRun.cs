@@ -103,6 +103,9 @@ public static partial class Session
 		Console.WriteLine($"Job 05 Coins: run {stats.coinCurrent}, wallet {stats.coinWallet}, lifetime {stats.coinTotal}; coins pooled {RunPlayer.Pooled("Coin")}");
 		Console.WriteLine($"Job 02 Run: distance {stats.distanceCurrent:0} m, difficulty {vars.difficulty}: gaps {vars.groundGapRangeMin:0.0}-{vars.groundGapRangeMax:0.0}, steps {vars.groundHeightDiffMin:0.0}-{vars.groundHeightDiffMax:0.0}; world shifted back (leader x {players.mainPlayer.transform.position.x:0})");
 
+		TG_CharacterController leader = players.mainCharControl;
+		Console.WriteLine($"Job 34 Effects: trail on {leader.particleTrailIndividual.activeInHierarchy}, shadow at y {leader.blobProjector.transform.position.y:0.0} under the leader at y {leader.transform.position.y:0.0}, clouds {vars.CloudParent.transform.childCount} recycled in turn, pooled kinds {TG_ObjectPooler.instance.pooler.Count}");
+
 		// The player stops tapping: the party falls into the next gap.
 		for (int i = 0; i < 10 && players.allPlayers.Count > 0; i++)
 		{
