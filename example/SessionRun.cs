@@ -146,9 +146,7 @@ public static partial class Session
 		FB.LocalUser = new FBUser("3000", "Me");
 		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann") };
 		GameServer.BestDistances["2001"] = "120";
-		GameObject panel = vars.facebookPanel;
-		for (int i = 0; i < panel.transform.childCount; i++)
-			if (panel.transform.GetChild(i).name == "LoginButton") panel.transform.GetChild(i).GetComponent<Button>().onClick.Invoke();
+		ServicePanelButton(vars.facebookPanel, "LoginButton").onClick.Invoke();
 		for (int i = 0; i < 300 && !TG_FacebookController.instance.doneLoadingData; i++) Host.Frame();
 		TG_Papan ann = vars.papans.Find(p => p.playerName.text == "Ann");
 		Console.WriteLine($"Job 09 Boards: signed in to Facebook, {ann.playerName.text}'s board at {ann.distance.text}");

@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,14 +24,14 @@ public static partial class Session
 		Console.WriteLine("Job 22 Game service: signed in at start " + mobile.connected + " as " + mobile.playerName + " (" + mobile.playerID + ")");
 		mobile.Disconnect(); // as the settings' log-out button does
 		TG_PlayGamesUI playGames = TG_StaticVars.instance.playGamesUI;
-		ServiceClick(ServiceField<Button>(playGames, "playServiceButton"));
+		ServiceClick(ScreenPlay.Field<Button>(playGames, "playServiceButton"));
 		bool checking = TG_StaticVars.instance.checkInternetScreen.activeSelf;
 		Host.Seconds(1f);
 		Console.WriteLine("Job 22 Game service: the service button signs in (connection check shown " + checking + "): signed in " + mobile.connected + " as " + mobile.playerName + ", panel open " + playGames.playgamesPanel.activeSelf);
-		ServiceClick(ServiceField<Button>(playGames, "playServiceButton"));
-		Console.WriteLine("Job 22 Game service: panel open " + playGames.playgamesPanel.activeSelf + ", name shown \"" + ServiceField<Text>(playGames, "playerName").text + "\"");
-		ServiceClick(ServiceField<Button>(playGames, "achievementButton"));
-		ServiceClick(ServiceField<Button>(playGames, "closeButton"));
+		ServiceClick(ScreenPlay.Field<Button>(playGames, "playServiceButton"));
+		Console.WriteLine("Job 22 Game service: panel open " + playGames.playgamesPanel.activeSelf + ", name shown \"" + ScreenPlay.Field<Text>(playGames, "playerName").text + "\"");
+		ServiceClick(ScreenPlay.Field<Button>(playGames, "achievementButton"));
+		ServiceClick(ScreenPlay.Field<Button>(playGames, "closeButton"));
 		TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[0];
 		challenge.SubmitAchievementComplete(); // as the challenges screen does for a completed challenge
 		Console.WriteLine("Job 22 Game service: UIs shown [" + string.Join(", ", UM_GameServiceManager.ShownUIs) + "], achievements unlocked " + UM_GameServiceManager.UnlockedAchievements.Count);
@@ -49,10 +48,10 @@ public static partial class Session
 		Host.Frames(3);
 		TG_LeaderboardScreen leaderboard = TG_StaticVars.instance.leaderboardScreen;
 		Console.WriteLine("Job 21 Leaderboard: global " + ServiceRows(leaderboard));
-		ServiceClick(ServiceField<Button>(leaderboard, "friendButton"));
+		ServiceClick(ScreenPlay.Field<Button>(leaderboard, "friendButton"));
 		Host.Frames(3);
 		Console.WriteLine("Job 21 Leaderboard: friends " + ServiceRows(leaderboard));
-		ServiceClick(ServiceField<Button>(leaderboard, "backButton"));
+		ServiceClick(ScreenPlay.Field<Button>(leaderboard, "backButton"));
 		Host.Frames(2);
 
 		// Facebook: the panel's buttons.
@@ -122,7 +121,7 @@ public static partial class Session
 		Scenes.Start();
 		Host.Seconds(1f);
 		// The first start signs in by itself; otherwise the game service button does.
-		if (!TG_MobileManager.instance.connected) ServiceClick(ServiceField<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
+		if (!TG_MobileManager.instance.connected) ServiceClick(ScreenPlay.Field<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
 		ServiceWait(() => TG_Statistic.instance.coinWallet == wallet);
 		Console.WriteLine("Job 26 Save/load: new phone, signed in " + TG_MobileManager.instance.connected + ", wallet loaded online " + TG_Statistic.instance.coinWallet);
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
@@ -145,7 +144,7 @@ public static partial class Session
 	}
 
 	// Frames until the condition holds (a request to the game's server answers in the background), at most 500 frames.
-	static void ServiceWait(Func<bool> condition)
+	public static void ServiceWait(Func<bool> condition)
 	{
 		for (int i = 0; i < 500 && !condition(); i++)
 		{
@@ -154,15 +153,10 @@ public static partial class Session
 		}
 	}
 
-	static Button ServicePanelButton(GameObject panel, string name)
+	public static Button ServicePanelButton(GameObject panel, string name)
 	{
 		for (int i = 0; i < panel.transform.childCount; i++)
 			if (panel.transform.GetChild(i).name == name) return panel.transform.GetChild(i).GetComponent<Button>();
 		return null;
-	}
-
-	static T ServiceField<T>(object target, string name)
-	{
-		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 }

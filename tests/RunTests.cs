@@ -158,9 +158,7 @@ public class RunTests
 		try
 		{
 			// Signed in through the Facebook panel's button: the friends' best distances come from the game's server.
-			GameObject panel = Vars.facebookPanel;
-			for (int i = 0; i < panel.transform.childCount; i++)
-				if (panel.transform.GetChild(i).name == "LoginButton") panel.transform.GetChild(i).GetComponent<Button>().onClick.Invoke();
+			Session.ServicePanelButton(Vars.facebookPanel, "LoginButton").onClick.Invoke();
 			for (int i = 0; i < 300 && !TG_FacebookController.instance.doneLoadingData; i++) Host.Frame();
 			TG_Papan ann = Vars.papans.Find(p => p.playerName.text == "Ann");
 			Assert.Equal(120f, ann.realDistance);

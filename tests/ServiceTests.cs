@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,12 +33,12 @@ public class ServiceTests
 		Assert.Equal(Color.red, screen.leaderboardContents[1].nameText.color);
 		Assert.Equal(Color.white, screen.leaderboardContents[0].nameText.color);
 
-		Click(Field<Button>(screen, "friendButton"));
+		Click(ScreenPlay.Field<Button>(screen, "friendButton"));
 		Host.Frames(3);
 		Assert.Equal(new[] { "1 Player 420", "2 Friend One 150" }, Rows(screen));
 		Assert.Equal(Color.red, screen.leaderboardContents[0].nameText.color);
 
-		Click(Field<Button>(screen, "backButton"));
+		Click(ScreenPlay.Field<Button>(screen, "backButton"));
 		Host.Frames(2);
 		Assert.False(screen.gameObject.activeSelf);
 		UM_GameServiceManager.Friends.Clear();
@@ -54,7 +53,7 @@ public class ServiceTests
 		mobile.Disconnect();
 		TG_PlayGamesUI ui = TG_StaticVars.instance.playGamesUI;
 
-		Click(Field<Button>(ui, "playServiceButton"));
+		Click(ScreenPlay.Field<Button>(ui, "playServiceButton"));
 		Assert.True(TG_StaticVars.instance.checkInternetScreen.activeSelf);
 		Host.Seconds(1f);
 		Assert.True(mobile.connected);
@@ -62,13 +61,13 @@ public class ServiceTests
 		Assert.False(TG_StaticVars.instance.checkInternetScreen.activeSelf);
 		Assert.False(ui.playgamesPanel.activeSelf);
 
-		Click(Field<Button>(ui, "playServiceButton"));
+		Click(ScreenPlay.Field<Button>(ui, "playServiceButton"));
 		Assert.True(ui.playgamesPanel.activeSelf);
-		Assert.Equal("Player", Field<Text>(ui, "playerName").text);
+		Assert.Equal("Player", ScreenPlay.Field<Text>(ui, "playerName").text);
 		Assert.Equal(0f, Time.timeScale);
-		Click(Field<Button>(ui, "achievementButton"));
+		Click(ScreenPlay.Field<Button>(ui, "achievementButton"));
 		Assert.Contains("achievements", UM_GameServiceManager.ShownUIs);
-		Click(Field<Button>(ui, "closeButton"));
+		Click(ScreenPlay.Field<Button>(ui, "closeButton"));
 		Assert.False(ui.playgamesPanel.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 
@@ -92,8 +91,8 @@ public class ServiceTests
 		GameObject panel = TG_StaticVars.instance.facebookPanel;
 		TG_FacebookController facebook = TG_FacebookController.instance;
 
-		Click(PanelButton(panel, "LoginButton"));
-		Wait(() => facebook.doneLoadingData && GameServer.BestDistances.ContainsKey("1000"));
+		Click(Session.ServicePanelButton(panel, "LoginButton"));
+		Session.ServiceWait(() => facebook.doneLoadingData && GameServer.BestDistances.ContainsKey("1000"));
 		Assert.True(facebook.GetLoginStatus());
 		Assert.Equal("Local Player", facebook.myData.name);
 		Assert.Equal("1000,2001,2002", facebook.allIds);
@@ -104,8 +103,8 @@ public class ServiceTests
 		Assert.Equal("500", GameServer.BestDistances["1000"]);
 		Assert.Equal(2, TG_StaticVars.instance.papans.Count);
 
-		Click(PanelButton(panel, "ShareButton"));
-		Click(PanelButton(panel, "InviteButton"));
+		Click(Session.ServicePanelButton(panel, "ShareButton"));
+		Click(Session.ServicePanelButton(panel, "InviteButton"));
 		Host.Seconds(0.5f);
 		Assert.Equal(1, FB.SharesDone);
 		Assert.True(facebook.GetBonusStatus());
@@ -161,14 +160,14 @@ public class ServiceTests
 		TG_Statistic.instance.coinWallet = 777;
 		TG_CostumeManager.instance.allCostumes[4].isLocked = false;
 		ReloadInGame();
-		Wait(() => GameServer.SavedData.ContainsKey("local-player"));
+		Session.ServiceWait(() => GameServer.SavedData.ContainsKey("local-player"));
 		Assert.True(GameServer.SavedData.ContainsKey("local-player"));
 
 		// A new phone: an empty data folder, the same game server.
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_tests", Guid.NewGuid().ToString("N")));
 		Game.Start(again: true);
 		SignIn();
-		Wait(() => TG_Statistic.instance.coinWallet == 777);
+		Session.ServiceWait(() => TG_Statistic.instance.coinWallet == 777);
 		Assert.Equal(777, TG_Statistic.instance.coinWallet);
 		Assert.False(TG_CostumeManager.instance.allCostumes[4].isLocked);
 		GameServer.Clear();
@@ -225,14 +224,14 @@ public class ServiceTests
 		{
 			GameServer.CurrentVersion = TG_MobileManager.instance.version;
 			ReloadInGame();
-			Wait(() => false, 100); // the server's "none" arrives
+			Host.Frames(100); // the server's "none" arrives
 			Assert.False(TG_StaticVars.instance.updateScreen.gameObject.activeSelf);
 
 			GameServer.CurrentVersion = "9.0.0";
 			GameServer.ForceUpdate = true;
 			ReloadInGame();
 			update = TG_StaticVars.instance.updateScreen;
-			Wait(() => update.gameObject.activeSelf);
+			Session.ServiceWait(() => update.gameObject.activeSelf);
 			Assert.True(update.gameObject.activeSelf);
 			Assert.Equal(GameServer.UpdateText, update.updateText.text);
 			Assert.False(update.noUpdate.gameObject.activeSelf);
@@ -323,14 +322,14 @@ public class ServiceTests
 		string first = UM_NotificationController.DeviceId;
 		try
 		{
-			Wait(() => GameServer.DeviceIds.ContainsKey(first));
+			Session.ServiceWait(() => GameServer.DeviceIds.ContainsKey(first));
 			Assert.Equal("android", GameServer.DeviceIds[first]);
 			Assert.Equal(first, TG_MobileManager.instance.oldDeviceID);
 
 			// The next start on a phone whose push id changed replaces the old id on the server.
 			UM_NotificationController.DeviceId = "device-2";
 			Game.Start(again: true);
-			Wait(() => GameServer.DeviceIds.ContainsKey("device-2"));
+			Session.ServiceWait(() => GameServer.DeviceIds.ContainsKey("device-2"));
 			Assert.False(GameServer.DeviceIds.ContainsKey(first));
 			Assert.Equal("device-2", TG_MobileManager.instance.oldDeviceID);
 		}
@@ -381,27 +380,5 @@ public class ServiceTests
 	{
 		Assert.True(button.interactable);
 		button.onClick.Invoke();
-	}
-
-	// Frames until the condition holds: the game's server answers in the background, in real time.
-	static void Wait(Func<bool> condition, int frames = 500)
-	{
-		for (int i = 0; i < frames && !condition(); i++)
-		{
-			System.Threading.Thread.Sleep(2);
-			Host.Frame();
-		}
-	}
-
-	static Button PanelButton(GameObject panel, string name)
-	{
-		for (int i = 0; i < panel.transform.childCount; i++)
-			if (panel.transform.GetChild(i).name == name) return panel.transform.GetChild(i).GetComponent<Button>();
-		return null;
-	}
-
-	static T Field<T>(object target, string name)
-	{
-		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 }
