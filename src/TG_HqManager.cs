@@ -75,4 +75,29 @@ public class TG_HqManager : MonoBehaviour
 			TG_Transition.instance.FadeIn();
 		}
 	}
+
+	/// <summary>
+	/// Takes a price from the wallet (coins for PriceType.COIN, gems otherwise); false, taking
+	/// nothing, when it is short.
+	/// </summary>
+	public static bool Pay(PriceType priceType, int price)
+	{
+		if (priceType == PriceType.COIN)
+		{
+			if (TG_Statistic.instance.coinWallet < price)
+			{
+				return false;
+			}
+			TG_Statistic.instance.coinWallet -= price;
+		}
+		else
+		{
+			if (TG_Statistic.instance.gem < price)
+			{
+				return false;
+			}
+			TG_Statistic.instance.gem -= price;
+		}
+		return true;
+	}
 }

@@ -62,23 +62,10 @@ public class TG_HqManagerPowerup
 			return;
 		}
 		PowerupCenterPrice next = data.upgradePrice[data.currentLevel + 1];
-		if (next.priceType == PriceType.COIN)
+		if (TG_HqManager.Pay(next.priceType, next.price))
 		{
-			if (TG_Statistic.instance.coinWallet < next.price)
-			{
-				return;
-			}
-			TG_Statistic.instance.coinWallet -= next.price;
+			data.currentLevel++;
 		}
-		else
-		{
-			if (TG_Statistic.instance.gem < next.price)
-			{
-				return;
-			}
-			TG_Statistic.instance.gem -= next.price;
-		}
-		data.currentLevel++;
 	}
 
 	/// <summary>

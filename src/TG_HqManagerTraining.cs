@@ -103,22 +103,9 @@ public class TG_HqManagerTraining
 		{
 			return false;
 		}
-		int price = data.trainingPrice[data.currentLevel];
-		if (data.trainingPriceType == PriceType.COIN)
+		if (!TG_HqManager.Pay(data.trainingPriceType, data.trainingPrice[data.currentLevel]))
 		{
-			if (TG_Statistic.instance.coinWallet < price)
-			{
-				return false;
-			}
-			TG_Statistic.instance.coinWallet -= price;
-		}
-		else
-		{
-			if (TG_Statistic.instance.gem < price)
-			{
-				return false;
-			}
-			TG_Statistic.instance.gem -= price;
+			return false;
 		}
 		data.isUpgrading = true;
 		data.currentTrainDuration = data.trainDuration[data.currentLevel];
@@ -136,12 +123,10 @@ public class TG_HqManagerTraining
 		{
 			return false;
 		}
-		int price = data.instanPrice[data.currentLevel];
-		if (TG_Statistic.instance.gem < price)
+		if (!TG_HqManager.Pay(PriceType.GEM, data.instanPrice[data.currentLevel]))
 		{
 			return false;
 		}
-		TG_Statistic.instance.gem -= price;
 		FinishTraining(data);
 		return true;
 	}
