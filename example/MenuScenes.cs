@@ -22,13 +22,24 @@ public static partial class Scenes
 	static void Products()
 	{
 		var products = UltimateMobileSettings.Instance.InAppProducts;
-		string[] ids = { "hero2", "hero3", "hero4", "hero5", "hero6", "coins_small", "coins_medium", "coins_large", "gems_small", "gems_medium", "gems_large" };
-		for (int i = 0; i < ids.Length; i++)
+		string[] heroes = { "hero2", "hero3", "hero4", "hero5", "hero6" };
+		for (int i = 0; i < heroes.Length + Packs.Length; i++)
 		{
-			if (UltimateMobileSettings.Instance.GetProductById(ids[i]) != null) continue;
-			float price = i < 5 ? 0.99f : 1.99f;
-			products.Add(new UM_InAppProduct { id = ids[i], IsConsumable = i >= 5, CurrencyCode = "USD", ActualPriceValue = price, AndroidId = ids[i], LocalizedPrice = "$" + price });
+			string id = i < heroes.Length ? heroes[i] : Packs[i - heroes.Length];
+			if (UltimateMobileSettings.Instance.GetProductById(id) != null) continue;
+			float price = i < heroes.Length ? 0.99f : 1.99f;
+			products.Add(new UM_InAppProduct { id = id, IsConsumable = i >= heroes.Length, CurrencyCode = "USD", ActualPriceValue = price, AndroidId = id, LocalizedPrice = "$" + price });
 		}
+	}
+
+	public static readonly string[] Packs = { "coins_small", "coins_medium", "coins_large", "gems_small", "gems_medium", "gems_large" };
+
+	// The Bank: a button a pack, whose click event calls the loader scene's in-app manager.
+	static GameObject BankPanel(Transform prefabs)
+	{
+		Transform bank = Panel<RectTransform>("Bank", prefabs);
+		foreach (string id in Packs) UI<Button>(id, bank).onClick.AddListener(() => TG_InAppManager.instance.PurchaseProduct(id));
+		return bank.gameObject;
 	}
 
 	static void SelectHero()
@@ -71,7 +82,7 @@ public static partial class Scenes
 		for (int i = 0; i < panels.Length; i++)
 		{
 			string name = HqBuildings[i];
-			GameObject prefab = i == 1 ? TrainingPanel(prefabs) : i == 2 ? PowerupPanel(prefabs) : i == 0 ? null : Panel<RectTransform>(name, prefabs).gameObject;
+			GameObject prefab = i == 1 ? TrainingPanel(prefabs) : i == 2 ? PowerupPanel(prefabs) : i == 4 ? BankPanel(prefabs) : i == 0 ? null : Panel<RectTransform>(name, prefabs).gameObject;
 			panels[i] = new TG_HqScreenCanvas.UiPanel { name = name, prefab = prefab, buildingInfo = name, localizeID = name,
 				titleText = UI<Text>("Title " + name, canvas.transform), navButton = UI<Button>("Nav " + name, canvas.transform) };
 		}

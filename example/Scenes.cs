@@ -12,7 +12,7 @@ public static partial class Scenes
 	// A start of the game: the loader scene's managers and fade, kept through every load; the fade loads "InGame".
 	public static void Start()
 	{
-		Host.Reset();
+		Host.Reset("Loader");
 		// The same phone each time: the example and the tests replay the same draws.
 		Random.InitState(1);
 		TG_SaveLoad.isDataLoaded = false;
@@ -164,6 +164,7 @@ public static partial class Scenes
 			challenge.title = "Challenge " + i;
 			challenge.type = types[i % types.Length];
 			challenge.bonusCoin = 50;
+			challenge.androidAchievementID = "achievement" + i;
 			switch (challenge.type) { case "distance": challenge.distanceOneTime = 50 * (i + 1); break; case "coin": challenge.collectCoinTotal = 20; break;
 				case "killEnemy": challenge.killEnemyTotal = 10; break; case "jump": challenge.jumpOneTime = 3; break; default: challenge.getPowerUpTotal = 2; break; }
 			Placeholder.Fill(challenge);

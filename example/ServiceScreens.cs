@@ -41,6 +41,8 @@ public static partial class Scenes
 		FacebookButton(vars.facebookPanel, "InviteButton", () => TG_FacebookController.instance.FBInvite());
 		FacebookButton(vars.facebookPanel, "LogoutButton", () => TG_FacebookController.instance.FBLogout());
 		vars.facebookPanel.SetActive(false);
+		// The menu's Facebook button shows the panel, as its click event holds it.
+		vars.mainMenuBar.fbButtonObject.GetComponent<Button>().onClick.AddListener(() => vars.facebookPanel.SetActive(true));
 
 		// The boards with the friends' pictures along the run.
 		if (vars.prefabPapanFoto == null)

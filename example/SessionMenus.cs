@@ -26,17 +26,10 @@ public static partial class Session
 		return true;
 	}
 
-	// From the in-game main menu: the hero or headquarters button, then the fade and the load. While the
-	// menu bar's part is not joined, the fade is asked for as its button would.
-	public static void FromMainMenu(GameObject button, string scene)
+	// From the in-game main menu: the hero or headquarters button, then the fade and the load.
+	public static void FromMainMenu(GameObject button)
 	{
-		Button b = button.GetComponent<Button>();
-		if (b == null || !Press(b) || TG_Transition.instance.sceneName != scene)
-		{
-			Console.WriteLine("(main menu's " + button.name + " not joined: fading to " + scene + " through TG_Transition)");
-			TG_Transition.instance.sceneName = scene;
-			TG_Transition.instance.FadeIn();
-		}
+		Press(button.GetComponent<Button>());
 		Host.Seconds(1.5f);
 	}
 
@@ -54,7 +47,7 @@ public static partial class Session
 
 	static void HeroSelection()
 	{
-		FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton, "SelectHeroScene");
+		FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton);
 		TG_ContentScroll scroll = TG_HeroSelectionScreen.instance.contentScroll;
 		Console.WriteLine("Job 18 Hero selection: " + Scene() + " opens on " + scroll.heroNameText.text + ", unlocked " + scroll.pageNumberText.text + ", play shown " + scroll.playButton.gameObject.activeSelf);
 		Swipe(scroll, 3);
@@ -73,65 +66,77 @@ public static partial class Session
 
 	static void Purchases()
 	{
-		FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton, "SelectHeroScene");
+		FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton);
 		TG_ContentScroll scroll = TG_HeroSelectionScreen.instance.contentScroll;
 		Swipe(scroll, 3);
-		int errors = Debug.errors.Count;
-		Press(scroll.unlockButton);
+		bool pressed = Press(scroll.unlockButton);
 		Host.Frames(2);
-		Console.WriteLine("Job 24 In-app purchases: buy " + scroll.heroNameText.text + " for " + scroll.unlockPriceText.text + " -> refused, still locked " + TG_CostumeManager.instance.FindCostumeWithID("hero2").isLocked + ", unlock shown " + scroll.unlockButton.gameObject.activeSelf);
+		Console.WriteLine("Job 24 In-app purchases: buy " + scroll.heroNameText.text + " for " + scroll.unlockPriceText.text + " pressed " + pressed + ": still locked " + TG_CostumeManager.instance.FindCostumeWithID("hero2").isLocked + ", unlock shown " + scroll.unlockButton.gameObject.activeSelf);
 		Swipe(scroll, 0);
-		Press(scroll.unlockButton);
+		pressed = Press(scroll.unlockButton);
 		Host.Frames(2);
-		Console.WriteLine("Job 24 In-app purchases: unlock all for " + scroll.unlockPriceText.text + " -> refused, unlocked " + scroll.pageNumberText.text);
-		int coins = TG_Statistic.instance.coinWallet, gems = TG_Statistic.instance.gem;
-		TG_InAppManager.instance.PurchaseProduct("coins_small");
-		TG_InAppManager.instance.PurchaseProduct("gems_small");
-		Console.WriteLine("Job 24 In-app purchases: coin pack " + TG_InAppManager.instance.GetProductInfo("coins_small").LocalizedPrice + " and gem pack " + TG_InAppManager.instance.GetProductInfo("gems_small").LocalizedPrice + " -> refused, wallet " + coins + " -> " + TG_Statistic.instance.coinWallet + ", gems " + gems + " -> " + TG_Statistic.instance.gem);
+		Console.WriteLine("Job 24 In-app purchases: unlock all for " + scroll.unlockPriceText.text + " pressed " + pressed + ": unlocked " + scroll.pageNumberText.text);
 	}
 
 	// ---- Job 19: hostages ----
 
+	// Runs to their results until two more destinations are reached: each rescues the next hostage, with
+	// its bonus. The results' hostage button then shows the gallery.
 	static void Hostages()
 	{
-		SceneManager.LoadScene("SelectHostageScene");
-		Host.Seconds(1f);
-		TG_ContentScrollHostage gallery = Live<TG_ContentScrollHostage>();
-		Console.WriteLine("Job 19 Hostages: gallery opens on " + gallery.heroNameText.text + " (" + gallery.heroDescText.text + ") " + gallery.pageNumberText.text);
-		Press(gallery.backButton);
-		Host.Seconds(0.5f);
-		// A destination reached: the result screen shows the princess screen, which rescues the next hostage.
-		for (int i = 0; i < 2; i++)
+		int rescued = 0;
+		for (int run = 0; run < 8 && rescued < 2; run++)
 		{
-			int coins = TG_Statistic.instance.coinWallet, gems = TG_Statistic.instance.gem;
-			TG_StaticVars.instance.princessScreen.Show();
-			Console.WriteLine("Job 19 Hostages: rescued " + TG_StaticVars.instance.princessScreen.hostageName.text + ", bonus coins " + (TG_Statistic.instance.coinWallet - coins) + ", gems " + (TG_Statistic.instance.gem - gems));
+			TG_StaticVars vars = TG_StaticVars.instance;
+			TG_Statistic stat = TG_Statistic.instance;
+			float last = stat.distanceLast, destination = stat.destinationCurrent;
+			ScreenPlay.EndRun();
+			ScreenPlay.Click(ScreenPlay.Field<Button>(vars.luckySpinScreen, "skipButton"));
+			Host.Seconds(6f);
+			int gems = stat.gem;
+			ScreenPlay.Click(vars.challengesScreen.nextButton);
+			Host.Seconds(5f);
+			if (vars.princessScreen.gameObject.activeSelf)
+			{
+				rescued++;
+				Console.WriteLine("Job 19 Hostages: " + Mathf.FloorToInt(last) + " m + a run of " + Mathf.FloorToInt(stat.distanceCurrent) + " m reach the destination " + destination
+					+ ": rescued " + vars.princessScreen.hostageName.text + ", bonus coins " + vars.princessScreen.bonusText.text + ", gems " + (stat.gem - gems));
+				ScreenPlay.Click(vars.princessScreen.closeButton);
+			}
+			if (rescued < 2)
+			{
+				ScreenPlay.Click(vars.resultScreen.playButton);
+				Host.Seconds(1.5f);
+				continue;
+			}
+			ScreenPlay.Click(vars.resultScreen.hostageButton);
+			Host.Seconds(1.5f);
+			TG_ContentScrollHostage gallery = vars.hostageSelectionScreen.GetComponentInChildren<TG_ContentScrollHostage>();
+			Console.WriteLine("Job 19 Hostages: gallery opens on the last rescued " + gallery.heroNameText.text + " " + gallery.pageNumberText.text + ", rescued label " + gallery.rescuedText.gameObject.activeSelf + "; rescued " + TG_HostageManager.instance.FindUnlockedHostageToString());
+			ScreenPlay.Click(gallery.backButton);
+			ScreenPlay.Click(vars.resultScreen.playButton);
+			Host.Seconds(1.5f);
 		}
-		SceneManager.LoadScene("SelectHostageScene");
-		Host.Seconds(1f);
-		gallery = Live<TG_ContentScrollHostage>();
-		Console.WriteLine("Job 19 Hostages: gallery opens on the last rescued " + gallery.heroNameText.text + " " + gallery.pageNumberText.text + ", rescued label " + gallery.rescuedText.gameObject.activeSelf + "; rescued " + TG_HostageManager.instance.FindUnlockedHostageToString());
-		Press(gallery.backButton);
-		Host.Seconds(0.5f);
 	}
 
 	// ---- Job 20: headquarters ----
 
 	static void Headquarters()
 	{
-		FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton, "HeadquarterScene");
+		FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton);
 		TG_HqManagerTraining training = TG_HqManager.instance.trainingManger;
+		TG_Statistic stat = TG_Statistic.instance;
 		Console.WriteLine("Job 20 Headquarters: " + Scene() + ", buildings open: " + string.Join(", ", Array.FindAll(Scenes.HqBuildings, b => HqButton("Nav " + b).interactable)));
+
+		// The Training Center: hero1's button trains it for coins; the timer runs down.
 		TG_HqTrainingItem row = OpenTraining();
-		Console.WriteLine("Job 20 Headquarters: train " + row.nameText.text + " for " + row.upgradeValueText.text + " coins with " + TG_Statistic.instance.coinWallet + " -> refused, button enabled " + row.UpgradeButton.interactable + ", upgrade " + training.UpgradeHero("hero1"));
-		ClosePanel();
-		// The coins and gems of earlier runs.
-		TG_Statistic.instance.coinWallet += 10000;
-		TG_Statistic.instance.gem += 60;
-		row = OpenTraining();
-		Press(row.UpgradeButton);
+		int coins = stat.coinWallet, gems = stat.gem;
+		string price = row.upgradeValueText.text;
+		bool pressed = Press(row.UpgradeButton);
 		Host.Seconds(5f);
-		Console.WriteLine("Job 20 Headquarters: trained " + row.nameText.text + " with coins -> wallet " + TG_Statistic.instance.coinWallet + ", timer " + row.levelTimerText[0].text + " (" + Mathf.CeilToInt(training.currentTrainingTime) + " s left), second hero may train " + training.UpgradeHero("hero2"));
+		Console.WriteLine("Job 20 Headquarters: train " + row.nameText.text + " for " + price + " coins: pressed " + pressed + ", wallet " + coins + " -> " + stat.coinWallet + ", timer " + Timer(row) + " (" + Mathf.CeilToInt(training.currentTrainingTime) + " s left)");
+		Host.Seconds(10f);
+		Console.WriteLine("Job 20 Headquarters: 10 s later, timer " + Timer(row) + " (" + Mathf.CeilToInt(training.currentTrainingTime) + " s left)");
 		ClosePanel();
 		Press(HqButton("Nav Hall of Heroes"));
 		Host.Seconds(1.5f);
@@ -140,61 +145,71 @@ public static partial class Session
 		Console.WriteLine("Job 18 Hero selection: " + Scene() + " while training: play enabled " + heroes.playButton.interactable + ", '" + heroes.inTrainingText.text.Replace("\n", " ") + "'");
 		Press(heroes.backButton);
 		Host.Seconds(1.5f);
+
+		// Back in the Training Center: the same button now finishes the training for gems.
 		row = OpenTraining();
-		Console.WriteLine("Job 20 Headquarters: back in " + Scene() + ", timer " + row.levelTimerText[0].text + ", finish now for " + row.instantValueText.text + " gems");
-		Press(row.UpgradeButton);
+		gems = stat.gem;
+		price = row.instantValueText.text;
+		Console.WriteLine("Job 20 Headquarters: back in " + Scene() + ", timer " + Timer(row) + ", finish now for " + price + " gems shown " + row.instantPayPanel.activeSelf);
+		pressed = Press(row.UpgradeButton);
 		Host.Frames(2);
-		Console.WriteLine("Job 20 Headquarters: instant finish -> level " + training.GetHeroById("hero1").currentLevel + ", gems " + TG_Statistic.instance.gem + ", training " + training.IsSomeoneUpgrading());
-		Press(row.UpgradeButton);
-		Host.Seconds(training.currentTrainingTime + 1f, 0.5f);
-		Console.WriteLine("Job 20 Headquarters: level 2 trained for " + training.GetHeroById("hero1").trainingPrice[1] + " coins, its timer ran out -> level " + training.GetHeroById("hero1").currentLevel + ", health in the run " + training.GetHeroHealthById("hero1") + ", new-event badge " + TG_HqManager.instance.isNewEvent);
+		Console.WriteLine("Job 20 Headquarters: finish now pressed " + pressed + ": gems " + gems + " -> " + stat.gem + ", level " + training.GetHeroById("hero1").currentLevel + ", training " + training.IsSomeoneUpgrading());
+		coins = stat.coinWallet;
+		price = row.upgradeValueText.text;
+		pressed = Press(row.UpgradeButton);
+		float left = training.currentTrainingTime;
+		Host.Seconds(left + 1f, 0.5f);
+		Console.WriteLine("Job 20 Headquarters: the next level for " + price + " coins: pressed " + pressed + ", wallet " + coins + " -> " + stat.coinWallet + "; after " + Mathf.CeilToInt(left) + " s level "
+			+ training.GetHeroById("hero1").currentLevel + ", health in the run " + training.GetHeroHealthById("hero1") + ", new-event badge " + TG_HqManager.instance.isNewEvent);
 		ClosePanel();
+
+		// The Powerup Center: Super Motor's button, pressed until the wallet or the max level stops it.
 		Press(HqButton("Nav Powerup Center"));
 		Host.Seconds(2f);
 		TG_HqPowerup.PowerupUI motor = Live<TG_HqPowerup>().powerupItems[0];
 		for (int i = 0; i < 6; i++)
 		{
-			string price = motor.valueText.text == "MAX" ? "MAX" : motor.valueText.text + (motor.gemIcon.activeSelf ? " gems" : " coins");
-			bool pressed = Press(motor.upgradeButton);
-			Console.WriteLine("Job 20 Headquarters: " + motor.nameText.text + " upgrade for " + price + (pressed ? "" : " (disabled)") + " -> " + motor.descText.text + ", next " + motor.valueText.text + ", wallet " + TG_Statistic.instance.coinWallet + ", gems " + TG_Statistic.instance.gem);
+			price = motor.valueText.text == "MAX" ? "MAX" : motor.valueText.text + (motor.gemIcon.activeSelf ? " gems" : " coins");
+			coins = stat.coinWallet;
+			gems = stat.gem;
+			pressed = Press(motor.upgradeButton);
+			Console.WriteLine("Job 20 Headquarters: " + motor.nameText.text + " upgrade for " + price + " pressed " + pressed + " -> " + motor.descText.text + ", next " + motor.valueText.text + ", wallet " + coins + " -> " + stat.coinWallet + ", gems " + gems + " -> " + stat.gem);
+			if (coins == stat.coinWallet && gems == stat.gem) break;
 		}
 		Console.WriteLine("Job 20 Headquarters: the run's Super Motor lasts " + TG_HqManager.instance.powerupManager.GetPowerupValue("Super Motor") + " s");
 		ClosePanel();
 		Press(HqButton("Nav Item Shop"));
 		Host.Seconds(2f);
-		Console.WriteLine("Job 20 Headquarters: item shop open " + Scene() + ", equipped: " + string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name)) + " (items come from the lucky spin)");
+		Console.WriteLine("Job 20 Headquarters: item shop open " + Scene() + ", equipped: " + string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name)));
 		ClosePanel();
+
+		// The bank: its pack buttons go to billing, which answers unpaid.
 		Press(HqButton("iapButton"));
 		Host.Seconds(2f);
 		BankData pack = TG_HqManager.instance.bankManager.GetDataByID("coins_small");
-		Console.WriteLine("Job 20 Headquarters: bank open, coins_small " + TG_InAppManager.instance.GetProductInfo("coins_small").LocalizedPrice + " for " + pack.value + " " + pack.valueType);
-		Console.WriteLine("Job 20 Headquarters: Life Insurance built " + TG_HqManager.instance.buildingManager.GetBuiltStatus("Life Insurance") + ", its button enabled " + HqButton("Nav Life Insurance").interactable + " (the run offers a revive only once it is built)");
+		Console.WriteLine("Job 20 Headquarters: bank open " + Live<RectTransform>("Bank").gameObject.activeInHierarchy + ", coins_small " + TG_InAppManager.instance.GetProductInfo("coins_small").LocalizedPrice + " for " + pack.value + " " + pack.valueType);
+		coins = stat.coinWallet;
+		gems = stat.gem;
+		pressed = Press(Live<Button>("coins_small")) & Press(Live<Button>("gems_small"));
+		Host.Frames(2);
+		Console.WriteLine("Job 24 In-app purchases: the bank's coin pack and gem pack pressed " + pressed + ": wallet " + coins + " -> " + stat.coinWallet + ", gems " + gems + " -> " + stat.gem);
+		Console.WriteLine("Job 20 Headquarters: Life Insurance built " + TG_HqManager.instance.buildingManager.GetBuiltStatus("Life Insurance") + ", its button enabled " + HqButton("Nav Life Insurance").interactable);
 		ClosePanel();
 		Press(HqButton("backButton"));
 		Host.Seconds(1.5f);
-		LuckySpinItem();
 	}
 
-	// Back in "InGame": the lucky spin (InGameScreens' part) equips the item it lands on; the run uses it up.
-	static void LuckySpinItem()
+	// The timer a training row shows.
+	static string Timer(TG_HqTrainingItem row)
 	{
-		TG_LuckySpin spin = TG_StaticVars.instance.luckySpinScreen;
-		var button = (Button)typeof(TG_LuckySpin).GetField("spinButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(spin);
-		try { spin.FadeIn(); } catch (Exception) { button = null; }
-		Host.Seconds(0.5f);
-		if (button == null || !Press(button))
-		{
-			Console.WriteLine("Job 20 Headquarters: " + Scene() + ", the lucky spin's button is not there yet (InGameScreens' part): no item equipped");
-			return;
-		}
-		Host.Seconds(8f);
-		Console.WriteLine("Job 20 Headquarters: the lucky spin equipped: " + string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name)));
+		Text shown = Array.Find(row.levelTimerText, t => t.gameObject.activeSelf);
+		return shown == null ? "hidden" : shown.text;
 	}
 
 	// The one of the scene (prefabs are not).
-	public static T Live<T>() where T : Component
+	public static T Live<T>(string name = null) where T : Component
 	{
-		return System.Linq.Enumerable.First(Host.Live<T>(), c => c.gameObject.activeInHierarchy);
+		return System.Linq.Enumerable.First(Host.Live<T>(), c => c.gameObject.activeInHierarchy && (name == null || c.name == name));
 	}
 
 	static Button HqButton(string name)
@@ -206,7 +221,6 @@ public static partial class Session
 	{
 		Press(HqButton("Nav Training Center"));
 		Host.Seconds(2f);
-		foreach (string e in Debug.errors) if (e.Contains("Hq")) Console.WriteLine(e.Substring(0, Math.Min(600, e.Length)));
 		return Live<TG_HqTraining>().trainingUI[0];
 	}
 

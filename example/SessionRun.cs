@@ -113,8 +113,20 @@ public static partial class Session
 			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
 		}
 		Console.WriteLine($"Job 12 Death: party fell into a gap: heroes left {players.allPlayers.Count}, distance counting {vars.canAddDistance}");
-		Host.Seconds(7f);
-		Console.WriteLine($"Job 12 Death: no Life Insurance built, so no revive offer ({vars.inGameMenuBar.reviveUI.activeSelf}); the end of the run is Session.Screens' part");
+		Host.Seconds(2f);
+		TG_InGameMenuBar bar = vars.inGameMenuBar;
+		Console.WriteLine($"Job 12 Death: revive offered {bar.reviveUI.activeSelf} (Life Insurance built {TG_HqManager.instance.buildingManager.GetBuiltStatus("Life Insurance")}): by ad {bar.reviveAdsButton.interactable}, by {TG_GameManager.instance.revivePrice} gems {bar.reviveGemButton.interactable}");
+		RunPlayer.Click(bar.reviveUI.transform, "reviveAds");
+		Host.Frames(2);
+		Console.WriteLine($"Job 12 Death: the ad watched -> heroes {players.allPlayers.Count}, offer shown {bar.reviveUI.activeSelf}, distance counting {vars.canAddDistance}");
+		float revived = stats.distanceCurrent;
+		for (int i = 0; i < 10 && players.allPlayers.Count > 0; i++)
+		{
+			RunPlayer.Resume();
+			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
+		}
+		Host.Seconds(2f);
+		Console.WriteLine($"Job 12 Death: {stats.distanceCurrent - revived:0} m on, the party fell again: revive offered {bar.reviveUI.activeSelf}, challenges shown {vars.challengesScreen.gameObject.activeSelf}; the end of the run is Session.Screens' part");
 	}
 
 	// Starts fresh with the tutorial on (its first lesson), then a run signed in to Facebook, past a
@@ -174,10 +186,10 @@ public static class RunPlayer
 	// The menu's settings, the tutorial switch, back: before the run.
 	public static void TutorialOff()
 	{
-		TG_StaticVars.instance.mainMenuBar.settingButton.GetComponent<Button>().onClick.Invoke();
+		ScreenPlay.Click(TG_StaticVars.instance.mainMenuBar.settingButton.GetComponent<Button>());
 		Host.Frames(2);
-		TG_StaticVars.instance.settingScreen.tutorialOn.onClick.Invoke();
-		TG_StaticVars.instance.settingScreen.back.onClick.Invoke();
+		ScreenPlay.Click(TG_StaticVars.instance.settingScreen.tutorialOn);
+		ScreenPlay.Click(TG_StaticVars.instance.settingScreen.back);
 		Host.Frames(30);
 	}
 
@@ -194,7 +206,7 @@ public static class RunPlayer
 	public static void Click(Component screen, string name)
 	{
 		foreach (Button b in Host.Live<Button>())
-			if (b.name == name && b.transform.parent == screen.transform) { b.onClick.Invoke(); return; }
+			if (b.name == name && b.transform.parent == screen.transform) { ScreenPlay.Click(b); return; }
 	}
 
 	public static int Pooled(string name)
@@ -205,7 +217,7 @@ public static class RunPlayer
 	public static TG_PowerUpUI PowerUpScreen()
 	{
 		TG_StaticVars v = TG_StaticVars.instance;
-		foreach (TG_PowerUpUI ui in new[] { v.motorPowerUpUI, v.dronePowerUpUI, v.planePowerUpUI, v.horseyPowerUpUI, v.shootDronePowerUpUI, v.ufoPowerUpUI })
+		foreach (TG_PowerUpUI ui in new[] { v.motorPowerUpUI, v.dronePowerUpUI, v.planePowerUpUI, v.horseyPowerUpUI, v.shootDronePowerUpUI, v.ufoPowerUpUI, v.extraLifeUI })
 			if (ui.gameObject.activeSelf) return ui;
 		return null;
 	}

@@ -27,8 +27,11 @@ public static partial class Session
 		ScreenPlay.Click(settings.soundOn);
 		bool muted = !TG_SoundManager.instance.isSoundOn;
 		ScreenPlay.Click(settings.soundOff);
-		ScreenPlay.Click(settings.tutorialOn);
+		// The tutorial's switch: whichever of its two buttons is shown, pressed twice.
 		bool tutorial = TG_GameManager.instance.tutorialOn;
+		ScreenPlay.Click(tutorial ? settings.tutorialOn : settings.tutorialOff);
+		bool switched = TG_GameManager.instance.tutorialOn;
+		ScreenPlay.Click(switched ? settings.tutorialOn : settings.tutorialOff);
 		ScreenPlay.Click(settings.languageButton);
 		bool languages = vars.languageScreen.gameObject.activeSelf;
 		ScreenPlay.Click(vars.languageScreen.languages[1].GetComponent<Button>());
@@ -56,17 +59,18 @@ public static partial class Session
 		ScreenPlay.Click(vars.dailyRewardScreen.closeButton);
 		ScreenPlay.Click(settings.back);
 		Console.WriteLine("Job 11 Settings: paused " + paused + ", muted " + muted + ", sound back " + TG_SoundManager.instance.isSoundOn
-			+ ", tutorial " + tutorial + ", logged in " + connected + ", out " + loggedOut + ", in again " + TG_MobileManager.instance.connected
+			+ ", tutorial " + tutorial + " -> " + switched + " -> " + TG_GameManager.instance.tutorialOn + ", logged in " + connected + ", out " + loggedOut + ", in again " + TG_MobileManager.instance.connected
 			+ ", closed " + !settings.gameObject.activeSelf + " time " + Time.timeScale);
 
 		// 12 to 15: a run to its end: the lucky spin (the wallet covers it), the challenges, the results.
-		stat.coinWallet = 1000;
 		ScreenPlay.EndRun();
 		TG_LuckySpin spin = vars.luckySpinScreen;
-		Console.WriteLine("Job 12 Death: run ended at " + Mathf.FloorToInt(stat.distanceCurrent) + " m, lucky spin shown " + spin.gameObject.activeSelf);
+		Console.WriteLine("Job 12 Death: run ended at " + Mathf.FloorToInt(stat.distanceCurrent) + " m, lucky spin shown " + spin.gameObject.activeSelf + " (wallet " + stat.coinWallet + ")");
+		int beforeSpin = stat.coinWallet;
 		ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "spinButton"));
 		Host.Seconds(5f);
-		Console.WriteLine("Job 15 Lucky spin: paid " + (1000 - stat.coinWallet) + ", won " + ScreenPlay.SpinReward());
+		Console.WriteLine("Job 15 Lucky spin: paid " + (beforeSpin - stat.coinWallet) + ", won " + ScreenPlay.SpinReward() + ", equipped "
+			+ string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name)));
 		int beforeChallenges = stat.coinWallet;
 		ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "skipButton"));
 		Host.Seconds(6f);
@@ -78,17 +82,8 @@ public static partial class Session
 		Console.WriteLine("Job 12 Results: shown " + result.gameObject.activeSelf + ", distance " + result.distanceText.text + ", best "
 			+ stat.distanceBest + ", score on the leaderboard " + ScreenPlay.SubmittedScore());
 
-		// 14: the lucky draw for coins.
-		ScreenPlay.Click(ScreenPlay.Field<TG_ResultScreen.BonusButtons>(result, "bonusButton").gatchaButton);
-		int wallet = stat.coinWallet;
-		ScreenPlay.Click(vars.gatchaScreen.more);
-		Host.Seconds(3f);
-		Console.WriteLine("Job 14 Lucky draw: paid " + (wallet - stat.coinWallet) + " coins, drew " + vars.gatchaScreen.heroName.text
-			+ ", unlocked heroes " + TG_CostumeManager.instance.unlockedCostumes.Count);
-		ScreenPlay.Click(vars.gatchaScreen.back);
-
 		// 16: a rewarded ad pays the bonus coins; the share bonus.
-		wallet = stat.coinWallet;
+		int wallet = stat.coinWallet;
 		ScreenPlay.Click(ScreenPlay.Field<TG_ResultScreen.BonusButtons>(result, "bonusButton").adsButton);
 		Host.Seconds(1f);
 		Console.WriteLine("Job 16 Ad bonus: bonus screen " + vars.adScreen.gameObject.activeSelf + ", +" + vars.adScreen.bonusCoinText.text
@@ -100,20 +95,27 @@ public static partial class Session
 		Console.WriteLine("Job 16 Share bonus: bonus screen " + vars.shareBonusScreen.gameObject.activeSelf + ", +" + (stat.coinWallet - wallet) + " coins");
 		ScreenPlay.Click(vars.shareBonusScreen.next);
 
-		// 17: the gift, when its timer has run out.
+		// 17: the gift, once an ad was watched and its timer has run out.
 		wallet = stat.coinWallet;
-		TG_DataFunction.instance.gameData.giftTime = 0;
 		Host.Frames(2);
-		ScreenPlay.Click(ScreenPlay.Field<TG_ResultScreen.BonusButtons>(result, "bonusButton").giftButton);
-		Console.WriteLine("Job 17 Gift: +" + (stat.coinWallet - wallet) + " coins, next in " + TG_DataFunction.instance.gameData.giftTime + " s");
+		bool gift = ScreenPlay.Click(ScreenPlay.Field<TG_ResultScreen.BonusButtons>(result, "bonusButton").giftButton);
+		Console.WriteLine("Job 17 Gift: pressed " + gift + ", +" + (stat.coinWallet - wallet) + " coins, next in " + TG_DataFunction.instance.gameData.giftTime + " s");
 		ScreenPlay.Click(vars.giftScreen.closeButton);
+
+		// 14: the lucky draw for coins, which the bonuses paid for.
+		bool draw = ScreenPlay.Click(ScreenPlay.Field<TG_ResultScreen.BonusButtons>(result, "bonusButton").gatchaButton);
+		wallet = stat.coinWallet;
+		draw = draw && ScreenPlay.Click(vars.gatchaScreen.more);
+		Host.Seconds(3f);
+		Console.WriteLine("Job 14 Lucky draw: drawn " + draw + ", paid " + (wallet - stat.coinWallet) + " coins, drew " + vars.gatchaScreen.heroName.text
+			+ ", unlocked heroes " + TG_CostumeManager.instance.unlockedCostumes.Count);
+		ScreenPlay.Click(vars.gatchaScreen.back);
 
 		// 19 (result screen part): the hostage gallery.
 		ScreenPlay.Click(result.hostageButton);
 		Host.Seconds(1.5f);
-		Console.WriteLine("Hostage gallery: shown " + vars.hostageSelectionScreen.gameObject.activeSelf + ", page "
+		Console.WriteLine("Job 19 Hostages: the results' hostage button shows the gallery " + vars.hostageSelectionScreen.gameObject.activeSelf + ", page "
 			+ vars.hostageSelectionScreen.GetComponentInChildren<TG_ContentScrollHostage>().pageNumberText.text);
-
 		ScreenPlay.Click(vars.hostageSelectionScreen.GetComponentInChildren<TG_ContentScrollHostage>().backButton);
 
 		// 11 (in the run): pause, resume, retry; then 12 again: the destination reached rescues a hostage.
@@ -168,21 +170,21 @@ public static class ScreenPlay
 			| System.Reflection.BindingFlags.Public).GetValue(screen);
 	}
 
-	// Tutorial off, a tap to start, then the run until the lucky spin, the challenges or the revive offer
-	// come up.
+	// The tutorial switched off in the settings (when it is on), a tap to start, then the run: the player
+	// jumps for a few seconds, then stops tapping until the party falls. What pauses the run (a new hero,
+	// a power-up choice, an extra life) is answered with its button, a revive offer is declined, until the
+	// lucky spin or the challenges come up.
 	public static void EndRun()
 	{
 		TG_StaticVars vars = TG_StaticVars.instance;
-		TG_GameManager.instance.tutorialOn = false;
-		vars.SetTutorial();
-		Host.Tap(new Vector2(Screen.width / 2, Screen.height / 2));
+		if (TG_GameManager.instance.tutorialOn) RunPlayer.TutorialOff();
+		RunPlayer.Tap();
+		var world = new RunPlayer.World();
 		for (int i = 0; i < 120 && !Ended(); i++)
 		{
-			// A pause the run makes (a new hero, a power-up choice, an extra life): the player goes on.
-			if (Time.timeScale == 0) vars.ResumeTime();
-			// A run that does not end by itself ends by the leader's hits.
-			if (i >= 60 && TG_PlayerManager.instance.mainCharControl != null) TG_PlayerManager.instance.mainCharControl.GotHit();
-			Host.Seconds(0.5f);
+			RunPlayer.Resume();
+			if (vars.inGameMenuBar.reviveUI.activeSelf) Click(vars.inGameMenuBar.reviveNoButton);
+			RunPlayer.Play(0.5f, world, () => Time.timeScale == 0 || Ended(), jump: i < 12);
 		}
 		Host.Seconds(1f);
 	}
@@ -190,8 +192,7 @@ public static class ScreenPlay
 	static bool Ended()
 	{
 		TG_StaticVars vars = TG_StaticVars.instance;
-		return vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf
-			|| (vars.inGameMenuBar != null && vars.inGameMenuBar.reviveUI != null && vars.inGameMenuBar.reviveUI.activeSelf);
+		return vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf;
 	}
 
 	public static string SpinReward()

@@ -22,86 +22,101 @@ public static partial class Session
 
 		// Sign-in starts by itself on the first start, through the connection check against the game's server.
 		Console.WriteLine("Job 22 Game service: signed in at start " + mobile.connected + " as " + mobile.playerName + " (" + mobile.playerID + ")");
-		mobile.Disconnect(); // as the settings' log-out button does
-		TG_PlayGamesUI playGames = TG_StaticVars.instance.playGamesUI;
-		ServiceClick(ScreenPlay.Field<Button>(playGames, "playServiceButton"));
-		bool checking = TG_StaticVars.instance.checkInternetScreen.activeSelf;
+		TG_StaticVars vars = TG_StaticVars.instance;
+		ScreenPlay.Click(ScreenPlay.Field<Button>(vars.newsScreen, "closeButton"));
 		Host.Seconds(1f);
-		Console.WriteLine("Job 22 Game service: the service button signs in (connection check shown " + checking + "): signed in " + mobile.connected + " as " + mobile.playerName + ", panel open " + playGames.playgamesPanel.activeSelf);
-		ServiceClick(ScreenPlay.Field<Button>(playGames, "playServiceButton"));
+		ScreenPlay.Click(vars.dailyRewardScreen.closeButton);
+		ScreenPlay.Click(vars.mainMenuBar.settingButton.GetComponent<Button>());
+		ScreenPlay.Click(vars.settingScreen.logoutButton);
+		Host.Frames(2);
+		ScreenPlay.Click(vars.settingScreen.back);
+		TG_PlayGamesUI playGames = vars.playGamesUI;
+		ScreenPlay.Click(ScreenPlay.Field<Button>(playGames, "playServiceButton"));
+		bool checking = vars.checkInternetScreen.activeSelf;
+		Host.Seconds(1f);
+		Console.WriteLine("Job 22 Game service: logged out in the settings, the service button signs in (connection check shown " + checking + "): signed in " + mobile.connected + " as " + mobile.playerName + ", panel open " + playGames.playgamesPanel.activeSelf);
+		ScreenPlay.Click(ScreenPlay.Field<Button>(playGames, "playServiceButton"));
 		Console.WriteLine("Job 22 Game service: panel open " + playGames.playgamesPanel.activeSelf + ", name shown \"" + ScreenPlay.Field<Text>(playGames, "playerName").text + "\"");
-		ServiceClick(ScreenPlay.Field<Button>(playGames, "achievementButton"));
-		ServiceClick(ScreenPlay.Field<Button>(playGames, "closeButton"));
-		TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[0];
-		challenge.SubmitAchievementComplete(); // as the challenges screen does for a completed challenge
-		Console.WriteLine("Job 22 Game service: UIs shown [" + string.Join(", ", UM_GameServiceManager.ShownUIs) + "], achievements unlocked " + UM_GameServiceManager.UnlockedAchievements.Count);
+		ScreenPlay.Click(ScreenPlay.Field<Button>(playGames, "achievementButton"));
+		ScreenPlay.Click(ScreenPlay.Field<Button>(playGames, "closeButton"));
 
-		// Other players' scores; the player's own comes from the challenges screen's submit after a run.
+		// Other players' scores on the game service; the player's own comes from a run, whose challenges
+		// submit it and unlock the achievements of the challenges completed.
 		string board = mobile.androidLeaderBoardID;
 		UM_Player friend = new UM_Player("friend-1", "Friend One");
 		UM_GameServiceManager.Friends.Clear();
 		UM_GameServiceManager.Friends.Add(friend);
 		UM_GameServiceManager.PostScore(board, new UM_Player("rival-1", "Rival One"), 900);
 		UM_GameServiceManager.PostScore(board, friend, 150);
-		mobile.SubmitScore(420);
-		ServiceClick(TG_StaticVars.instance.mainMenuBar.leaderboardButtonObject.GetComponent<Button>());
+		ScreenPlay.EndRun();
+		Host.Seconds(6f);
+		Console.WriteLine("Job 22 Game service: UIs shown [" + string.Join(", ", UM_GameServiceManager.ShownUIs) + "], after a run of " + Mathf.FloorToInt(TG_Statistic.instance.distanceCurrent)
+			+ " m achievements unlocked [" + string.Join(", ", UM_GameServiceManager.UnlockedAchievements) + "]");
+		ScreenPlay.Click(vars.challengesScreen.nextButton);
+		Host.Seconds(5f);
+		ScreenPlay.Click(vars.resultScreen.playButton);
+		Host.Seconds(1.5f);
+		vars = TG_StaticVars.instance;
+		ScreenPlay.Click(vars.mainMenuBar.leaderboardButtonObject.GetComponent<Button>());
 		Host.Frames(3);
-		TG_LeaderboardScreen leaderboard = TG_StaticVars.instance.leaderboardScreen;
+		TG_LeaderboardScreen leaderboard = vars.leaderboardScreen;
 		Console.WriteLine("Job 21 Leaderboard: global " + ServiceRows(leaderboard));
-		ServiceClick(ScreenPlay.Field<Button>(leaderboard, "friendButton"));
+		ScreenPlay.Click(ScreenPlay.Field<Button>(leaderboard, "friendButton"));
 		Host.Frames(3);
 		Console.WriteLine("Job 21 Leaderboard: friends " + ServiceRows(leaderboard));
-		ServiceClick(ScreenPlay.Field<Button>(leaderboard, "backButton"));
+		ScreenPlay.Click(ScreenPlay.Field<Button>(leaderboard, "backButton"));
 		Host.Frames(2);
 
-		// Facebook: the panel's buttons.
+		// Facebook: the menu's button opens the panel. The ranking is read again (a second press of the
+		// log-in button) once the server has the best distance that the log-in posted.
 		FB.LocalUser = new FBUser("1000", "Local Player");
 		FB.Friends = new System.Collections.Generic.List<FBUser> { new FBUser("2001", "Ann"), new FBUser("2002", "Bo") };
 		GameServer.BestDistances["2001"] = "350";
-		TG_Statistic.instance.distanceBest = 500;
-		GameObject panel = TG_StaticVars.instance.facebookPanel;
-		ServiceClick(ServicePanelButton(panel, "LoginButton"));
-		ServiceWait(() => TG_FacebookController.instance.doneLoadingData);
+		ScreenPlay.Click(vars.mainMenuBar.fbButtonObject.GetComponent<Button>());
+		GameObject panel = vars.facebookPanel;
 		TG_FacebookController facebook = TG_FacebookController.instance;
-		Console.WriteLine("Job 23 Facebook: logged in as " + facebook.myData.name + ", ranked " + string.Join(", ", facebook.friendDatas.Select(d => d.name + " " + d.score + "m")));
-		ServiceWait(() => GameServer.BestDistances.ContainsKey("1000"));
-		Console.WriteLine("Job 23 Facebook: best distance on the game's server " + GameServer.BestDistances["1000"]);
-		ServiceClick(ServicePanelButton(panel, "ShareButton"));
-		ServiceClick(ServicePanelButton(panel, "InviteButton"));
+		ScreenPlay.Click(ServicePanelButton(panel, "LoginButton"));
+		ServiceWait(() => facebook.doneLoadingData && GameServer.BestDistances.ContainsKey("1000"));
+		ScreenPlay.Click(ServicePanelButton(panel, "LoginButton"));
+		ServiceWait(() => facebook.doneLoadingData);
+		Console.WriteLine("Job 23 Facebook: panel shown " + panel.activeSelf + ", logged in as " + facebook.myData.name + ", ranked " + string.Join(", ", facebook.friendDatas.Select(d => d.name + " " + d.score + "m")));
+		Console.WriteLine("Job 23 Facebook: best distance on the game's server " + GameServer.BestDistances["1000"] + " (best run " + TG_Statistic.instance.distanceBest + ")");
+		int coins = TG_Statistic.instance.coinWallet;
+		ScreenPlay.Click(ServicePanelButton(panel, "ShareButton"));
+		ScreenPlay.Click(ServicePanelButton(panel, "InviteButton"));
 		Host.Seconds(0.5f);
-		Console.WriteLine("Job 23 Facebook: shares " + FB.SharesDone + ", share bonus given " + facebook.GetBonusStatus() + ", invites " + FB.InvitesDone);
+		Console.WriteLine("Job 23 Facebook: shares " + FB.SharesDone + ", share bonus given " + facebook.GetBonusStatus() + " (wallet " + coins + " -> " + TG_Statistic.instance.coinWallet + "), invites " + FB.InvitesDone);
 
 		// Sound, through the settings' sound button.
 		TG_SoundManager sound = TG_SoundManager.instance;
 		Console.WriteLine("Job 30 Sound: music playing " + sound.musicSource.isPlaying + ", volume " + sound.musicSource.volume);
-		TG_StaticVars.instance.settingScreen.Show();
-		Host.Frame();
-		ServiceClick(TG_StaticVars.instance.settingScreen.soundOn);
+		ScreenPlay.Click(vars.mainMenuBar.settingButton.GetComponent<Button>());
+		ScreenPlay.Click(vars.settingScreen.soundOn);
 		Console.WriteLine("Job 30 Sound: muted: sound on " + sound.isSoundOn + ", music volume " + sound.musicSource.volume);
+		ScreenPlay.Click(vars.settingScreen.back);
 
 		// Push: at start the device id went to the game's server.
 		ServiceWait(() => GameServer.DeviceIds.ContainsKey(UM_NotificationController.DeviceId));
 		Console.WriteLine("Job 32 Push: server knows device " + UM_NotificationController.DeviceId + " (" + GameServer.DeviceIds[UM_NotificationController.DeviceId] + "), kept as " + mobile.oldDeviceID);
 
-		// Earn coins and a hero, then go back to the menu: the game saves a second after the load.
-		TG_Statistic.instance.coinWallet += 250; // as collected coins do
-		TG_CostumeManager.instance.allCostumes[3].isLocked = false; // as a purchase does
-		TG_DataFunction.instance.gameData.dailyRewardTime = 3600; // as the daily reward screen does
+		// The menu's hero button fades to the hero selection; its back button fades back, and the menu
+		// checks for an update, the server having a new version.
 		GameServer.CurrentVersion = "1.1.0";
-		TG_Transition.instance.sceneName = "InGame";
-		TG_Transition.instance.FadeIn();
+		ScreenPlay.Click(vars.mainMenuBar.heroButton.GetComponent<Button>());
 		Host.Seconds(TG_Transition.instance.fadeDuration / 2);
 		Console.WriteLine("Job 29 Transitions: half-way the fade is at alpha " + TG_Transition.instance.GetComponent<Image>().color.a.ToString("0.00") + " in " + SceneManager.GetActiveScene().name);
 		Host.Seconds(1.5f);
 		Console.WriteLine("Job 29 Transitions: loaded " + SceneManager.GetActiveScene().name + " from " + TG_Transition.instance.lastScene + ", overlay shown " + TG_Transition.instance.GetComponent<Image>().enabled);
+		ScreenPlay.Click(TG_HeroSelectionScreen.instance.contentScroll.backButton);
+		Host.Seconds(1.5f);
 
 		// Already signed in, the new scene checks for an update.
 		ServiceWait(() => TG_StaticVars.instance.updateScreen.gameObject.activeSelf);
 		TG_UpdateScreen update = TG_StaticVars.instance.updateScreen;
 		Console.WriteLine("Job 27 Update: prompt " + update.gameObject.activeSelf + " \"" + update.updateText.text + "\", can dismiss " + update.noUpdate.gameObject.activeSelf);
-		ServiceClick(update.downloadUpdate);
+		ScreenPlay.Click(update.downloadUpdate);
 		Console.WriteLine("Job 27 Update: download opens " + Application.lastOpenedURL);
-		ServiceClick(update.noUpdate);
+		ScreenPlay.Click(update.noUpdate);
 		GameServer.CurrentVersion = null;
 
 		Console.WriteLine("Job 31 Analytics: Google hits " + SA.Analytics.Google.Manager.Hits.Count + " [" + string.Join("; ", SA.Analytics.Google.Manager.Hits.Take(4)) + "], AppsFlyer events " + AppsFlyer.events.Count + " [" + string.Join("; ", AppsFlyer.events.Take(4).Select(e => e.name)) + "]");
@@ -121,7 +136,7 @@ public static partial class Session
 		Scenes.Start();
 		Host.Seconds(1f);
 		// The first start signs in by itself; otherwise the game service button does.
-		if (!TG_MobileManager.instance.connected) ServiceClick(ScreenPlay.Field<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
+		if (!TG_MobileManager.instance.connected) ScreenPlay.Click(ScreenPlay.Field<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
 		ServiceWait(() => TG_Statistic.instance.coinWallet == wallet);
 		Console.WriteLine("Job 26 Save/load: new phone, signed in " + TG_MobileManager.instance.connected + ", wallet loaded online " + TG_Statistic.instance.coinWallet);
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
@@ -136,11 +151,6 @@ public static partial class Session
 	{
 		return string.Join(", ", leaderboard.leaderboardContents.Where(r => r.gameObject.activeSelf)
 			.Select(r => "#" + r.rankText.text + " " + r.nameText.text + " " + r.scoreText.text + (r.nameText.color == Color.red ? " (red)" : "")));
-	}
-
-	static void ServiceClick(Button button)
-	{
-		if (button.interactable) button.onClick.Invoke();
 	}
 
 	// Frames until the condition holds (a request to the game's server answers in the background), at most 500 frames.

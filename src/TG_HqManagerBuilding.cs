@@ -15,7 +15,7 @@ public class TG_HqManagerBuilding
 		new TG_HqBuildingData { name = "Powerup Center", isBuilt = true },
 		new TG_HqBuildingData { name = "Item Shop", isBuilt = true },
 		new TG_HqBuildingData { name = "Bank", isBuilt = true },
-		new TG_HqBuildingData { name = "Life Insurance", isBuilt = false }
+		new TG_HqBuildingData { name = "Life Insurance", isBuilt = true }
 	};
 
 	public bool GetBuiltStatus(string name)

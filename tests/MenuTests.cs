@@ -10,7 +10,7 @@ public class MenuTests
 {
 	static TG_ContentScroll HeroScreen()
 	{
-		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton, "SelectHeroScene");
+		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton);
 		Assert.Equal("SelectHeroScene", SceneManager.GetActiveScene().name);
 		return TG_HeroSelectionScreen.instance.contentScroll;
 	}
@@ -105,7 +105,7 @@ public class MenuTests
 		Game.Start();
 		TG_Statistic.instance.coinWallet = 3000;
 		TG_Statistic.instance.gem = 30;
-		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton, "HeadquarterScene");
+		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton);
 		Assert.Equal("HeadquarterScene", SceneManager.GetActiveScene().name);
 		int errors = Debug.errors.Count;
 		TG_HqManagerTraining training = TG_HqManager.instance.trainingManger;

@@ -9,11 +9,14 @@ namespace UnityEngine
 		public float nearClipPlane = 0.3f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
+		// The last one found is kept while it stays the main camera: the lookup runs many times a frame.
+		static Camera found;
 		public static Camera main
 		{
 			get
 			{
-				foreach (Camera c in Host.Live<Camera>()) if (c.isActiveAndEnabled && c.tag == "MainCamera") return c;
+				if (found != null && found.isActiveAndEnabled && found.tag == "MainCamera") return found;
+				foreach (Camera c in Host.Live<Camera>()) if (c.isActiveAndEnabled && c.tag == "MainCamera") return found = c;
 				return null;
 			}
 		}

@@ -64,11 +64,12 @@ namespace UnityEngine
 			while (Time.realtimeSinceStartup < end) Frame(dt);
 		}
 
-		public static void Reset()
+		// A new start of the player: everything goes; the first scene (the loader) has the given name.
+		public static void Reset(string firstScene = "")
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); kept.Clear();
-			pendingScene = null; activeSceneName = "";
+			pendingScene = null; activeSceneName = firstScene;
 			Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset(); PlayerPrefs.Forget();
 			Debug.errors.Clear();
 			Resetting?.Invoke();
