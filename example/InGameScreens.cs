@@ -16,7 +16,6 @@ public static partial class Scenes
 
 	static void Screens(TG_StaticVars vars)
 	{
-		ScreenTerms();
 		Transform canvas = Placeholder.Make<RectTransform>("Canvas", null, true);
 		Transform prefabs = PrefabHolder();
 

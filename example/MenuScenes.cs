@@ -18,16 +18,16 @@ public static partial class Scenes
 		}
 	}
 
-	// The billing settings' products: each hero (TG_Costume.inappID) and the bank's packs (consumables).
+	// The billing settings' products: all heroes, each hero (TG_Costume.inappID) and the bank's packs (consumables).
 	static void Products()
 	{
 		var products = UltimateMobileSettings.Instance.InAppProducts;
-		string[] ids = { "hero2", "hero3", "hero4", "hero5", "hero6", "coins_small", "coins_medium", "coins_large", "gems_small", "gems_medium", "gems_large" };
+		string[] ids = { "unlockAll", "hero2", "hero3", "hero4", "hero5", "hero6", "coins_small", "coins_medium", "coins_large", "gems_small", "gems_medium", "gems_large" };
 		for (int i = 0; i < ids.Length; i++)
 		{
 			if (UltimateMobileSettings.Instance.GetProductById(ids[i]) != null) continue;
-			float price = i < 5 ? 0.99f : 1.99f;
-			products.Add(new UM_InAppProduct { id = ids[i], IsConsumable = i >= 5, CurrencyCode = "USD", ActualPriceValue = price, AndroidId = ids[i], LocalizedPrice = "$" + price });
+			float price = i == 0 ? 4.99f : i < 6 ? 0.99f : 1.99f;
+			products.Add(new UM_InAppProduct { id = ids[i], IsConsumable = i >= 6, CurrencyCode = "USD", ActualPriceValue = price, AndroidId = ids[i].ToLowerInvariant(), LocalizedPrice = "$" + price });
 		}
 	}
 

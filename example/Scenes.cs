@@ -36,12 +36,13 @@ public static partial class Scenes
 		Host.RegisterScene("HeadquarterScene", Headquarter);
 	}
 
-	// The translations the scenes' Localize components show.
+	// The translations the scenes' Localize components show, in each of the four languages.
 	static void Terms()
 	{
 		var terms = I2.Loc.LocalizationManager.Terms;
 		terms["English"] = new Dictionary<string, string> { { "hero1", "Runner" }, { "hero2", "Smasher" }, { "passed", "Passed" } };
 		terms["Indonesian"] = new Dictionary<string, string> { { "hero1", "Pelari" }, { "hero2", "Penghancur" }, { "passed", "Melewati" } };
+		ScreenTerms();
 	}
 
 	// ---- the loader scene: the managers ----
@@ -62,6 +63,9 @@ public static partial class Scenes
 		TG_MobileManager mobile = Placeholder.Make<TG_MobileManager>("MobileManager");
 		Placeholder.Fill(mobile);
 		mobile.basePhpUrl = GameServer.Start();
+		GameServer.ShareImageUrls = new List<string> { "http://127.0.0.1/share0.png" };
+		GameServer.UpdateText = "A new version is available.";
+		GameServer.UpdateLink = "http://127.0.0.1/update";
 		mobile.androidURL = "market://details?id=game";
 		mobile.rateCounterUntilShowsUp = 3;
 		Placeholder.Make<TG_Appflyer>("Appflyer");

@@ -229,15 +229,17 @@ public class ServiceTests
 
 			GameServer.CurrentVersion = "9.0.0";
 			GameServer.ForceUpdate = true;
+			GameServer.UpdateText = "Version 9 is out.";
+			GameServer.UpdateLink = "http://127.0.0.1/v9";
 			ReloadInGame();
 			update = TG_StaticVars.instance.updateScreen;
 			Session.ServiceWait(() => update.gameObject.activeSelf);
 			Assert.True(update.gameObject.activeSelf);
-			Assert.Equal(GameServer.UpdateText, update.updateText.text);
+			Assert.Equal("Version 9 is out.", update.updateText.text);
 			Assert.False(update.noUpdate.gameObject.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
 			Click(update.downloadUpdate);
-			Assert.Equal(GameServer.UpdateLink, Application.lastOpenedURL);
+			Assert.Equal("http://127.0.0.1/v9", Application.lastOpenedURL);
 		}
 		finally
 		{

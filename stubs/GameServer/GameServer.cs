@@ -14,12 +14,12 @@ using System.Web;
 
 public static class GameServer
 {
-	// Settings the host may set.
-	public static List<string> ShareImageUrls = new List<string> { "http://127.0.0.1/share0.png" };
+	// Settings the host sets.
+	public static List<string> ShareImageUrls;
 	public static string CurrentVersion;          // null: UpdateToNewVersionAndroid answers "none"
-	public static string UpdateText = "A new version is available.";
+	public static string UpdateText;
 	public static bool ForceUpdate;
-	public static string UpdateLink = "http://127.0.0.1/update";
+	public static string UpdateLink;
 
 	// What was posted.
 	public static readonly Dictionary<string, string> BestDistances = new Dictionary<string, string>(); // fbID -> bestDistance

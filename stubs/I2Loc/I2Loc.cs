@@ -1,5 +1,5 @@
-// Stand-in for I2 Localization (I2.Loc): a current language, the known languages and the terms per
-// language (set by the host or a scene: LocalizationManager.Terms[language][term] = text).
+// Stand-in for I2 Localization (I2.Loc): a current language and the terms per language (set by the host or
+// a scene: LocalizationManager.Terms[language][term] = text); the known languages are those Terms holds.
 // Localize shows its term in the current language in the Text on its GameObject; SetLanguage
 // switches the language only when it is known, and every Localize shows the new language.
 using System.Collections.Generic;
@@ -11,9 +11,6 @@ namespace I2.Loc
 {
 	public static class LocalizationManager
 	{
-		public static List<string> Languages = new List<string> { "English", "Indonesian", "Portuguese", "Vietnamese",
-			"Thai", "Japanese", "Korean", "German", "French (France)", "Italian", "Spanish", "Chinese",
-			"Chinese (Traditional)", "Russian" };
 		public static Dictionary<string, Dictionary<string, string>> Terms = new Dictionary<string, Dictionary<string, string>>();
 		public static string CurrentLanguage { get; private set; } = "English";
 
@@ -24,7 +21,7 @@ namespace I2.Loc
 
 		public static bool SetCurrentLanguage(string language)
 		{
-			if (!Languages.Contains(language)) return false;
+			if (!Terms.ContainsKey(language)) return false;
 			CurrentLanguage = language;
 			foreach (Localize l in Host.Live<Localize>().ToList()) l.OnLocalize();
 			return true;

@@ -19,11 +19,8 @@ public class UltimateMobileSettings
 {
 	public static UltimateMobileSettings Instance = new UltimateMobileSettings();
 
-	// The products, as the settings asset lists them. src/ names "unlockAll"; the hero products
-	// (TG_Costume.inappID) and the bank packs are added by the scene that names them.
-	public List<UM_InAppProduct> InAppProducts = new List<UM_InAppProduct> {
-		new UM_InAppProduct { id = "unlockAll", IsConsumable = false, CurrencyCode = "USD", ActualPriceValue = 4.99f, AndroidId = "unlockall", LocalizedPrice = "$4.99" },
-	};
+	// The products, as the settings asset lists them: set by the host.
+	public List<UM_InAppProduct> InAppProducts = new List<UM_InAppProduct>();
 
 	public UM_InAppProduct GetProductById(string id)
 	{
