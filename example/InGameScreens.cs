@@ -183,7 +183,6 @@ public static partial class Scenes
 	{
 		DOTweenAnimation a = go.AddComponent<DOTweenAnimation>();
 		a.id = id;
-		a.animationType = DOTweenAnimationType.Scale;
 		a.endValueV3 = Vector3.one;
 		a.duration = 0.3f;
 		a.isIndependentUpdate = true;

@@ -231,19 +231,6 @@ public static partial class Scenes
 		RunScreens(vars, prefabs);
 	}
 
-	// A DOTweenAnimation by id, as the screens' fades are set in the scene.
-	static DOTweenAnimation Fade(GameObject go, string id)
-	{
-		var tween = go.AddComponent<DG.Tweening.DOTweenAnimation>();
-		tween.id = id;
-		tween.autoPlay = false;
-		tween.duration = 0.3f;
-		tween.isIndependentUpdate = true;
-		tween.animationType = DG.Tweening.DOTweenAnimationType.Scale;
-		tween.endValueV3 = Vector3.one;
-		return tween;
-	}
-
 	static Transform canvas;
 
 	// A screen of the run's canvas; it starts hidden unless shown is set.
@@ -259,7 +246,7 @@ public static partial class Scenes
 	static TG_UIAnimations Animation(GameObject screen)
 	{
 		TG_UIAnimations anim = screen.GetComponent<TG_UIAnimations>() ?? screen.AddComponent<TG_UIAnimations>();
-		anim.tweens = new List<DOTweenAnimation> { Fade(screen, "fadeIn"), Fade(screen, "fadeOut") };
+		anim.tweens = new List<DOTweenAnimation> { Anim(screen, "fadeIn"), Anim(screen, "fadeOut") };
 		anim.tweens2 = new List<DOTweenAnimation>();
 		return anim;
 	}
@@ -279,11 +266,11 @@ public static partial class Scenes
 		TG_InGameMenuBar bar = Screen<TG_InGameMenuBar>("InGameMenuBar", true);
 		bar.sliderFuel = Placeholder.Make<Slider>("sliderFuel", bar.transform, true);
 		bar.sliderFuelObject = bar.sliderFuel.gameObject;
-		Fade(bar.sliderFuelObject, "fadeIn");
-		Fade(bar.sliderFuelObject, "fadeOut");
+		Anim(bar.sliderFuelObject, "fadeIn");
+		Anim(bar.sliderFuelObject, "fadeOut");
 		bar.sliderFuelObject.SetActive(false);
 		bar.imageParent = Placeholder.Make<Image>("imageParent", bar.transform, true).gameObject;
-		Fade(bar.imageParent, "fadeIn");
+		Anim(bar.imageParent, "fadeIn");
 		bar.reviveUI = Placeholder.Make<Image>("reviveUI", bar.transform, true).gameObject;
 		bar.reviveAdsButton = UIButton("reviveAds", bar.reviveUI.transform);
 		bar.reviveGemButton = UIButton("reviveGem", bar.reviveUI.transform);
@@ -299,8 +286,8 @@ public static partial class Scenes
 		join.onClick.AddListener(() => { vars.CreateNewHero(); vars.ResumeTime(); newHero.uiAnimation.FadeOut(); });
 		vars.newHeroJoinsUI = newHero;
 		vars.whiteBG = Screen<Image>("whiteBG").gameObject;
-		Fade(vars.whiteBG, "fadeIn");
-		Fade(vars.whiteBG, "fadeOut");
+		Anim(vars.whiteBG, "fadeIn");
+		Anim(vars.whiteBG, "fadeOut");
 
 		TG_PowerUpUI PowerUp(string name, bool extraLife = false)
 		{
@@ -343,8 +330,8 @@ public static partial class Scenes
 		tutorial.tapFinished = Lines("Well done");
 		vars.tutorialScreen = tutorial;
 		vars.tutorialBlind = Placeholder.Make<Image>("tutorialBlind", tutorial.transform, true);
-		Fade(vars.tutorialBlind.gameObject, "fadeIn");
-		Fade(vars.tutorialBlind.gameObject, "fadeOut");
+		Anim(vars.tutorialBlind.gameObject, "fadeIn");
+		Anim(vars.tutorialBlind.gameObject, "fadeOut");
 		GameObject taps = Placeholder.Make<RectTransform>("taps", tutorial.transform, true).gameObject;
 		vars.fingerTap = Placeholder.Make<Image>("fingerTap", taps.transform, true).transform;
 		vars.goTap = Placeholder.Make<Image>("goTap", taps.transform, true).transform;
@@ -354,7 +341,7 @@ public static partial class Scenes
 		vars.prefabPapanFoto = papan.gameObject;
 		vars.textPassed = Placeholder.Make<Text>("textPassed", canvas, true);
 		vars.textPassed.gameObject.SetActive(false);
-		Fade(vars.textPassed.gameObject, "fadeIn");
+		Anim(vars.textPassed.gameObject, "fadeIn");
 		vars.textPassedLocalize = Placeholder.Make<Text>("textPassedLocalize", canvas, true);
 		vars.textPassedLocalize.text = "Passed";
 		vars.textPassedLocalize2 = Placeholder.Make<Text>("textPassedLocalize2", canvas, true);

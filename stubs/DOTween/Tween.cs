@@ -213,7 +213,6 @@ namespace DG.Tweening.Core
 		public static float Float(float a, float b, float t) { return a + (b - a) * t; }
 		public static int Int(int a, int b, float t) { return (int)Math.Round(a + (b - a) * (double)t); }
 		public static Vector3 V3(Vector3 a, Vector3 b, float t) { return new Vector3(Float(a.x, b.x, t), Float(a.y, b.y, t), Float(a.z, b.z, t)); }
-		public static Vector2 V2(Vector2 a, Vector2 b, float t) { return new Vector2(Float(a.x, b.x, t), Float(a.y, b.y, t)); }
 		public static Color Col(Color a, Color b, float t) { return new Color(Float(a.r, b.r, t), Float(a.g, b.g, t), Float(a.b, b.b, t), Float(a.a, b.a, t)); }
 	}
 }

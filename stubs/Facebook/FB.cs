@@ -49,7 +49,6 @@ namespace Facebook.Unity
 		public static FBUser LocalUser = new FBUser("1000", "Local Player");
 		public static List<FBUser> Friends = new List<FBUser>();
 		// Recorded.
-		public static string PostedScore;
 		public static int SharesDone, InvitesDone;
 
 		public static bool IsInitialized { get; private set; }
@@ -57,7 +56,7 @@ namespace Facebook.Unity
 
 		static FB()
 		{
-			Host.Resetting += () => { IsInitialized = false; IsLoggedIn = false; AccessToken.CurrentAccessToken = null; PostedScore = null; SharesDone = 0; InvitesDone = 0; };
+			Host.Resetting += () => { IsInitialized = false; IsLoggedIn = false; AccessToken.CurrentAccessToken = null; SharesDone = 0; InvitesDone = 0; };
 		}
 
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
@@ -113,10 +112,7 @@ namespace Facebook.Unity
 				result.RawResult = "";
 			}
 			else if (path == "me/scores" && method == HttpMethod.POST)
-			{
-				PostedScore = formData["score"];
 				result.RawResult = "{\"success\":true}";
-			}
 			else
 				result.Error = "Unknown query " + query;
 

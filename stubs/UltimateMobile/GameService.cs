@@ -38,7 +38,6 @@ public class UM_Score
 
 public class UM_Leaderboard
 {
-	public string Id;
 	internal readonly Dictionary<UM_Player, long> best = new Dictionary<UM_Player, long>();
 	internal int loadedCount;
 
@@ -100,7 +99,7 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
 
 	public static UM_Leaderboard GetLeaderboard(string id)
 	{
-		if (!Leaderboards.ContainsKey(id)) Leaderboards[id] = new UM_Leaderboard { Id = id };
+		if (!Leaderboards.ContainsKey(id)) Leaderboards[id] = new UM_Leaderboard();
 		return Leaderboards[id];
 	}
 
@@ -129,18 +128,14 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
 		if (ActionScoreSubmitted != null) ActionScoreSubmitted(new UM_LeaderboardResult { Leaderboard = GetLeaderboard(leaderboardId) });
 	}
 
+	// Both lists are ranked from the top here: the player's own score is read with GetCurrentPlayerScore.
 	public void LoadPlayerCenteredScores(string leaderboardId, int maxResults, UM_TimeSpan span, UM_CollectionType collection)
 	{
-		LoadScores(leaderboardId, maxResults);
-	}
-
-	public void LoadTopScores(string leaderboardId, int maxResults, UM_TimeSpan span, UM_CollectionType collection)
-	{
-		LoadScores(leaderboardId, maxResults);
+		LoadTopScores(leaderboardId, maxResults, span, collection);
 	}
 
 	// Answers on the next frame, as callers set their UI up after asking.
-	void LoadScores(string leaderboardId, int maxResults)
+	public void LoadTopScores(string leaderboardId, int maxResults, UM_TimeSpan span, UM_CollectionType collection)
 	{
 		StartCoroutine(AnswerScores(GetLeaderboard(leaderboardId), maxResults));
 	}

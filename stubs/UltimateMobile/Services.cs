@@ -1,6 +1,6 @@
 // Stand-in for Ultimate Mobile's push (UM_NotificationController, GoogleCloudMessageService), Google
 // Analytics (SA.Analytics.Google.Manager: hits are recorded in Manager.Hits) and MobileNativeDialog
-// (the last dialog is recorded).
+// (the last dialog's title is recorded).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,18 +34,16 @@ public class GoogleCloudMessageService : SA.Common.Pattern.Singleton<GoogleCloud
 
 public class MobileNativeDialog
 {
-	public static string LastTitle, LastMessage;
-	public string title, message;
+	public static string LastTitle;
 
 	static MobileNativeDialog()
 	{
-		Host.Resetting += () => { LastTitle = null; LastMessage = null; };
+		Host.Resetting += () => LastTitle = null;
 	}
 
 	public MobileNativeDialog(string title, string message)
 	{
-		this.title = LastTitle = title;
-		this.message = LastMessage = message;
+		LastTitle = title;
 	}
 }
 

@@ -1,18 +1,17 @@
-// Stand-in for Unity's EventSystem: `current` is the last one enabled. There is no pointer over UI unless the
-// host says so with EventSystem.pointerOverUI.
+// Stand-in for Unity's EventSystem: `current` is the last one enabled. The host presses UI buttons itself and
+// taps only the world, so no pointer is ever over a UI object.
 namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
 	{
 		public static EventSystem current;
-		public static bool pointerOverUI;
 
-		static EventSystem() { Host.Resetting += () => { current = null; pointerOverUI = false; }; }
+		static EventSystem() { Host.Resetting += () => current = null; }
 
 		void OnEnable() { current = this; }
 		void OnDisable() { if (current == this) current = null; }
 
-		public bool IsPointerOverGameObject() { return pointerOverUI; }
-		public bool IsPointerOverGameObject(int pointerId) { return pointerOverUI; }
+		public bool IsPointerOverGameObject() { return false; }
+		public bool IsPointerOverGameObject(int pointerId) { return false; }
 	}
 }

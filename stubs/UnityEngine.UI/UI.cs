@@ -1,5 +1,6 @@
-// Stand-in for Unity's UI (UnityEngine.UI): graphics keep their colour, sprite and text and draw nothing;
-// a Button's onClick is invoked by whoever clicks it (the host or a test); a Slider clamps its value.
+// Stand-in for Unity's UI (UnityEngine.UI: Graphic, Image, Text, Selectable, Button, Slider, ScrollRect):
+// graphics keep their colour, sprite and text and draw nothing; a Button's onClick is invoked by whoever clicks
+// it (the host or a test); a Slider clamps its value; a ScrollRect's velocity is stopped by StopMovement.
 using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 

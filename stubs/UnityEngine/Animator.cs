@@ -24,6 +24,5 @@ namespace UnityEngine
 		public void SetTrigger(string name) { Values[name] = true; }
 
 		public bool GetBool(string name) { return Values.TryGetValue(name, out object v) && v is bool b && b; }
-		public float GetFloat(string name) { return Values.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's audio: sources keep their clip, loop, volume and playing state and play nothing;
-// a mixer remembers the snapshot last transitioned to.
+// a mixer's snapshots change nothing that is heard.
 namespace UnityEngine
 {
 	public class AudioClip : Object { }
@@ -18,18 +18,10 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-	public class AudioMixer : Object
-	{
-		public AudioMixerSnapshot currentSnapshot { get; internal set; }
-	}
+	public class AudioMixer : Object { }
 
 	public class AudioMixerSnapshot : Object
 	{
-		public AudioMixer audioMixer;
-
-		public void TransitionTo(float timeToReach)
-		{
-			if (audioMixer != null) audioMixer.currentSnapshot = this;
-		}
+		public void TransitionTo(float timeToReach) { }
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return transformField; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy
 		{

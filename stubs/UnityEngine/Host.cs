@@ -279,8 +279,6 @@ namespace UnityEngine
 		// ---- input for the next frame ----
 
 		public static void PressKey(KeyCode k) { Input.PressKey(k); }
-		public static void PressButton(string name) { Input.PressButton(name); }
-		public static void SetAxis(string name, float v) { Input.SetAxis(name, v); }
 		public static void Tap(Vector2 screenPos) { Input.Tap(screenPos); }
 	}
 }

@@ -1,11 +1,12 @@
-// Stand-in for Unity's Input: keys, buttons, axes and touches that the host sets (Host.PressKey, PressButton, SetAxis, Tap) for the next frame.
+// Stand-in for Unity's Input: keys and touches that the host sets (Host.PressKey, Tap) for the next frame.
+// The phone has no buttons or axes: GetButtonDown is false and GetAxisRaw 0.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27, Z = 122, Home = 278, Menu = 319 }
+	public enum KeyCode { Escape = 27, Z = 122, Home = 278, Menu = 319 }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch
 	{
@@ -17,8 +18,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-		static readonly HashSet<string> pendingButtons = new HashSet<string>(), buttonsDown = new HashSet<string>();
-		static readonly Dictionary<string, float> pendingAxes = new Dictionary<string, float>(), axes = new Dictionary<string, float>();
 		static readonly List<Vector2> pendingTaps = new List<Vector2>();
 		static readonly List<Touch> current = new List<Touch>(), lastTouches = new List<Touch>();
 		static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
@@ -30,16 +29,14 @@ namespace UnityEngine
 			foreach (KeyCode k in keysUp) if (k.ToString().ToLowerInvariant() == name.ToLowerInvariant()) return true;
 			return false;
 		}
-		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
-		public static float GetAxisRaw(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		public static bool GetButtonDown(string buttonName) { return false; }
+		public static float GetAxisRaw(string axisName) { return 0f; }
 
 		public static int touchCount { get { return current.Count; } }
 		public static Touch[] touches { get { return current.ToArray(); } }
 		public static Touch GetTouch(int index) { return current[index]; }
 
 		internal static void PressKey(KeyCode k) { pendingKeys.Add(k); }
-		internal static void PressButton(string name) { pendingButtons.Add(name); }
-		internal static void SetAxis(string name, float v) { pendingAxes[name] = v; }
 		internal static void Tap(Vector2 pos) { pendingTaps.Add(pos); }
 
 		// Start of a frame: what was down last frame is up now; what the host queued is down now.
@@ -47,9 +44,6 @@ namespace UnityEngine
 		{
 			keysUp.UnionWith(lastKeys); lastKeys.Clear();
 			keysDown.UnionWith(pendingKeys); pendingKeys.Clear();
-			buttonsDown.UnionWith(pendingButtons); pendingButtons.Clear();
-			foreach (var a in pendingAxes) axes[a.Key] = a.Value;
-			pendingAxes.Clear();
 			foreach (Touch t in lastTouches) current.Add(new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Ended });
 			lastTouches.Clear();
 			foreach (Vector2 p in pendingTaps) current.Add(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
@@ -61,13 +55,12 @@ namespace UnityEngine
 		{
 			lastKeys.UnionWith(keysDown);
 			foreach (Touch t in current) if (t.phase == TouchPhase.Began) lastTouches.Add(t);
-			keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); axes.Clear(); current.Clear();
+			keysDown.Clear(); keysUp.Clear(); current.Clear();
 		}
 
 		internal static void Reset()
 		{
-			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear(); pendingButtons.Clear(); buttonsDown.Clear();
-			pendingAxes.Clear(); axes.Clear(); pendingTaps.Clear(); current.Clear(); lastTouches.Clear(); lastKeys.Clear();
+			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear(); pendingTaps.Clear(); current.Clear(); lastTouches.Clear(); lastKeys.Clear();
 		}
 	}
 }

@@ -1,16 +1,16 @@
-// Stand-in for Unity's rendering types: renderers keep their state and draw nothing. A sprite's bounds come
-// from its rect, pixels per unit, pivot and the object's scale; a mesh's bounds are a unit cube scaled by the
-// object. Textures only know their size (LoadImage reads it from a PNG or JPEG header).
-using System;
+// Stand-in for Unity's rendering types (renderers, Bounds, Texture2D, Sprite, Material, Font, Gizmos,
+// ScreenOrientation, TextureFormat, ShadowCastingMode): renderers keep their state and draw nothing. A sprite's
+// bounds come from its rect, pixels per unit, pivot and the object's scale; a mesh's bounds are a unit cube
+// scaled by the object. Textures only know their size; no image bytes reach LoadImage, which decodes none.
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off, On }
+	public enum ShadowCastingMode { On }
 }
 
 namespace UnityEngine
 {
-	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { }
 
 	public enum TextureFormat { RGB24 }
 
@@ -37,36 +37,8 @@ namespace UnityEngine
 
 		public void Apply() { }
 
-		// Reads the size from a PNG (IHDR) or JPEG (SOFn) header; false if the bytes are neither.
-		public bool LoadImage(byte[] data)
-		{
-			if (data == null) return false;
-			if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-			{
-				width = BigEndian(data, 16, 4);
-				height = BigEndian(data, 20, 4);
-				return true;
-			}
-			for (int i = 2; data.Length > 1 && data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length; i += 2 + BigEndian(data, i + 2, 2))
-			{
-				if (data[i] != 0xFF) return false;
-				byte m = data[i + 1];
-				if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-				{
-					height = BigEndian(data, i + 5, 2);
-					width = BigEndian(data, i + 7, 2);
-					return true;
-				}
-			}
-			return false;
-		}
-
-		static int BigEndian(byte[] b, int at, int n)
-		{
-			int v = 0;
-			for (int i = 0; i < n; i++) v = v << 8 | b[at + i];
-			return v;
-		}
+		// Decodes nothing: the texture keeps its size; true when there were bytes to load.
+		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 
 		// No screen to read: the pixels stay as they are.
 		public void ReadPixels(Rect source, int destX, int destY) { }

@@ -47,12 +47,11 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone { get { return done; } }
 		public override bool keepWaiting { get { request.Wait(TimeSpan.FromSeconds(10)); return !done; } }
 		public string error { get { return failure; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 
-		// The response as an image, or null if it is not a PNG/JPEG.
+		// The response as an image (undecoded: see Texture2D.LoadImage), or null when it is empty.
 		public Texture2D texture
 		{
 			get
