@@ -170,11 +170,14 @@ public class MenuTests
 		Assert.True(scroll.playButton.gameObject.activeSelf);
 		Assert.Equal("2/6", scroll.pageNumberText.text);
 
-		// Bought elsewhere (another device): restoring gives all heroes.
+		// Bought elsewhere (another device), restored signed out: all heroes, and the panel asks to sign in.
+		TG_MobileManager.instance.Disconnect();
 		UM_InAppPurchaseManager.Client.MarkBoughtForTest("unlockAll");
 		Session.Press(scroll.restoreButton);
 		Host.Seconds(1f);
+		Assert.True(scroll.loadingPanelGO.activeSelf && scroll.loadingNoLoginGo.activeSelf);
 		Session.Press(scroll.backButton);
+		Assert.False(scroll.loadingPanelGO.activeSelf);
 		Assert.Equal("6/6", scroll.pageNumberText.text);
 
 		UM_InAppPurchaseManager.Client.MarkBoughtForTest("coins_small");

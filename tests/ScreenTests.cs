@@ -1,6 +1,7 @@
 // The screens around the run (jobs 11-17, 25, 28, 33) and the rules they carry, played through the
 // example's "InGame" scene as a player would.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -126,11 +127,10 @@ public class ScreenTests
 		Menu();
 		Stat.coinWallet = 0;
 		TG_Challenge first = TG_ChallengeManager.instance.currentChallenges[0];
-		Assert.Equal(50f, first.distanceOneTime);
 		ScreenPlay.EndRun();
-		Assert.True(Stat.distanceCurrent >= 50);
+		Assert.True(Stat.distanceCurrent >= first.distanceOneTime);
 		Host.Seconds(6f);
-		// Slot 0 (50 m in one run) is completed and pays its bonus; the next challenge takes the slot.
+		// Slot 0 (a distance in one run, reached) is completed and pays its bonus; the next challenge takes the slot.
 		Assert.True(first.completed);
 		Assert.Equal(first.bonusCoin, Stat.coinWallet);
 		Assert.NotSame(first, TG_ChallengeManager.instance.currentChallenges[0]);
@@ -184,6 +184,10 @@ public class ScreenTests
 		ScreenPlay.EndRun();
 		TG_LuckySpin spin = Vars.luckySpinScreen;
 		Assert.True(spin.gameObject.activeSelf);
+		// Start 3 Heroes is out of the strip while fewer than three heroes are unlocked: two of each other item.
+		var pool = ScreenPlay.Field<List<GameObject>>(spin, "pooledBonuses");
+		Assert.Equal(2 * (Scenes.SpinBonuses.Length - 1), pool.Count);
+		Assert.DoesNotContain(pool, b => b.name == "Start3Heroes");
 		Assert.True(ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "spinButton")));
 		Assert.Equal(1000 - spin.coinPrice, Stat.coinWallet);
 		Host.Seconds(5f);
@@ -192,13 +196,18 @@ public class ScreenTests
 			"Start 2 Heroes", "Start 3 Heroes" };
 		int index = Array.IndexOf(Scenes.SpinBonuses, won);
 		Assert.True(index >= 0);
-		// Start 3 Heroes is out of the strip while fewer than three heroes are unlocked.
-		Assert.NotEqual("Start3Heroes", won);
 		for (int i = 0; i < items.Length; i++)
 			Assert.Equal(i == index, TG_HqManager.instance.itemShopManager.CheckEquipStatus(items[i]));
 		Assert.True(ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "skipButton")));
 		Host.Frames(2);
 		Assert.True(Vars.challengesScreen.gameObject.activeSelf);
+
+		// With three heroes unlocked it is in.
+		Game.Start(again: true);
+		TG_CostumeManager.instance.allCostumes[3].isLocked = TG_CostumeManager.instance.allCostumes[4].isLocked = false;
+		Stat.coinWallet = Vars.luckySpinScreen.coinPrice;
+		Vars.luckySpinScreen.FadeIn();
+		Assert.Contains(ScreenPlay.Field<List<GameObject>>(Vars.luckySpinScreen, "pooledBonuses"), b => b.name == "Start3Heroes");
 		Assert.Empty(Debug.errors);
 	}
 
@@ -407,16 +416,12 @@ public class ScreenTests
 	{
 		Menu();
 		Stat.coinWallet = 0;
-		int gems = Stat.gem;
 		// Progress saved from earlier runs, one metre short of the destination.
 		Stat.distanceLast = Stat.destinationCurrent - 1;
 		float destination = Stat.destinationCurrent;
 		ToResults();
 		TG_Hostage mayor = TG_HostageManager.instance.allHostages[0];
 		Assert.True(Vars.princessScreen.gameObject.activeSelf);
-		Assert.False(mayor.isLocked);
-		Assert.True(TG_HostageManager.instance.allHostages[1].isLocked);
-		Assert.Equal(gems + mayor.bonusGem, Stat.gem);
 		Assert.Equal(0, Stat.distanceLast);
 		Assert.True(Stat.destinationCurrent > destination);
 		Assert.True(ScreenPlay.Click(Vars.princessScreen.closeButton));

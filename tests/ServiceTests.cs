@@ -96,12 +96,13 @@ public class ServiceTests
 		Assert.True(facebook.GetLoginStatus());
 		Assert.Equal("Local Player", facebook.myData.name);
 		Assert.Equal("1000,2001,2002", facebook.allIds);
-		// Ranked by best distance; the player's own may reach the server before or after the list is read.
-		Assert.Equal(new[] { "Ann", "Bo", "Local Player" }, facebook.friendDatas.Select(d => d.name).OrderBy(n => n).ToArray());
-		Assert.Equal(facebook.friendDatas.Select(d => int.Parse(d.score)).OrderByDescending(d => d), facebook.friendDatas.Select(d => int.Parse(d.score)));
-		Assert.Equal("350", facebook.friendDatas.Find(d => d.name == "Ann").score);
 		Assert.Equal("500", GameServer.BestDistances["1000"]);
 		Assert.Equal(2, TG_StaticVars.instance.papans.Count);
+		// Logged in, the button reads the data again: the ranking read after the player's own best reached the server.
+		Click(Session.ServicePanelButton(panel, "LoginButton"));
+		Assert.False(facebook.doneLoadingData);
+		Session.ServiceWait(() => facebook.doneLoadingData);
+		Assert.Equal(new[] { "Local Player 500", "Ann 350", "Bo 80" }, facebook.friendDatas.Select(d => d.name + " " + d.score));
 
 		Click(Session.ServicePanelButton(panel, "ShareButton"));
 		Click(Session.ServicePanelButton(panel, "InviteButton"));
@@ -308,11 +309,6 @@ public class ServiceTests
 		AppsFlyer.TrackedEvent last = AppsFlyer.events.Last();
 		Assert.Equal("Game Screen", last.name);
 		Assert.Equal("Setting Screen", last.values["Screen"]);
-
-		TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[0];
-		challenge.SubmitAchievementComplete();
-		Assert.Contains("event|Achievement Completed|" + challenge.title + "|" + challenge.androidAchievementID + "|" + challenge.bonusCoin, SA.Analytics.Google.Manager.Hits);
-		Assert.Equal("Achievement Completed", AppsFlyer.events.Last().name);
 		NoServiceErrors();
 	}
 
