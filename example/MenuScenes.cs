@@ -18,17 +18,17 @@ public static partial class Scenes
 		}
 	}
 
-	// The billing settings' products: each hero (TG_Costume.inappID) and the bank's packs (consumables).
+	// The billing settings' products: all heroes, each hero (TG_Costume.inappID) and the bank's packs (consumables).
 	static void Products()
 	{
 		var products = UltimateMobileSettings.Instance.InAppProducts;
-		string[] heroes = { "hero2", "hero3", "hero4", "hero5", "hero6" };
-		for (int i = 0; i < heroes.Length + Packs.Length; i++)
+		string[] ids = { "unlockAll", "hero2", "hero3", "hero4", "hero5", "hero6" };
+		for (int i = 0; i < ids.Length + Packs.Length; i++)
 		{
-			string id = i < heroes.Length ? heroes[i] : Packs[i - heroes.Length];
+			string id = i < ids.Length ? ids[i] : Packs[i - ids.Length];
 			if (UltimateMobileSettings.Instance.GetProductById(id) != null) continue;
-			float price = i < heroes.Length ? 0.99f : 1.99f;
-			products.Add(new UM_InAppProduct { id = id, IsConsumable = i >= heroes.Length, CurrencyCode = "USD", ActualPriceValue = price, AndroidId = id, LocalizedPrice = "$" + price });
+			float price = i == 0 ? 4.99f : i < ids.Length ? 0.99f : 1.99f;
+			products.Add(new UM_InAppProduct { id = id, IsConsumable = i >= ids.Length, CurrencyCode = "USD", ActualPriceValue = price, AndroidId = id.ToLowerInvariant(), LocalizedPrice = "$" + price });
 		}
 	}
 
