@@ -16,6 +16,7 @@ public static class Program
 		Session.Screens();
 		Session.Services();
 		Session.Menus();
+		Session.SaveLoad();
 		Console.WriteLine("Script errors logged by the game: " + Debug.errors.Count);
 		foreach (string e in Debug.errors) Console.WriteLine("  " + e.Split('\n')[0]);
 	}

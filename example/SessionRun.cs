@@ -123,6 +123,7 @@ public static partial class Session
 	{
 		// A new phone: the tutorial is on until a player switches it off.
 		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		Host.Quit();
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", System.IO.Path.Combine(phone, "new phone"));
 		Scenes.Start();
 		TG_StaticVars vars = TG_StaticVars.instance;
@@ -136,6 +137,7 @@ public static partial class Session
 		Console.WriteLine($"Job 10 Tutorial: step {vars.tutorialStep}: near the lesson's enemy the game pauses (timeScale {Time.timeScale}) and the hero says \"{TG_PlayerManager.instance.mainCharControl.balloonChatText.text}\"");
 		for (int i = 0; i < 10 && vars.tutorialStep == 0; i++) { RunPlayer.Tap(); Host.Seconds(1f); }
 		Console.WriteLine($"Job 10 Tutorial: taps go on: step {vars.tutorialStep}, timeScale {Time.timeScale}");
+		Host.Quit();
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
 
 		Scenes.Start();

@@ -9,6 +9,7 @@ public static partial class Session
 {
 	public static void Screens()
 	{
+		Host.Quit();
 		Scenes.Start();
 		TG_StaticVars vars = TG_StaticVars.instance;
 		TG_Statistic stat = TG_Statistic.instance;

@@ -14,6 +14,7 @@ public static partial class Session
 	public static void Services()
 	{
 		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		Host.Quit();
 		ServiceNewPhone();
 		Scenes.Start();
 		Host.Seconds(1f);
@@ -83,10 +84,7 @@ public static partial class Session
 		ServiceWait(() => GameServer.DeviceIds.ContainsKey(UM_NotificationController.DeviceId));
 		Console.WriteLine("Job 32 Push: server knows device " + UM_NotificationController.DeviceId + " (" + GameServer.DeviceIds[UM_NotificationController.DeviceId] + "), kept as " + mobile.oldDeviceID);
 
-		// Earn coins and a hero, then go back to the menu: the game saves a second after the load.
-		TG_Statistic.instance.coinWallet += 250; // as collected coins do
-		TG_CostumeManager.instance.allCostumes[3].isLocked = false; // as a purchase does
-		TG_DataFunction.instance.gameData.dailyRewardTime = 3600; // as the daily reward screen does
+		// Back to the menu: the game saves a second after the load.
 		GameServer.CurrentVersion = "1.1.0";
 		TG_Transition.instance.sceneName = "InGame";
 		TG_Transition.instance.FadeIn();
@@ -106,24 +104,7 @@ public static partial class Session
 
 		Console.WriteLine("Job 31 Analytics: Google hits " + SA.Analytics.Google.Manager.Hits.Count + " [" + string.Join("; ", SA.Analytics.Google.Manager.Hits.Take(4)) + "], AppsFlyer events " + AppsFlyer.events.Count + " [" + string.Join("; ", AppsFlyer.events.Take(4).Select(e => e.name)) + "]");
 
-		// A second start of the game on the same phone.
-		ServiceWait(() => GameServer.SavedData.ContainsKey(mobile.playerID));
-		int wallet = TG_Statistic.instance.coinWallet;
-		Scenes.Start();
-		Host.Seconds(1f);
-		Console.WriteLine("Job 26 Save/load: after a restart wallet " + TG_Statistic.instance.coinWallet + " (before: " + wallet + "), " + TG_CostumeManager.instance.allCostumes[3].id + " unlocked " + !TG_CostumeManager.instance.allCostumes[3].isLocked + ", sound on " + TG_SoundManager.instance.isSoundOn + ", device " + TG_MobileManager.instance.oldDeviceID);
-		float timer = TG_DataFunction.instance.gameData.dailyRewardTime;
-		Host.Seconds(2f);
-		Console.WriteLine("Job 26 Save/load: daily reward timer " + timer.ToString("0.0") + " s, 2 s later " + TG_DataFunction.instance.gameData.dailyRewardTime.ToString("0.0") + " s");
-
-		// A new phone: sign-in brings the progress back from the game's server.
-		ServiceNewPhone();
-		Scenes.Start();
-		Host.Seconds(1f);
-		// The first start signs in by itself; otherwise the game service button does.
-		if (!TG_MobileManager.instance.connected) ServiceClick(ScreenPlay.Field<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
-		ServiceWait(() => TG_Statistic.instance.coinWallet == wallet);
-		Console.WriteLine("Job 26 Save/load: new phone, signed in " + TG_MobileManager.instance.connected + ", wallet loaded online " + TG_Statistic.instance.coinWallet);
+		Host.Quit();
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
 	}
 
@@ -158,5 +139,54 @@ public static partial class Session
 		for (int i = 0; i < panel.transform.childCount; i++)
 			if (panel.transform.GetChild(i).name == name) return panel.transform.GetChild(i).GetComponent<Button>();
 		return null;
+	}
+
+	// Job 26 on the phone that played the runs and the headquarters: the player quits, starts the game again a
+	// couple of seconds later, signs in and quits; then a new phone signs in.
+	public static void SaveLoad()
+	{
+		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		string before = SaveLoadProgress();
+		float timer = TG_DataFunction.instance.gameData.dailyRewardTime;
+		Host.Quit();
+		System.Diagnostics.Stopwatch closed = System.Diagnostics.Stopwatch.StartNew();
+		System.Threading.Thread.Sleep(2000);
+		double closedSeconds = closed.Elapsed.TotalSeconds;
+		Scenes.Start();
+		Console.WriteLine("Job 26 Save/load: before the quit " + before);
+		Console.WriteLine("Job 26 Save/load: after a start   " + SaveLoadProgress());
+		Console.WriteLine("Job 26 Save/load: daily reward timer " + timer.ToString("0.0") + " s at the quit, " + TG_DataFunction.instance.gameData.dailyRewardTime.ToString("0.0")
+			+ " s after " + closedSeconds.ToString("0.0") + " s closed and " + Time.realtimeSinceStartup.ToString("0.0") + " s running");
+
+		// Signing in loads the progress kept online; the quit saves it there.
+		int wallet = TG_Statistic.instance.coinWallet;
+		ServiceClick(ScreenPlay.Field<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
+		Host.Seconds(2f);
+		TG_MobileManager mobile = TG_MobileManager.instance;
+		Console.WriteLine("Job 26 Save/load: signed in " + mobile.connected + " as " + mobile.playerID + ", progress loaded online: wallet " + wallet + " -> " + TG_Statistic.instance.coinWallet);
+		string playerID = mobile.playerID;
+		string saved = GameServer.SavedData[playerID];
+		wallet = TG_Statistic.instance.coinWallet;
+		Host.Quit();
+		ServiceWait(() => GameServer.SavedData[playerID] != saved);
+
+		// A new phone: sign-in brings the progress back from the game's server.
+		ServiceNewPhone();
+		Scenes.Start();
+		// The first start signs in by itself; otherwise the game service button does.
+		if (!TG_MobileManager.instance.connected) ServiceClick(ScreenPlay.Field<Button>(TG_StaticVars.instance.playGamesUI, "playServiceButton"));
+		ServiceWait(() => TG_Statistic.instance.coinWallet == wallet);
+		Console.WriteLine("Job 26 Save/load: new phone, signed in " + TG_MobileManager.instance.connected + ", wallet loaded online " + TG_Statistic.instance.coinWallet + " (saved by the quit: " + wallet + ")");
+		Host.Quit();
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
+	}
+
+	static string SaveLoadProgress()
+	{
+		TG_HqManager hq = TG_HqManager.instance;
+		return "wallet " + TG_Statistic.instance.coinWallet + ", heroes " + string.Join(" ", TG_CostumeManager.instance.allCostumes.Where(c => !c.isLocked).Select(c => c.id))
+			+ ", sound on " + TG_SoundManager.instance.isSoundOn + ", language " + TG_LanguageManager.instance.languageID
+			+ ", training levels " + string.Join(" ", hq.trainingManger.trainingDatas.Select(t => t.currentLevel))
+			+ ", power-up levels " + string.Join(" ", hq.powerupManager.powerupData.Select(p => p.currentLevel));
 	}
 }

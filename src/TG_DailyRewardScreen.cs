@@ -31,8 +31,16 @@ public class TG_DailyRewardScreen : MonoBehaviour {
 
 	void Update(){
 		float timeleft = TG_DataFunction.instance.gameData.dailyRewardTime;
-		timeText.text = string.Format("{0:00}:{1:00}:{2:00}", Mathf.FloorToInt(timeleft / 3600),
-			Mathf.FloorToInt((timeleft % 3600) / 60), Mathf.FloorToInt(timeleft % 60));
+		timeText.text = TwoDigits(Mathf.FloorToInt(timeleft / 3600)) + ":" + TwoDigits(Mathf.FloorToInt((timeleft % 3600) / 60))
+			+ ":" + TwoDigits(Mathf.FloorToInt(timeleft % 60));
+	}
+
+	string TwoDigits(int value){
+		string text = "" + value;
+		if (value < 10){
+			text = "0" + value;
+		}
+		return text;
 	}
 
 	void Claim(){

@@ -6,15 +6,15 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the progress: gameData is what TG_SaveLoad writes to data.tg. SaveAll copies into it
-/// what the managers hold, and LoadAll puts it back. The small settings also live in PlayerPrefs,
-/// and the same data is kept online for the signed-in player. It loads in Awake, so its object is
+/// what the managers hold, and LoadAll puts it back. The settings live in PlayerPrefs, and the
+/// same data is kept online for the signed-in player. It loads in Awake, so its object is
 /// woken after the managers it fills and before TG_Initializer (which creates the chosen hero).
 /// </summary>
 public class TG_DataFunction : MonoBehaviour
 {
 	public static TG_DataFunction instance;
 
-	public TG_GameData gameData { get; set; }
+	public TG_GameData gameData;
 
 	// PlayerPrefs keys of the small settings.
 	public const string languageKey = "language";
@@ -36,18 +36,16 @@ public class TG_DataFunction : MonoBehaviour
 		TG_SaveLoad.Load();
 	}
 
-	void Start()
-	{
-		// TG_ChallengeManager makes its slots in its own Start, after the load.
-		RestoreChallengeSlots();
-	}
-
 	/// <summary>
 	/// The timers count down in real time, also while the game is paused, and stop at 0.
 	/// </summary>
 	void Update()
 	{
-		float dt = Time.unscaledDeltaTime;
+		CountDownTimers(Time.unscaledDeltaTime);
+	}
+
+	private void CountDownTimers(float dt)
+	{
 		gameData.dailyRewardTime = CountDown(gameData.dailyRewardTime, dt);
 		gameData.giftTime = CountDown(gameData.giftTime, dt);
 		gameData.skipTime = CountDown(gameData.skipTime, dt);
@@ -66,258 +64,177 @@ public class TG_DataFunction : MonoBehaviour
 	public void SaveAll()
 	{
 		TG_GameData data = gameData;
+		data.saveTime = DateTime.Now;
 
 		TG_Statistic statistic = TG_Statistic.instance;
-		if (statistic != null)
-		{
-			data.jumpTimes = statistic.jumpTimes;
-			data.distanceLast = statistic.distanceLast;
-			data.distanceTotal = statistic.distanceTotal;
-			data.distanceBest = statistic.distanceBest;
-			data.destinationCounter = statistic.destinationCounter;
-			data.coinTotal = statistic.coinTotal;
-			data.coinWallet = statistic.coinWallet;
-			data.gem = statistic.gem;
-			data.enemyKilledTotal = statistic.enemyKilledTotal;
-			data.getPowerUpTotal = statistic.getPowerUpTotal;
-			data.randomHero = statistic.randomHero;
-		}
+		data.jumpTimes = statistic.jumpTimes;
+		data.distanceLast = statistic.distanceLast;
+		data.distanceTotal = statistic.distanceTotal;
+		data.distanceBest = statistic.distanceBest;
+		data.destinationCounter = statistic.destinationCounter;
+		data.coinTotal = statistic.coinTotal;
+		data.coinWallet = statistic.coinWallet;
+		data.gem = statistic.gem;
+		data.enemyKilledTotal = statistic.enemyKilledTotal;
+		data.getPowerUpTotal = statistic.getPowerUpTotal;
+		data.randomHero = statistic.randomHero;
 
 		TG_CostumeManager costumes = TG_CostumeManager.instance;
-		if (costumes != null)
+		data.unlockedCostumes.Clear();
+		foreach (TG_Costume costume in costumes.allCostumes)
 		{
-			data.unlockedCostumes.Clear();
-			foreach (TG_Costume costume in costumes.allCostumes)
+			if (!costume.isLocked)
 			{
-				if (!costume.isLocked)
-				{
-					data.unlockedCostumes.Add(costume.id);
-				}
+				data.unlockedCostumes.Add(costume.id);
 			}
-			if (costumes.selectedCostume != null)
+		}
+		if (costumes.selectedCostume != null)
+		{
+			data.selectedCostume = costumes.selectedCostume.id;
+		}
+
+		data.unlockedHostages.Clear();
+		foreach (TG_Hostage hostage in TG_HostageManager.instance.allHostages)
+		{
+			if (!hostage.isLocked)
 			{
-				data.selectedCostume = costumes.selectedCostume.id;
+				data.unlockedHostages.Add(hostage.id);
 			}
 		}
 
-		TG_HostageManager hostages = TG_HostageManager.instance;
-		if (hostages != null)
+		data.challenges.Clear();
+		foreach (TG_Challenge challenge in TG_ChallengeManager.instance.allChallenges)
 		{
-			data.unlockedHostages.Clear();
-			foreach (TG_Hostage hostage in hostages.allHostages)
-			{
-				if (!hostage.isLocked)
-				{
-					data.unlockedHostages.Add(hostage.id);
-				}
-			}
-		}
-
-		TG_ChallengeManager challenges = TG_ChallengeManager.instance;
-		if (challenges != null)
-		{
-			data.challenges.Clear();
-			foreach (TG_Challenge challenge in challenges.allChallenges)
-			{
-				TG_GameData.ChallengeData saved = new TG_GameData.ChallengeData();
-				saved.completed = challenge.completed;
-				saved.distanceTotalCounter = challenge.distanceTotalCounter;
-				saved.collectCoinTotalCounter = challenge.collectCoinTotalCounter;
-				saved.killEnemyTotalCounter = challenge.killEnemyTotalCounter;
-				saved.getPowerUpTotalCounter = challenge.getPowerUpTotalCounter;
-				saved.jumpTotalCounter = challenge.jumpTotalCounter;
-				data.challenges.Add(saved);
-			}
-			// The slots exist once the manager has started.
-			if (challenges.challengesCurrentIndex != null)
-			{
-				data.challengesCurrentIndex.Clear();
-				data.challengesCurrentIndex.AddRange(challenges.challengesCurrentIndex);
-			}
+			TG_GameData.ChallengeData saved = new TG_GameData.ChallengeData();
+			saved.completed = challenge.completed;
+			saved.distanceTotalCounter = challenge.distanceTotalCounter;
+			saved.collectCoinTotalCounter = challenge.collectCoinTotalCounter;
+			saved.killEnemyTotalCounter = challenge.killEnemyTotalCounter;
+			saved.getPowerUpTotalCounter = challenge.getPowerUpTotalCounter;
+			saved.jumpTotalCounter = challenge.jumpTotalCounter;
+			data.challenges.Add(saved);
 		}
 
 		TG_HqManager hq = TG_HqManager.instance;
-		if (hq != null)
-		{
-			data.trainingDatas = hq.trainingManger.trainingDatas;
-			data.powerupData = hq.powerupManager.powerupData;
-			data.hqBuildingsData = hq.buildingManager.hqBuildingsData;
-			data.itemsData = hq.itemShopManager.itemsData;
-			data.isNewEvent = hq.isNewEvent;
-		}
-
-		if (TG_GameManager.instance != null)
-		{
-			data.tutorialOn = TG_GameManager.instance.tutorialOn;
-		}
-		if (TG_SoundManager.instance != null)
-		{
-			data.soundOn = TG_SoundManager.instance.isSoundOn;
-		}
-		if (TG_LanguageManager.instance != null)
-		{
-			data.languageID = TG_LanguageManager.instance.languageID;
-		}
+		data.trainingDatas = hq.trainingManger.trainingDatas;
+		data.powerupData = hq.powerupManager.powerupData;
+		data.hqBuildingsData = hq.buildingManager.hqBuildingsData;
+		data.itemsData = hq.itemShopManager.itemsData;
+		data.isNewEvent = hq.isNewEvent;
 
 		TG_MobileManager mobile = TG_MobileManager.instance;
-		if (mobile != null)
-		{
-			data.asked = mobile.asked;
-			data.oldDeviceID = mobile.oldDeviceID;
-			data.rateCounter = mobile.rateCounter;
-			data.rateCanShow = mobile.rateCanShow;
-			data.rateDone = mobile.rateDone;
-		}
+		data.asked = mobile.asked;
+		data.oldDeviceID = mobile.oldDeviceID;
+		data.rateCounter = mobile.rateCounter;
+		data.rateCanShow = mobile.rateCanShow;
+		data.rateDone = mobile.rateDone;
 	}
 
+	/// <summary>
+	/// The timers and the training ran on while the game was closed: the time since the save comes
+	/// off them.
+	/// </summary>
 	public void LoadAll()
 	{
 		TG_GameData data = gameData;
+		float closedTime = (float)(DateTime.Now - data.saveTime).TotalSeconds;
+		CountDownTimers(closedTime);
 
 		TG_Statistic statistic = TG_Statistic.instance;
-		if (statistic != null)
-		{
-			statistic.jumpTimes = data.jumpTimes;
-			statistic.distanceLast = data.distanceLast;
-			statistic.distanceTotal = data.distanceTotal;
-			statistic.distanceBest = data.distanceBest;
-			statistic.destinationCounter = data.destinationCounter;
-			statistic.coinTotal = data.coinTotal;
-			statistic.coinWallet = data.coinWallet;
-			statistic.gem = data.gem;
-			statistic.enemyKilledTotal = data.enemyKilledTotal;
-			statistic.getPowerUpTotal = data.getPowerUpTotal;
-			statistic.randomHero = data.randomHero;
-			statistic.CalculateCurrentDestination();
-		}
+		statistic.jumpTimes = data.jumpTimes;
+		statistic.distanceLast = data.distanceLast;
+		statistic.distanceTotal = data.distanceTotal;
+		statistic.distanceBest = data.distanceBest;
+		statistic.destinationCounter = data.destinationCounter;
+		statistic.coinTotal = data.coinTotal;
+		statistic.coinWallet = data.coinWallet;
+		statistic.gem = data.gem;
+		statistic.enemyKilledTotal = data.enemyKilledTotal;
+		statistic.getPowerUpTotal = data.getPowerUpTotal;
+		statistic.randomHero = data.randomHero;
+		statistic.CalculateCurrentDestination();
 
 		// Costumes and hostages are only ever unlocked, so a saved unlock is applied and the
 		// others keep the scene's setting.
 		TG_CostumeManager costumes = TG_CostumeManager.instance;
-		if (costumes != null)
+		costumes.unlockedCostumes.Clear();
+		costumes.lockedCostume.Clear();
+		foreach (TG_Costume costume in costumes.allCostumes)
 		{
-			costumes.unlockedCostumes.Clear();
-			costumes.lockedCostume.Clear();
-			foreach (TG_Costume costume in costumes.allCostumes)
+			if (data.unlockedCostumes.Contains(costume.id))
 			{
-				if (data.unlockedCostumes.Contains(costume.id))
-				{
-					costume.isLocked = false;
-				}
-				if (costume.isLocked)
-				{
-					costumes.lockedCostume.Add(costume);
-				}
-				else
-				{
-					costumes.unlockedCostumes.Add(costume);
-				}
+				costume.isLocked = false;
 			}
-			TG_Costume selected = costumes.FindCostumeWithID(data.selectedCostume);
-			if (selected != null)
+			if (costume.isLocked)
 			{
-				costumes.selectedCostume = selected;
+				costumes.lockedCostume.Add(costume);
 			}
+			else
+			{
+				costumes.unlockedCostumes.Add(costume);
+			}
+		}
+		TG_Costume selected = costumes.FindCostumeWithID(data.selectedCostume);
+		if (selected != null)
+		{
+			costumes.selectedCostume = selected;
 		}
 
 		TG_HostageManager hostages = TG_HostageManager.instance;
-		if (hostages != null)
+		foreach (TG_Hostage hostage in hostages.allHostages)
 		{
-			foreach (TG_Hostage hostage in hostages.allHostages)
+			if (data.unlockedHostages.Contains(hostage.id))
 			{
-				if (data.unlockedHostages.Contains(hostage.id))
+				hostage.isLocked = false;
+				if (!hostages.unlockedHostages.Contains(hostage))
 				{
-					hostage.isLocked = false;
-					if (!hostages.unlockedHostages.Contains(hostage))
-					{
-						hostages.unlockedHostages.Add(hostage);
-					}
+					hostages.unlockedHostages.Add(hostage);
 				}
 			}
 		}
 
+		// TG_ChallengeManager fills its slots from these in its Start.
 		TG_ChallengeManager challenges = TG_ChallengeManager.instance;
-		if (challenges != null)
+		int count = Math.Min(data.challenges.Count, challenges.allChallenges.Count);
+		for (int i = 0; i < count; i++)
 		{
-			int count = Math.Min(data.challenges.Count, challenges.allChallenges.Count);
-			for (int i = 0; i < count; i++)
-			{
-				TG_Challenge challenge = challenges.allChallenges[i];
-				TG_GameData.ChallengeData saved = data.challenges[i];
-				challenge.completed = saved.completed;
-				challenge.distanceTotalCounter = saved.distanceTotalCounter;
-				challenge.collectCoinTotalCounter = saved.collectCoinTotalCounter;
-				challenge.killEnemyTotalCounter = saved.killEnemyTotalCounter;
-				challenge.getPowerUpTotalCounter = saved.getPowerUpTotalCounter;
-				challenge.jumpTotalCounter = saved.jumpTotalCounter;
-			}
-			RestoreChallengeSlots();
+			TG_Challenge challenge = challenges.allChallenges[i];
+			TG_GameData.ChallengeData saved = data.challenges[i];
+			challenge.completed = saved.completed;
+			challenge.distanceTotalCounter = saved.distanceTotalCounter;
+			challenge.collectCoinTotalCounter = saved.collectCoinTotalCounter;
+			challenge.killEnemyTotalCounter = saved.killEnemyTotalCounter;
+			challenge.getPowerUpTotalCounter = saved.getPowerUpTotalCounter;
+			challenge.jumpTotalCounter = saved.jumpTotalCounter;
 		}
 
 		// The headquarters' lists are settings and progress together: saved lists replace them.
 		TG_HqManager hq = TG_HqManager.instance;
-		if (hq != null)
+		if (data.trainingDatas.Count > 0)
 		{
-			if (data.trainingDatas.Count > 0)
-			{
-				hq.trainingManger.trainingDatas = data.trainingDatas;
-			}
-			if (data.powerupData.Count > 0)
-			{
-				hq.powerupManager.powerupData = data.powerupData;
-			}
-			if (data.hqBuildingsData.Count > 0)
-			{
-				hq.buildingManager.hqBuildingsData = data.hqBuildingsData;
-			}
-			if (data.itemsData.Count > 0)
-			{
-				hq.itemShopManager.itemsData = data.itemsData;
-			}
-			hq.isNewEvent = data.isNewEvent;
+			hq.trainingManger.trainingDatas = data.trainingDatas;
 		}
-
-		if (TG_GameManager.instance != null)
+		if (data.powerupData.Count > 0)
 		{
-			TG_GameManager.instance.tutorialOn = data.tutorialOn;
+			hq.powerupManager.powerupData = data.powerupData;
 		}
-		ApplySound(data.soundOn);
-		if (TG_LanguageManager.instance != null && !string.IsNullOrEmpty(data.languageID))
+		if (data.hqBuildingsData.Count > 0)
 		{
-			TG_LanguageManager.instance.SetManualLanguage(data.languageID);
+			hq.buildingManager.hqBuildingsData = data.hqBuildingsData;
 		}
+		if (data.itemsData.Count > 0)
+		{
+			hq.itemShopManager.itemsData = data.itemsData;
+		}
+		hq.isNewEvent = data.isNewEvent;
+		hq.trainingManger.CountDown(closedTime);
 
 		TG_MobileManager mobile = TG_MobileManager.instance;
-		if (mobile != null)
-		{
-			mobile.asked = data.asked;
-			mobile.oldDeviceID = data.oldDeviceID ?? string.Empty;
-			mobile.rateCounter = data.rateCounter;
-			mobile.rateCanShow = data.rateCanShow;
-			mobile.rateDone = data.rateDone;
-		}
-	}
-
-	/// <summary>
-	/// Puts the saved challenge of each slot back, once TG_ChallengeManager has made its slots.
-	/// </summary>
-	private void RestoreChallengeSlots()
-	{
-		TG_ChallengeManager challenges = TG_ChallengeManager.instance;
-		if (challenges == null || challenges.currentChallenges == null || challenges.challengesCurrentIndex == null)
-		{
-			return;
-		}
-		int count = Math.Min(gameData.challengesCurrentIndex.Count, challenges.challengesCurrentIndex.Length);
-		for (int i = 0; i < count; i++)
-		{
-			int index = gameData.challengesCurrentIndex[i];
-			if (index < challenges.allChallenges.Count)
-			{
-				challenges.challengesCurrentIndex[i] = index;
-				challenges.currentChallenges[i] = challenges.allChallenges[index];
-			}
-		}
+		mobile.asked = data.asked;
+		mobile.oldDeviceID = data.oldDeviceID;
+		mobile.rateCounter = data.rateCounter;
+		mobile.rateCanShow = data.rateCanShow;
+		mobile.rateDone = data.rateDone;
 	}
 
 	private void ApplySound(bool soundOn)

@@ -5,7 +5,8 @@ using System.Runtime.Serialization;
 /// <summary>
 /// The progress that is saved (data.tg, and online): plain values and lists only, so the
 /// BinaryFormatter can write it. TG_DataFunction.SaveAll fills it from the managers and LoadAll
-/// puts it back. The timers are seconds left, counted down by TG_DataFunction.
+/// puts it back. The timers are seconds left, counted down by TG_DataFunction, also for the time
+/// since saveTime.
 /// </summary>
 [Serializable]
 public class TG_GameData
@@ -25,6 +26,7 @@ public class TG_GameData
 	public float dailyRewardTime;
 	public float giftTime;
 	public float skipTime;
+	public DateTime saveTime = DateTime.Now;
 
 	// TG_Statistic's lasting counts.
 	public int jumpTimes;
@@ -46,11 +48,9 @@ public class TG_GameData
 	[OptionalField]
 	public List<string> unlockedHostages;
 
-	// Challenges: one entry per TG_ChallengeManager.allChallenges, and the three slots' indexes.
+	// Challenges: one entry per TG_ChallengeManager.allChallenges.
 	[OptionalField]
 	public List<ChallengeData> challenges;
-	[OptionalField]
-	public List<int> challengesCurrentIndex;
 
 	// Headquarters.
 	[OptionalField]
@@ -63,14 +63,9 @@ public class TG_GameData
 	public List<ItemShopData> itemsData;
 	public bool isNewEvent;
 
-	// Settings.
-	public bool tutorialOn = true;
-	public bool soundOn = true;
-	public string languageID;
-
 	// TG_MobileManager.
 	public bool asked;
-	public string oldDeviceID;
+	public string oldDeviceID = string.Empty;
 	public int rateCounter;
 	public bool rateCanShow = true;
 	public bool rateDone;
@@ -89,7 +84,6 @@ public class TG_GameData
 		if (unlockedCostumes == null) unlockedCostumes = new List<string>();
 		if (unlockedHostages == null) unlockedHostages = new List<string>();
 		if (challenges == null) challenges = new List<ChallengeData>();
-		if (challengesCurrentIndex == null) challengesCurrentIndex = new List<int>();
 		if (trainingDatas == null) trainingDatas = new List<TrainingData>();
 		if (powerupData == null) powerupData = new List<PowerupCenterData>();
 		if (hqBuildingsData == null) hqBuildingsData = new List<TG_HqBuildingData>();

@@ -26,7 +26,12 @@ public class TG_LanguageScreen : MonoBehaviour {
 	/// Marks the current language; an unknown one marks the first.
 	/// </summary>
 	public void Refresh(){
-		selectedIndex = Mathf.Max(0, System.Array.IndexOf(languageIDs, TG_LanguageManager.instance.languageID));
+		selectedIndex = 0;
+		for (int i = 0; i < languageIDs.Length; i++) {
+			if (languageIDs[i] == TG_LanguageManager.instance.languageID) {
+				selectedIndex = i;
+			}
+		}
 	}
 
 	void Choose(int index){

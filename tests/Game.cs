@@ -1,5 +1,5 @@
-// Starts the game for a test as a player would: a fresh data folder (or the last one, for a second start),
-// the loader scene, then the "InGame" scene it loads.
+// Starts the game for a test as a player would: a fresh data folder, or for a second start the last one
+// after the running game is quit; then the loader scene, and the "InGame" scene it loads.
 using System;
 using System.IO;
 using UnityEngine;
@@ -11,7 +11,11 @@ public static class Game
 {
 	public static void Start(bool again = false)
 	{
-		if (!again)
+		if (again)
+		{
+			Host.Quit();
+		}
+		else
 		{
 			Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_tests", Guid.NewGuid().ToString("N")));
 			GameServer.Clear();

@@ -115,10 +115,11 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void Job26_SaveLoad_RestartKeepsLastingProgressAndSettings()
+	public void Job26_SaveLoad_QuitAndStartKeepLastingProgressSettingsAndUpgrades()
 	{
 		Game.Start();
-		TG_Statistic.instance.coinWallet += 250;
+		TG_Statistic.instance.coinWallet += 750;
+		TG_HqManager.instance.powerupManager.UpgradePowerup("Coin Drone");
 		TG_Statistic.instance.gem = 7;
 		TG_Statistic.instance.distanceBest = 640;
 		TG_Statistic.instance.distanceCurrent = 120;
@@ -129,12 +130,12 @@ public class ServiceTests
 		TG_SoundManager.instance.MuteAll();
 		TG_LanguageManager.instance.SetManualLanguage("Indonesian");
 		TG_DataFunction.instance.gameData.giftTime = 3600;
-		// The game saves a second after each scene load.
-		ReloadInGame();
 
+		// The quit saves.
 		Game.Start(again: true);
 		Assert.True(TG_SaveLoad.isDataLoaded);
 		Assert.Equal(250, TG_Statistic.instance.coinWallet);
+		Assert.Equal(12f, TG_HqManager.instance.powerupManager.GetPowerupValue("Coin Drone"));
 		Assert.Equal(7, TG_Statistic.instance.gem);
 		Assert.Equal(640, TG_Statistic.instance.distanceBest);
 		Assert.Equal(0, TG_Statistic.instance.distanceCurrent);
@@ -159,13 +160,14 @@ public class ServiceTests
 		SignIn();
 		TG_Statistic.instance.coinWallet = 777;
 		TG_CostumeManager.instance.allCostumes[4].isLocked = false;
-		ReloadInGame();
-		Session.ServiceWait(() => GameServer.SavedData.ContainsKey("local-player"));
-		Assert.True(GameServer.SavedData.ContainsKey("local-player"));
+		// The quit saves online too.
+		string saved = GameServer.SavedData.GetValueOrDefault("local-player");
+		Host.Quit();
+		Session.ServiceWait(() => GameServer.SavedData.GetValueOrDefault("local-player") != saved);
 
 		// A new phone: an empty data folder, the same game server.
 		Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_tests", Guid.NewGuid().ToString("N")));
-		Game.Start(again: true);
+		Scenes.Start();
 		SignIn();
 		Session.ServiceWait(() => TG_Statistic.instance.coinWallet == 777);
 		Assert.Equal(777, TG_Statistic.instance.coinWallet);
@@ -178,25 +180,26 @@ public class ServiceTests
 	public void SaveLoad_CorruptFileIsReportedAndNeverSavedOver()
 	{
 		Game.Start();
+		Host.Quit();
 		string file = Path.Combine(Application.persistentDataPath, "data.tg");
 		byte[] corrupt = { 1, 2, 3, 4, 5, 6, 7, 8 };
 		File.WriteAllBytes(file, corrupt);
 
-		Game.Start(again: true);
+		Scenes.Start();
 		Assert.False(TG_SaveLoad.isDataLoaded);
 		Assert.Equal("Load Data Failed !", MobileNativeDialog.LastTitle);
 		Assert.Equal(0, TG_Statistic.instance.coinWallet);
 
-		// Save before a load refuses: the scene's own save and a direct one leave the file as it was.
+		// Save before a load refuses: the scene's own save and the quit's leave the file as it was.
 		TG_Statistic.instance.coinWallet = 100;
 		ReloadInGame();
-		TG_SaveLoad.Save();
+		Host.Quit();
 		Assert.Equal(corrupt, File.ReadAllBytes(file));
 		NoServiceErrors();
 	}
 
 	[Fact]
-	public void SaveLoad_TimersCountDownInRealTimeToExactlyZero()
+	public void SaveLoad_TimersCountDownInRealTimeToExactlyZeroAlsoWhileTheGameIsClosed()
 	{
 		Game.Start();
 		TG_GameData data = TG_DataFunction.instance.gameData;
@@ -210,6 +213,18 @@ public class ServiceTests
 		Assert.Equal(0f, data.skipTime);
 		Host.Seconds(1f);
 		Assert.Equal(0f, data.dailyRewardTime);
+
+		// Closed a couple of real seconds: the time since the quit's save comes off the timers and the training.
+		data.dailyRewardTime = 3600;
+		TG_Statistic.instance.coinWallet = 500;
+		Assert.True(TG_HqManager.instance.trainingManger.UpgradeHero("hero1"));
+		Host.Quit();
+		System.Diagnostics.Stopwatch closed = System.Diagnostics.Stopwatch.StartNew();
+		System.Threading.Thread.Sleep(2000);
+		float closedSeconds = (float)closed.Elapsed.TotalSeconds;
+		Scenes.Start();
+		Assert.InRange(TG_DataFunction.instance.gameData.dailyRewardTime, 3590f, 3600f - closedSeconds - Time.realtimeSinceStartup);
+		Assert.InRange(TG_HqManager.instance.trainingManger.currentTrainingTime, 50f, 60f - closedSeconds - Time.realtimeSinceStartup);
 		NoServiceErrors();
 	}
 

@@ -160,6 +160,12 @@ namespace UnityEngine
 			Debug.LogError(c.GetType().Name + "." + where + " on \"" + c.name + "\": " + e);
 		}
 
+		// A message to every live, enabled MonoBehaviour, as Unity sends the application's and the scene's messages.
+		static void Broadcast(string message, object arg = null)
+		{
+			foreach (Behaviour b in behaviours.ToArray()) if (b is MonoBehaviour && b.isActiveAndEnabled) Message(b, message, arg);
+		}
+
 		public static void Send(GameObject go, string message, object arg = null)
 		{
 			if (go == null || !go.activeInHierarchy) return;
@@ -271,9 +277,19 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			activeSceneName = name;
 			scenes[name]();
-			int index = SceneIndex(name);
-			foreach (Behaviour b in behaviours.ToArray())
-				if (b is MonoBehaviour && b.isActiveAndEnabled) Message(b, "OnLevelWasLoaded", index);
+			Broadcast("OnLevelWasLoaded", SceneIndex(name));
+		}
+
+		// ---- the player leaving the app ----
+
+		// The player leaves the app (true) or comes back to it (false).
+		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
+
+		// The player quits the app: OnApplicationQuit, then the objects are gone.
+		public static void Quit()
+		{
+			Broadcast("OnApplicationQuit");
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 		}
 
 		// ---- input for the next frame ----
