@@ -9,6 +9,7 @@ public static partial class Session
 {
 	public static void Screens()
 	{
+		Host.Quit();
 		Scenes.Start();
 		TG_StaticVars vars = TG_StaticVars.instance;
 		TG_Statistic stat = TG_Statistic.instance;
@@ -129,11 +130,14 @@ public static partial class Session
 		bool pause = vars.settingScreen.gameObject.activeSelf && Time.timeScale == 0;
 		ScreenPlay.Click(vars.settingScreen.resumeButton);
 		bool resumed = Time.timeScale == 1;
-		Host.PressKey(KeyCode.Home);
+		// The player leaves the app and comes back: the run waits in the settings.
+		Host.Pause(true);
 		Host.Frames(2);
+		Host.Pause(false);
+		bool left = vars.settingScreen.gameObject.activeSelf && Time.timeScale == 0;
 		ScreenPlay.Click(vars.settingScreen.retryButton);
 		Host.Seconds(1.5f);
-		Console.WriteLine("Job 11 Pause: settings shown " + pause + ", resumed " + resumed + ", retry loads a new run " + (vars == null && TG_StaticVars.instance != null && !TG_StaticVars.instance.gameStarted));
+		Console.WriteLine("Job 11 Pause: settings shown " + pause + ", resumed " + resumed + ", paused while the app was left " + left + ", retry loads a new run " + (vars == null && TG_StaticVars.instance != null && !TG_StaticVars.instance.gameStarted));
 		vars = TG_StaticVars.instance;
 		float last = stat.distanceLast;
 		ScreenPlay.EndRun();
