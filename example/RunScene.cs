@@ -57,7 +57,51 @@ public static partial class Scenes
 		hero.blobProjector.groundLayer = hero.groundMask;
 		hero.animator.gameObject.AddComponent<SpriteRenderer>();
 		hero.gameObject.AddComponent<TG_PosXLimiter>().maxX = 500;
+		// The costume's own effects: the start hero's trails; bats, cracks and thrown props on the hero
+		// that joins a party when no other hero is unlocked.
+		if (name == "hero1") Trails(hero);
+		if (name == "unlockAll") BatsCracksAndProps(hero, prefabs);
 		return hero.gameObject;
+	}
+
+	// Fire at the feet while the hero runs on a roof, and fading copies of its picture behind it.
+	static void Trails(TG_CharacterController hero)
+	{
+		TG_FireTrail fire = hero.gameObject.AddComponent<TG_FireTrail>();
+		fire.charControl = hero;
+		fire.particleFireTrail = Placeholder.Make<ParticleSystem>("particleFireTrail", hero.groundDetector.transform);
+		TG_GhostTrail ghost = hero.gameObject.AddComponent<TG_GhostTrail>();
+		ghost.spriteRenderer = hero.spriteFlickers.spriteRenderer;
+		ghost.rootTransform = hero.transform;
+	}
+
+	// Bats circling the hero and flying out, cracks where its feet hit the roof, props thrown up in bursts.
+	static void BatsCracksAndProps(TG_CharacterController hero, Transform prefabs)
+	{
+		GameObject Art(string name)
+		{
+			SpriteRenderer art = Placeholder.Prefab<SpriteRenderer>(name, prefabs);
+			art.sprite = Placeholder.BlankSprite();
+			return art.gameObject;
+		}
+		GameObject bat = Art("Bat");
+		bat.AddComponent<TG_Bat>();
+		hero.gameObject.AddComponent<TG_BatTrail>().bat = bat;
+		TG_HulkCrack crack = hero.gameObject.AddComponent<TG_HulkCrack>();
+		crack.charControl = hero;
+		crack.legPosition = Placeholder.Make<Transform>("legPosition", hero.transform);
+		crack.legPosition.localPosition = new Vector3(0, -1, 0);
+		crack.prefabs = new List<GameObject> { Art("Crack0"), Art("Crack1") };
+		TG_FXThingThrowed props = hero.gameObject.AddComponent<TG_FXThingThrowed>();
+		props.prefabs = new List<GameObject> { Art("Brick"), Art("Can") };
+		foreach (GameObject prop in props.prefabs) prop.AddComponent<Rigidbody>();
+		props.burstNumber = 3;
+		props.velMin = new Vector3(-6, 8, 0);
+		props.velMax = new Vector3(2, 14, 0);
+		props.angVelMin = new Vector3(0, 0, -10);
+		props.angVelMax = new Vector3(0, 0, 10);
+		props.minDelay = 1;
+		props.maxDelay = 2;
 	}
 
 	// ---- the themes: blank pieces ----

@@ -105,6 +105,7 @@ public static partial class Session
 
 		TG_CharacterController leader = players.mainCharControl;
 		Console.WriteLine($"Job 34 Effects: trail on {leader.particleTrailIndividual.activeInHierarchy}, shadow at y {leader.blobProjector.transform.position.y:0.0} under the leader at y {leader.transform.position.y:0.0}, clouds {vars.CloudParent.transform.childCount} recycled in turn, pooled kinds {TG_ObjectPooler.instance.pooler.Count}");
+		Effects(world);
 
 		// The player stops tapping: the party falls into the next gap.
 		for (int i = 0; i < 10 && players.allPlayers.Count > 0; i++)
@@ -115,6 +116,48 @@ public static partial class Session
 		Console.WriteLine($"Job 12 Death: party fell into a gap: heroes left {players.allPlayers.Count}, distance counting {vars.canAddDistance}");
 		Host.Seconds(7f);
 		Console.WriteLine($"Job 12 Death: no Life Insurance built, so no revive offer ({vars.inGameMenuBar.reviveUI.activeSelf}); the end of the run is Session.Screens' part");
+	}
+
+	// The costumes' own effects as the run goes on: the leader's fire and ghost trails, and the newcomer's
+	// bats, cracks and thrown props until it has been in the air and landed again.
+	static void Effects(RunPlayer.World world)
+	{
+		TG_CharacterController leader = TG_PlayerManager.instance.mainCharControl;
+		ParticleSystem fire = leader.GetComponent<TG_FireTrail>().particleFireTrail;
+		TG_CharacterController joined = TG_PlayerManager.instance.allPlayers.Find(p => p.GetComponent<TG_BatTrail>() != null).GetComponent<TG_CharacterController>();
+		List<SpriteRenderer> Shown(List<GameObject> prefabs)
+		{
+			var names = prefabs.ConvertAll(p => p.name);
+			return new List<SpriteRenderer>(Host.Live<SpriteRenderer>()).FindAll(r => names.Contains(r.name) && r.gameObject.activeInHierarchy);
+		}
+		List<GameObject> cracks = joined.GetComponent<TG_HulkCrack>().prefabs;
+		int made = Shown(cracks).Count, onRoof = 0, inAir = 0;
+		float roofTime = 0, airTime = 0;
+		bool fireOnRoof = false, fireInAir = true, landed = false;
+		for (int i = 0; i < 30 && !landed && TG_PlayerManager.instance.mainCharControl == leader; i++)
+		{
+			RunPlayer.Resume();
+			RunPlayer.Play(1f, world, () =>
+			{
+				int n = Shown(cracks).Count;
+				if (!joined.flyOn && joined.grounded) { onRoof += n - made; roofTime += Time.deltaTime; landed = airTime > 0; }
+				else if (!joined.flyOn && roofTime > 0) { inAir += n - made; airTime += Time.deltaTime; }
+				made = n;
+				if (leader.grounded) fireOnRoof = fire.isPlaying; else fireInAir = fire.isPlaying;
+				return Time.timeScale == 0 || landed;
+			});
+		}
+		List<SpriteRenderer> ghosts = new List<SpriteRenderer>(Host.Live<SpriteRenderer>()).FindAll(r => r.name == "ShadowTrail");
+		List<float> fading = ghosts.FindAll(r => r.gameObject.activeSelf).ConvertAll(r => r.color.a);
+		fading.Sort();
+		Console.WriteLine($"Job 34 Effects: {leader.costume.id}'s fire trail plays on the roof {fireOnRoof}, in the air {fireInAir}; ghost copies fading behind it {fading.Count} (alpha {fading[fading.Count - 1]:0.00} down to {fading[0]:0.00}), faded ones kept for reuse {ghosts.Count - fading.Count}");
+		TG_BatTrail bats = joined.GetComponent<TG_BatTrail>();
+		int upLeft = bats.bats.FindAll(b => b.GetComponent<TG_Bat>().direction.x <= 0 && b.GetComponent<TG_Bat>().direction.y >= 0).Count;
+		Vector3 round = bats.surroundingBats[0].transform.position - joined.transform.position - new Vector3(0, bats.offsetY, 0);
+		Console.WriteLine($"Job 34 Effects: {joined.costume.id}'s bats: {bats.surroundingBats.Count} circling it (the first one {Math.Atan2(round.y, round.x) * Mathf.Rad2Deg:0} degrees round), {bats.bats.Count} flying out ({upLeft} of them up and to the left), {bats.batsUsed.Count} back for reuse");
+		Console.WriteLine($"Job 34 Effects: {joined.costume.id} cracks the roof as it runs: {onRoof} cracks in {roofTime:0.0} s on the roof, {inAir} in {airTime:0.0} s in the air; {Shown(cracks).Count} left behind");
+		List<SpriteRenderer> props = Shown(joined.GetComponent<TG_FXThingThrowed>().prefabs);
+		Console.WriteLine($"Job 34 Effects: {joined.costume.id} throws props: {props.Count} thrown ({props.FindAll(r => r.GetComponent<Rigidbody>().velocity.y > 0).Count} rising, {props.FindAll(r => r.GetComponent<Rigidbody>().angularVelocity.z != 0).Count} spinning)");
 	}
 
 	// Starts fresh with the tutorial on (its first lesson), then a run signed in to Facebook, past a
