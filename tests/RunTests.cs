@@ -198,6 +198,8 @@ public class RunTests
 		Assert.Empty(Debug.errors);
 	}
 
+	// The start hero carries the fire and ghost trails; the newcomer (here after one more kill) the bats,
+	// cracks and thrown props.
 	[Fact]
 	public void Job34_Effects_PooledCloudsLayersShadowAndTrail()
 	{
@@ -211,6 +213,19 @@ public class RunTests
 		Host.Frames(2);
 		Assert.True(leader.blobProjector.transform.position.y < leader.transform.position.y);
 		Assert.Equal(leader.transform.position.x, leader.blobProjector.transform.position.x, 2);
+		Assert.True(leader.GetComponent<TG_FireTrail>().particleFireTrail.isPlaying);
+		Assert.Contains(Host.Live<SpriteRenderer>(), r => r.name == "ShadowTrail" && r.gameObject.activeSelf && r.color.a < 0.8f);
+		RunPlayer.Tap();
+		Host.Frames(5);
+		Assert.False(leader.grounded || leader.GetComponent<TG_FireTrail>().particleFireTrail.isPlaying);
+		Stats.enemyNeededToBeKilledToGetNewHero = Stats.enemyKilledCountToGetNewHero + 1;
+		PlayUntil(world, () => Vars.newHeroJoinsUI.gameObject.activeSelf, 60);
+		RunPlayer.Click(Vars.newHeroJoinsUI, "Join");
+		PlayUntil(world, () => false, 5f);
+		TG_BatTrail bats = Players.allPlayers[1].GetComponent<TG_BatTrail>();
+		Assert.True(bats.surroundingBats.Count == 4 && bats.bats.Count > 0);
+		Assert.Contains(Host.Live<SpriteRenderer>(), r => r.name.StartsWith("Crack") && r.gameObject.activeInHierarchy);
+		Assert.Contains(Host.Live<Rigidbody>(), r => (r.name == "Brick" || r.name == "Can") && r.velocity.x != 0);
 	}
 
 	// Rules: each roof after the first holds 1 or 2 enemies (min 1, max 3 exclusive), no barrel pushers
