@@ -136,10 +136,11 @@ public class MenuTests
 		Assert.Equal(12f, TG_HqManager.instance.powerupManager.GetPowerupValue("Super Motor"));
 		Close();
 
-		Assert.False(HqButton("Nav Life Insurance").interactable);
-		TG_HqManager.instance.buildingManager.hqBuildingsData[5].isBuilt = true;
-		Host.Frames(1);
+		// A building's panel opens only while it stands.
 		Assert.True(HqButton("Nav Life Insurance").interactable);
+		TG_HqManager.instance.buildingManager.hqBuildingsData[5].isBuilt = false;
+		Host.Frames(1);
+		Assert.False(HqButton("Nav Life Insurance").interactable);
 
 		Session.Press(HqButton("iapButton"));
 		Host.Seconds(2f);

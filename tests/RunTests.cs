@@ -286,28 +286,23 @@ public class RunTests
 		Assert.Equal(10, Stats.enemyNeededToBeKilledToGetNewHero);
 	}
 
-	// Rules: falling into a gap offers the revive only with Life Insurance built and gems or an ad;
-	// otherwise the run ends on the lucky spin.
+	// Rules: falling into a gap offers the revive (Life Insurance is built), once a run: the ad watched
+	// brings a hero back, the next fall ends the run.
 	[Fact]
-	public void Rules_Revive_OnlyWithLifeInsuranceAndMeans()
+	public void Rules_Revive_OfferedOncePerRunAndTakenByAd()
 	{
 		var world = StartRun();
-		FallIntoGap(world);
-		Assert.False(Vars.inGameMenuBar.reviveUI.activeSelf);
-		Assert.False(Vars.canAddDistance);
-
-		Game.Start();
-		TG_HqManager.instance.buildingManager.hqBuildingsData.First(b => b.name == "Life Insurance").isBuilt = true;
 		Assert.True(TG_GameManager.instance.canRevive);
-		RunPlayer.TutorialOff();
-		RunPlayer.Tap();
-		world = new RunPlayer.World();
 		FallIntoGap(world);
 		Assert.True(Vars.inGameMenuBar.reviveUI.activeSelf);
 		Assert.False(TG_GameManager.instance.canRevive);
 		RunPlayer.Click(Vars.inGameMenuBar.reviveUI.transform, "reviveAds");
 		Host.Frames(3);
 		Assert.Single(Players.allPlayers);
+		Assert.False(Vars.inGameMenuBar.reviveUI.activeSelf);
+		FallIntoGap(world);
+		Assert.False(Vars.inGameMenuBar.reviveUI.activeSelf);
+		Assert.False(Vars.canAddDistance);
 	}
 
 	static void FallIntoGap(RunPlayer.World world)

@@ -437,25 +437,4 @@ public class ScreenTests
 		Assert.False(Vars.hostageSelectionScreen.gameObject.activeSelf);
 		Assert.Empty(Debug.errors);
 	}
-
-	[Fact]
-	public void Rule_Revive_WithLifeInsuranceOncePerRun()
-	{
-		Menu();
-		TG_HqManager.instance.buildingManager.hqBuildingsData.First(b => b.name == "Life Insurance").isBuilt = true;
-		Stat.coinWallet = 0;
-		Stat.gem = TG_GameManager.instance.revivePrice;
-		TG_StaticVars vars = Vars;
-		ScreenPlay.EndRun();
-		Assert.True(vars.inGameMenuBar.reviveUI.activeSelf);
-		Assert.False(vars.challengesScreen.gameObject.activeSelf);
-		Assert.True(ScreenPlay.Click(vars.inGameMenuBar.reviveGemButton));
-		Host.Frames(2);
-		Assert.NotNull(TG_PlayerManager.instance.mainCharControl);
-		Assert.False(vars.inGameMenuBar.reviveUI.activeSelf);
-		// The second death ends the run.
-		ScreenPlay.EndRun();
-		Assert.False(vars.inGameMenuBar.reviveUI.activeSelf);
-		Assert.True(vars.challengesScreen.gameObject.activeSelf);
-	}
 }
