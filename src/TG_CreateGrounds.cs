@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// On TG_StaticVars.GroundParent, with TG_EnemyCreator and TG_ObstacleCreator. Keeps a row of
 /// buildings with gaps from the screen's left edge to groundCreateMinDistanceFromPlayer ahead of
-/// the player, fills each roof after the first (the tutorial's enemy on the first), and sends the buildings that left the screen back
+/// the player, fills each roof after the first (the tutorial's enemy on the first, after the tap), and sends the buildings that left the screen back
 /// to the pool. TG_Updater.grounds holds the live buildings, left to right. A building's object
 /// sits at the middle of its roof top, and its pieces are its children.
 /// </summary>
@@ -42,6 +42,15 @@ public class TG_CreateGrounds : MonoBehaviour
         while (grounds.Count == 0 || RightEdge(grounds[grounds.Count - 1]) < player.transform.position.x + TG_StaticVars.instance.groundCreateMinDistanceFromPlayer)
         {
             CreateBuilding(grounds);
+        }
+        // The tutorial's first lesson (where a tap does not jump yet): its enemy comes on the first roof
+        // with the tap that starts the run, as the run's other spawns do; on the menu it paused the game.
+        TG_StaticVars vars = TG_StaticVars.instance;
+        if (vars.tutorialOn && vars.tutorialStep == 0 && vars.gameStarted && vars.enemyTutorial == null)
+        {
+            enemyCreator.CreateEnemies(grounds[0].GetComponent<TG_BuildingOrganizer>().roof, grounds[0]);
+            // Half way from the leader to the roof's end, so that it stands ahead.
+            vars.enemyTutorial.position = new Vector3((player.transform.position.x + RightEdge(grounds[0])) * 0.5f, vars.enemyTutorial.position.y, 0);
         }
         // A building goes once its right edge has passed the left edge of the view.
         while (grounds.Count > 1 && Camera.main.WorldToViewportPoint(new Vector3(RightEdge(grounds[0]), grounds[0].transform.position.y, 0)).x < 0)
@@ -127,14 +136,9 @@ public class TG_CreateGrounds : MonoBehaviour
         PlacePiece(pieces.sideRight, building, 270, 2, wallTop - bottom, x + width * 0.5f, wallTop, 0);
 
         grounds.Add(building);
-        // The first building, where the run starts, stays empty, but for the tutorial's first lesson
-        // (where a tap does not jump yet): its enemy.
+        // The first building, where the run starts, stays empty; the tutorial's enemy comes with the tap (Update).
         if (last == null)
         {
-            if (vars.tutorialOn)
-            {
-                enemyCreator.CreateEnemies(roof, building);
-            }
             return;
         }
 
@@ -146,7 +150,11 @@ public class TG_CreateGrounds : MonoBehaviour
             building.GetComponent<TG_BuildingTopCreator>().CreateTopBuilding(theme, building, part, length, top + insideBuildingHeight, last.transform.position);
         }
 
-        enemyCreator.CreateEnemies(roof, building);
+        // In the tutorial the only enemy is the first lesson's (Update): one made here on the menu took its place.
+        if (!vars.tutorialOn)
+        {
+            enemyCreator.CreateEnemies(roof, building);
+        }
         if (TG_Statistic.instance.distanceCurrent >= vars.startSpawningEnemyBarrelAfterDist)
         {
             enemyCreator.CreateEnemyBarrel(roof, building);

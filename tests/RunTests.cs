@@ -16,7 +16,7 @@ public class RunTests
 	static RunPlayer.World StartRun()
 	{
 		Game.Start();
-		UnityEngine.Random.InitState(2);
+		UnityEngine.Random.InitState(1);
 		RunPlayer.TutorialOff();
 		RunPlayer.Tap();
 		Host.Frames(3);
@@ -178,9 +178,14 @@ public class RunTests
 	[Fact]
 	public void Job10_Tutorial_TheEnemyLessonPausesAndATapGoesOn()
 	{
+		// A new phone left on the menu: no lesson, no pause.
 		Game.Start();
 		Assert.True(Vars.tutorialOn);
-		Assert.NotNull(Vars.enemyTutorial);
+		Host.Seconds(10f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Vars.tutorialPaused || Vars.gameStarted);
+		Assert.Null(Vars.enemyTutorial);
+		Game.Start();
 		RunPlayer.Tap();
 		float end = Time.realtimeSinceStartup + 30;
 		while (!Vars.tutorialPaused && Time.realtimeSinceStartup < end)
