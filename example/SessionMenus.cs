@@ -14,6 +14,7 @@ public static partial class Session
 		Hostages();
 		Headquarters();
 		Purchases();
+		RandomHeroForANewPlayer();
 	}
 
 	// ---- what a player does on these screens ----
@@ -67,6 +68,23 @@ public static partial class Session
 		Press(scroll.playButton);
 		Host.Seconds(1.5f);
 		Console.WriteLine("Job 18 Hero selection: random hero chosen -> " + Scene() + " with " + TG_CostumeManager.instance.selectedCostume.id + " (random " + TG_Statistic.instance.randomHero + ")");
+	}
+
+	// A new player (a new phone, nothing on the game's server), one hero unlocked: the random card starts a run with it.
+	static void RandomHeroForANewPlayer()
+	{
+		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", System.IO.Path.Combine(phone, "new player"));
+		GameServer.Clear();
+		Scenes.Start();
+		FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton, "SelectHeroScene");
+		TG_ContentScroll scroll = TG_HeroSelectionScreen.instance.contentScroll;
+		string unlocked = scroll.pageNumberText.text;
+		Swipe(scroll, 1);
+		Press(scroll.playButton);
+		Host.Seconds(1.5f);
+		Console.WriteLine("Job 18 Hero selection: a new player, unlocked " + unlocked + ": the random card -> " + Scene() + ", the run's leader " + TG_PlayerManager.instance.mainCharControl.costume.id);
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
 	}
 
 	// ---- Job 24: in-app purchases (the billing stand-in answers unpaid) ----

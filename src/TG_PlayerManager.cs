@@ -713,9 +713,9 @@ public class TG_PlayerManager : MonoBehaviour
 		{
 			List<TG_Costume> unlockedCostumes = TG_CostumeManager.instance.GetUnlockedCostumes();
 			int count = unlockedCostumes.Count;
-			// The lower bound of 1 skips the first unlocked costume. With only one unlocked
-			// costume, the range is empty and returns 1, which is out of bounds.
-			int index = Random.Range(1, count);
+			// Any unlocked costume: a lower bound of 1 skipped the first and, with only one
+			// unlocked, indexed past the end.
+			int index = Random.Range(0, count);
 			TG_CostumeManager.instance.selectedCostume = unlockedCostumes[index];
 		}
 		CreatePlayer(TG_CostumeManager.instance.selectedCostume, true);

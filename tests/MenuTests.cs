@@ -75,6 +75,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Job18_HeroSelection_TheRandomCardWithOneHeroUnlockedStartsARunWithIt()
+	{
+		Game.Start();
+		TG_ContentScroll scroll = HeroScreen();
+		Assert.Equal("1/6", scroll.pageNumberText.text);
+		Session.Swipe(scroll, 1);
+		Session.Press(scroll.playButton);
+		Host.Seconds(1.5f);
+		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+		Assert.Equal("hero1", TG_PlayerManager.instance.mainCharControl.costume.id);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void Job19_Hostages_RescuedInOrderWithBonusesAndShownInTheGallery()
 	{
 		Game.Start();
