@@ -80,7 +80,6 @@ public static partial class Scenes
 		info.gameObject.AddComponent<I2.Loc.Localize>();
 		typeof(TG_HqScreenCanvas).GetField("buildingInfoText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(canvas, info);
 		Placeholder.Fill(canvas);
-		TG_HqManager.instance.hqScreenCanvas = canvas;
 		Placeholder.Activate();
 	}
 

@@ -147,6 +147,14 @@ public static partial class Session
 		// 28: the special event window, checked against today's date.
 		TG_SpecialEventManager.EventData xmas = TG_SpecialEventManager.instance.GetEventByName("Christmas");
 		Console.WriteLine("Job 28 Special event: " + xmas.eventName + " active " + xmas.isEventActice + " on " + DateTime.Now.ToString("dd MMM"));
+
+		// 14 and 20: from the results in InGame, the draw's bank button opens the headquarters' bank.
+		ScreenPlay.Click(vars.princessScreen.closeButton);
+		ScreenPlay.Click(ScreenPlay.Field<TG_ResultScreen.BonusButtons>(vars.resultScreen, "bonusButton").gatchaButton);
+		ScreenPlay.Click(vars.gatchaScreen.iapButton);
+		Host.Seconds(4f);
+		Console.WriteLine("Job 14 Lucky draw: its bank button -> " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", Bank panel shown "
+			+ System.Linq.Enumerable.Any(Host.Live<RectTransform>(), t => t.name == "Bank" && t.gameObject.activeInHierarchy));
 	}
 }
 

@@ -73,6 +73,8 @@ public class TG_HqScreenCanvas : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
+		// Joins the loader scene's manager, which a scene file cannot link to it: ShowBank waited on it.
+		TG_HqManager.instance.hqScreenCanvas = this;
 		if (cam == null)
 		{
 			cam = Camera.main;
