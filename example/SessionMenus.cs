@@ -140,7 +140,16 @@ public static partial class Session
 		FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton, "HeadquarterScene");
 		TG_HqManagerTraining training = TG_HqManager.instance.trainingManger;
 		Console.WriteLine("Job 20 Headquarters: " + Scene() + ", buildings open: " + string.Join(", ", Array.FindAll(Scenes.HqBuildings, b => HqButton("Nav " + b).interactable)));
+		// A finger moves 200 px to the right, before and while a panel is open.
+		Transform cam = Camera.main.transform;
+		string x = cam.position.x.ToString("0.0");
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 300));
+		Host.Frame();
+		string moved = cam.position.x.ToString("0.0");
 		TG_HqTrainingItem row = OpenTraining();
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 300));
+		Host.Frame();
+		Console.WriteLine("Job 20 Headquarters: a finger moves right: the camera follows, x " + x + " -> " + moved + "; with a panel open it holds still at " + cam.position.x.ToString("0.0"));
 		Console.WriteLine("Job 20 Headquarters: train " + row.nameText.text + " for " + row.upgradeValueText.text + " coins with " + TG_Statistic.instance.coinWallet + " -> refused, button enabled " + row.UpgradeButton.interactable + ", upgrade " + training.UpgradeHero("hero1"));
 		ClosePanel();
 		// The coins and gems of earlier runs.

@@ -166,6 +166,27 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Job20_Headquarters_TheCameraFollowsTheFingerAndHoldsStillUnderAPanel()
+	{
+		Game.Start();
+		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton, "HeadquarterScene");
+		Transform cam = Camera.main.transform;
+		Vector3 start = cam.position;
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 250));
+		Host.Frame();
+		Assert.True(cam.position.x > start.x && cam.position.y < start.y);
+		Vector3 moved = cam.position;
+		Open("Item Shop");
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 250));
+		Host.Frame();
+		Assert.Equal(moved, cam.position);
+		Close();
+		Host.MoveFinger(new Vector2(500, 300), new Vector2(300, 300));
+		Host.Frame();
+		Assert.True(cam.position.x < moved.x);
+	}
+
+	[Fact]
 	public void Job24_InAppPurchases_UnpaidIsRefusedAndAPaidHeroAllHeroesAndPacksAreGiven()
 	{
 		Game.Start();

@@ -282,5 +282,6 @@ namespace UnityEngine
 		public static void PressButton(string name) { Input.PressButton(name); }
 		public static void SetAxis(string name, float v) { Input.SetAxis(name, v); }
 		public static void Tap(Vector2 screenPos) { Input.Tap(screenPos); }
+		public static void MoveFinger(Vector2 from, Vector2 to) { Input.MoveFinger(from, to); }
 	}
 }

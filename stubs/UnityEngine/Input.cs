@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: keys, buttons, axes and touches that the host sets (Host.PressKey, PressButton, SetAxis, Tap) for the next frame.
+// Stand-in for Unity's Input: keys, buttons, axes and touches that the host sets (Host.PressKey, PressButton, SetAxis, Tap, MoveFinger) for the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +12,7 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
+		public Vector2 deltaPosition;
 	}
 
 	public static class Input
@@ -20,6 +21,7 @@ namespace UnityEngine
 		static readonly HashSet<string> pendingButtons = new HashSet<string>(), buttonsDown = new HashSet<string>();
 		static readonly Dictionary<string, float> pendingAxes = new Dictionary<string, float>(), axes = new Dictionary<string, float>();
 		static readonly List<Vector2> pendingTaps = new List<Vector2>();
+		static readonly List<Touch> pendingMoves = new List<Touch>();
 		static readonly List<Touch> current = new List<Touch>(), lastTouches = new List<Touch>();
 		static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
 
@@ -41,6 +43,7 @@ namespace UnityEngine
 		internal static void PressButton(string name) { pendingButtons.Add(name); }
 		internal static void SetAxis(string name, float v) { pendingAxes[name] = v; }
 		internal static void Tap(Vector2 pos) { pendingTaps.Add(pos); }
+		internal static void MoveFinger(Vector2 from, Vector2 to) { pendingMoves.Add(new Touch { fingerId = 0, position = to, deltaPosition = to - from, phase = TouchPhase.Moved }); }
 
 		// Start of a frame: what was down last frame is up now; what the host queued is down now.
 		internal static void BeginFrame()
@@ -54,6 +57,7 @@ namespace UnityEngine
 			lastTouches.Clear();
 			foreach (Vector2 p in pendingTaps) current.Add(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
 			pendingTaps.Clear();
+			current.AddRange(pendingMoves); pendingMoves.Clear();
 		}
 
 		// End of a frame: the edges are cleared.
@@ -67,7 +71,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear(); pendingButtons.Clear(); buttonsDown.Clear();
-			pendingAxes.Clear(); axes.Clear(); pendingTaps.Clear(); current.Clear(); lastTouches.Clear(); lastKeys.Clear();
+			pendingAxes.Clear(); axes.Clear(); pendingTaps.Clear(); pendingMoves.Clear(); current.Clear(); lastTouches.Clear(); lastKeys.Clear();
 		}
 	}
 }
