@@ -11,7 +11,8 @@ public class TG_EnemyCreator : MonoBehaviour
     public void InitPooler()
 	{
 		// Each pass pools one copy of every enemy and barrel prefab, so the pool starts with four
-		// of each.
+		// of each, under the prefab's name that the spawns ask for (under the clone's, none was
+		// handed out).
 		for(int i = 0; i < 4; i++){
 			int j = 0;
 			int jMax = TG_EnemyManager.instance.enemyPrefabs.Count;
@@ -19,6 +20,7 @@ public class TG_EnemyCreator : MonoBehaviour
 
 				GameObject obj = TG_EnemyManager.instance.enemyPrefabs[j];
 				GameObject newObj = UnityEngine.Object.Instantiate(obj) as GameObject;
+				newObj.name = obj.name;
 				TG_ObjectPooler.instance.SaveGameObject(newObj);
 
 			}
@@ -28,6 +30,7 @@ public class TG_EnemyCreator : MonoBehaviour
 
 				GameObject obj = TG_EnemyManager.instance.enemyBarrelPrefabs[j];
 				GameObject newObj = UnityEngine.Object.Instantiate(obj) as GameObject;
+				newObj.name = obj.name;
 				TG_EnemyPushBarrel pushBarrel = newObj.GetComponent<TG_EnemyPushBarrel>();
 				// The barrel is pooled alongside its pusher, so each prewarmed barrel enemy adds
 				// two pooled objects.

@@ -83,6 +83,17 @@ public class RunTests
 	}
 
 	[Fact]
+	public void Job04_Enemies_TheSpawnsHandOutThePrewarmedCopies()
+	{
+		var world = StartRun();
+		RunPlayer.Play(3f, world);
+		TG_EnemyController[] live = Host.Live<TG_EnemyController>().Where(e => e.gameObject.activeInHierarchy).ToArray();
+		Assert.NotEmpty(live);
+		Assert.All(live, e => Assert.Contains(e.name, new[] { "Enemy", "EnemyPusher" }));
+		Assert.Equal(4, RunPlayer.Pooled("Enemy") + live.Count(e => e.name == "Enemy"));
+	}
+
+	[Fact]
 	public void Job05_Coins_CountIntoRunWalletAndLifetime()
 	{
 		var world = StartRun();
