@@ -17,6 +17,7 @@ public static class Program
 		Session.Services();
 		Session.Menus();
 		Session.SaveLoad();
+		Session.RandomHeroForANewPlayer();
 		Console.WriteLine("Script errors logged by the game: " + Debug.errors.Count);
 		foreach (string e in Debug.errors) Console.WriteLine("  " + e.Split('\n')[0]);
 	}

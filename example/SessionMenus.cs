@@ -62,6 +62,27 @@ public static partial class Session
 		Console.WriteLine("Job 18 Hero selection: random hero chosen -> " + Scene() + " with " + TG_CostumeManager.instance.selectedCostume.id + " (random " + TG_Statistic.instance.randomHero + ")");
 	}
 
+	// A new player (a new phone, another game-service account), one hero unlocked: the random card starts a
+	// run with it.
+	public static void RandomHeroForANewPlayer()
+	{
+		string phone = Environment.GetEnvironmentVariable("TG_DATA_PATH");
+		UM_Player player = UM_GameServiceManager.LocalPlayer;
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", System.IO.Path.Combine(phone, "new player"));
+		UM_GameServiceManager.LocalPlayer = new UM_Player("new-player", "New Player");
+		Scenes.Start();
+		FromMainMenu(TG_StaticVars.instance.mainMenuBar.heroButton);
+		TG_ContentScroll scroll = TG_HeroSelectionScreen.instance.contentScroll;
+		string unlocked = scroll.pageNumberText.text;
+		Swipe(scroll, 1);
+		Press(scroll.playButton);
+		Host.Seconds(1.5f);
+		Console.WriteLine("Job 18 Hero selection: a new player, unlocked " + unlocked + ": the random card -> " + Scene() + ", the run's leader " + TG_PlayerManager.instance.mainCharControl.costume.id);
+		Host.Quit();
+		UM_GameServiceManager.LocalPlayer = player;
+		Environment.SetEnvironmentVariable("TG_DATA_PATH", phone);
+	}
+
 	// ---- Job 24: in-app purchases (the billing stand-in answers unpaid) ----
 
 	static void Purchases()
@@ -127,9 +148,17 @@ public static partial class Session
 		TG_HqManagerTraining training = TG_HqManager.instance.trainingManger;
 		TG_Statistic stat = TG_Statistic.instance;
 		Console.WriteLine("Job 20 Headquarters: " + Scene() + ", buildings open: " + string.Join(", ", Array.FindAll(Scenes.HqBuildings, b => HqButton("Nav " + b).interactable)));
-
+		// A finger moves 200 px to the right, before and while a panel is open.
+		Transform cam = Camera.main.transform;
+		string x = cam.position.x.ToString("0.0");
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 300));
+		Host.Frame();
+		string moved = cam.position.x.ToString("0.0");
 		// The Training Center: hero1's button trains it for coins; the timer runs down.
 		TG_HqTrainingItem row = OpenTraining();
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 300));
+		Host.Frame();
+		Console.WriteLine("Job 20 Headquarters: a finger moves right: the camera follows, x " + x + " -> " + moved + "; with a panel open it holds still at " + cam.position.x.ToString("0.0"));
 		int coins = stat.coinWallet, gems = stat.gem;
 		string price = row.upgradeValueText.text;
 		bool pressed = Press(row.UpgradeButton);

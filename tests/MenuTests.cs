@@ -75,6 +75,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Job18_HeroSelection_TheRandomCardWithOneHeroUnlockedStartsARunWithIt()
+	{
+		Game.Start();
+		TG_ContentScroll scroll = HeroScreen();
+		Assert.Equal("1/6", scroll.pageNumberText.text);
+		Session.Swipe(scroll, 1);
+		Session.Press(scroll.playButton);
+		Host.Seconds(1.5f);
+		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+		Assert.Equal("hero1", TG_PlayerManager.instance.mainCharControl.costume.id);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void Job19_Hostages_RescuedInOrderWithBonusesAndShownInTheGallery()
 	{
 		Game.Start();
@@ -150,6 +164,27 @@ public class MenuTests
 		Session.Press(HqButton("backButton"));
 		Host.Seconds(1.5f);
 		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void Job20_Headquarters_TheCameraFollowsTheFingerAndHoldsStillUnderAPanel()
+	{
+		Game.Start();
+		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton);
+		Transform cam = Camera.main.transform;
+		Vector3 start = cam.position;
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 250));
+		Host.Frame();
+		Assert.True(cam.position.x > start.x && cam.position.y < start.y);
+		Vector3 moved = cam.position;
+		Open("Item Shop");
+		Host.MoveFinger(new Vector2(300, 300), new Vector2(500, 250));
+		Host.Frame();
+		Assert.Equal(moved, cam.position);
+		Close();
+		Host.MoveFinger(new Vector2(500, 300), new Vector2(300, 300));
+		Host.Frame();
+		Assert.True(cam.position.x < moved.x);
 	}
 
 	[Fact]

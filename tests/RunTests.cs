@@ -16,7 +16,7 @@ public class RunTests
 	static RunPlayer.World StartRun()
 	{
 		Game.Start();
-		UnityEngine.Random.InitState(2);
+		UnityEngine.Random.InitState(1);
 		RunPlayer.TutorialOff();
 		RunPlayer.Tap();
 		Host.Frames(3);
@@ -80,6 +80,17 @@ public class RunTests
 		Assert.True(Stats.enemyKilledCurrent >= 2);
 		Assert.Equal(Stats.enemyKilledCurrent, Stats.enemyKilledTotal);
 		Assert.True(RunPlayer.Pooled("Pow") + Host.Live<ParticleSystem>().Count(p => p.name == "Pow" && p.gameObject.activeInHierarchy) > 0);
+	}
+
+	[Fact]
+	public void Job04_Enemies_TheSpawnsHandOutThePrewarmedCopies()
+	{
+		var world = StartRun();
+		RunPlayer.Play(3f, world);
+		TG_EnemyController[] live = Host.Live<TG_EnemyController>().Where(e => e.gameObject.activeInHierarchy).ToArray();
+		Assert.NotEmpty(live);
+		Assert.All(live, e => Assert.Contains(e.name, new[] { "Enemy", "EnemyPusher" }));
+		Assert.Equal(4, RunPlayer.Pooled("Enemy") + live.Count(e => e.name == "Enemy"));
 	}
 
 	[Fact]
@@ -178,9 +189,14 @@ public class RunTests
 	[Fact]
 	public void Job10_Tutorial_TheEnemyLessonPausesAndATapGoesOn()
 	{
+		// A new phone left on the menu: no lesson, no pause.
 		Game.Start();
 		Assert.True(Vars.tutorialOn);
-		Assert.NotNull(Vars.enemyTutorial);
+		Host.Seconds(10f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Vars.tutorialPaused || Vars.gameStarted);
+		Assert.Null(Vars.enemyTutorial);
+		Game.Start();
 		RunPlayer.Tap();
 		float end = Time.realtimeSinceStartup + 30;
 		while (!Vars.tutorialPaused && Time.realtimeSinceStartup < end)

@@ -297,5 +297,6 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode k) { Input.PressKey(k); }
 		public static void Tap(Vector2 screenPos) { Input.Tap(screenPos); }
+		public static void MoveFinger(Vector2 from, Vector2 to) { Input.MoveFinger(from, to); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: keys and touches that the host sets (Host.PressKey, Tap) for the next frame.
+// Stand-in for Unity's Input: keys and touches that the host sets (Host.PressKey, Tap, MoveFinger) for the next frame.
 // The phone has no buttons or axes: GetButtonDown is false and GetAxisRaw 0.
 using System.Collections.Generic;
 
@@ -13,12 +13,14 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
+		public Vector2 deltaPosition;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static readonly List<Vector2> pendingTaps = new List<Vector2>();
+		static readonly List<Touch> pendingMoves = new List<Touch>();
 		static readonly List<Touch> current = new List<Touch>(), lastTouches = new List<Touch>();
 		static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
 
@@ -38,6 +40,7 @@ namespace UnityEngine
 
 		internal static void PressKey(KeyCode k) { pendingKeys.Add(k); }
 		internal static void Tap(Vector2 pos) { pendingTaps.Add(pos); }
+		internal static void MoveFinger(Vector2 from, Vector2 to) { pendingMoves.Add(new Touch { fingerId = 0, position = to, deltaPosition = to - from, phase = TouchPhase.Moved }); }
 
 		// Start of a frame: what was down last frame is up now; what the host queued is down now.
 		internal static void BeginFrame()
@@ -48,6 +51,7 @@ namespace UnityEngine
 			lastTouches.Clear();
 			foreach (Vector2 p in pendingTaps) current.Add(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
 			pendingTaps.Clear();
+			current.AddRange(pendingMoves); pendingMoves.Clear();
 		}
 
 		// End of a frame: the edges are cleared.
@@ -60,7 +64,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear(); pendingTaps.Clear(); current.Clear(); lastTouches.Clear(); lastKeys.Clear();
+			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear(); pendingTaps.Clear(); pendingMoves.Clear(); current.Clear(); lastTouches.Clear(); lastKeys.Clear();
 		}
 	}
 }
