@@ -101,30 +101,26 @@ public static partial class Session
 
 	// ---- Job 19: hostages ----
 
-	// Runs to their results until two more destinations are reached: each rescues the next hostage, with
-	// its bonus. The results' hostage button then shows the gallery.
+	// Runs to their results until the last hostage is rescued: each destination reached rescues the next
+	// one, with its bonus. The results' hostage button then shows the gallery.
 	static void Hostages()
 	{
-		int rescued = 0;
-		for (int run = 0; run < 8 && rescued < 2; run++)
+		bool locked = true;
+		for (int run = 0; run < 8 && locked; run++)
 		{
 			TG_StaticVars vars = TG_StaticVars.instance;
 			TG_Statistic stat = TG_Statistic.instance;
 			float last = stat.distanceLast, destination = stat.destinationCurrent;
-			ScreenPlay.EndRun();
-			ScreenPlay.Click(ScreenPlay.Field<Button>(vars.luckySpinScreen, "skipButton"));
-			Host.Seconds(6f);
 			int gems = stat.gem;
-			ScreenPlay.Click(vars.challengesScreen.nextButton);
-			Host.Seconds(5f);
+			ScreenPlay.ToResults();
 			if (vars.princessScreen.gameObject.activeSelf)
 			{
-				rescued++;
 				Console.WriteLine("Job 19 Hostages: " + Mathf.FloorToInt(last) + " m + a run of " + Mathf.FloorToInt(stat.distanceCurrent) + " m reach the destination " + destination
 					+ ": rescued " + vars.princessScreen.hostageName.text + ", bonus coins " + vars.princessScreen.bonusText.text + ", gems " + (stat.gem - gems));
 				ScreenPlay.Click(vars.princessScreen.closeButton);
 			}
-			if (rescued < 2)
+			locked = TG_HostageManager.instance.allHostages.Exists(h => h.isLocked);
+			if (locked)
 			{
 				ScreenPlay.Click(vars.resultScreen.playButton);
 				Host.Seconds(1.5f);
@@ -133,7 +129,7 @@ public static partial class Session
 			ScreenPlay.Click(vars.resultScreen.hostageButton);
 			Host.Seconds(1.5f);
 			TG_ContentScrollHostage gallery = vars.hostageSelectionScreen.GetComponentInChildren<TG_ContentScrollHostage>();
-			Console.WriteLine("Job 19 Hostages: gallery opens on the last rescued " + gallery.heroNameText.text + " " + gallery.pageNumberText.text + ", rescued label " + gallery.rescuedText.gameObject.activeSelf + "; rescued " + TG_HostageManager.instance.FindUnlockedHostageToString());
+			Console.WriteLine("Job 19 Hostages: gallery opens on " + gallery.heroNameText.text + " " + gallery.pageNumberText.text + ", rescued label " + gallery.rescuedText.gameObject.activeSelf + "; rescued " + TG_HostageManager.instance.FindUnlockedHostageToString());
 			ScreenPlay.Click(gallery.backButton);
 			ScreenPlay.Click(vars.resultScreen.playButton);
 			Host.Seconds(1.5f);

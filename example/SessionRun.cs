@@ -121,13 +121,13 @@ public static partial class Session
 		Host.Frames(2);
 		Console.WriteLine($"Job 12 Death: the ad watched -> heroes {players.allPlayers.Count}, offer shown {bar.reviveUI.activeSelf}, distance counting {vars.canAddDistance}");
 		float revived = stats.distanceCurrent;
-		for (int i = 0; i < 10 && players.allPlayers.Count > 0; i++)
+		for (int i = 0; i < 40 && players.allPlayers.Count > 0; i++)
 		{
 			RunPlayer.Resume();
 			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
 		}
-		Host.Seconds(2f);
-		Console.WriteLine($"Job 12 Death: {stats.distanceCurrent - revived:0} m on, the party fell again: revive offered {bar.reviveUI.activeSelf}, challenges shown {vars.challengesScreen.gameObject.activeSelf}; the end of the run is Session.Screens' part");
+		Host.Seconds(7f);
+		Console.WriteLine($"Job 12 Death: {stats.distanceCurrent - revived:0} m on, the party fell again (heroes left {players.allPlayers.Count}): revive offered {bar.reviveUI.activeSelf}, the run's end shown {vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf}; the end of the run is Session.Screens' part");
 	}
 
 	// The costumes' own effects as the run goes on: the leader's fire and ghost trails, and the newcomer's

@@ -77,6 +77,7 @@ public static partial class Session
 		Host.Seconds(6f);
 		TG_ChallengesScreen challenges = vars.challengesScreen;
 		Console.WriteLine("Job 13 Challenges: " + ScreenPlay.Slots() + ", bonus +" + (stat.coinWallet - beforeChallenges));
+		Console.WriteLine("Job 22 Game service: the challenges completed unlock their achievements [" + string.Join(", ", UM_GameServiceManager.UnlockedAchievements) + "]");
 		ScreenPlay.Click(challenges.nextButton);
 		Host.Seconds(5f);
 		TG_ResultScreen result = vars.resultScreen;
@@ -199,6 +200,16 @@ public static class ScreenPlay
 			RunPlayer.Play(0.5f, world, () => Time.timeScale == 0 || Ended(), jump: i < 12);
 		}
 		Host.Seconds(1f);
+	}
+
+	// The run to its end, past the lucky spin (skipped), the challenges' counting and on to the results.
+	public static void ToResults()
+	{
+		EndRun();
+		Click(Field<Button>(TG_StaticVars.instance.luckySpinScreen, "skipButton"));
+		Host.Seconds(6f);
+		Click(TG_StaticVars.instance.challengesScreen.nextButton);
+		Host.Seconds(5f);
 	}
 
 	static bool Ended()

@@ -42,19 +42,15 @@ public static partial class Session
 		ScreenPlay.Click(ScreenPlay.Field<Button>(playGames, "closeButton"));
 
 		// Other players' scores on the game service; the player's own comes from a run, whose challenges
-		// submit it and unlock the achievements of the challenges completed.
+		// screen submits it.
 		string board = mobile.androidLeaderBoardID;
 		UM_Player friend = new UM_Player("friend-1", "Friend One");
 		UM_GameServiceManager.Friends.Clear();
 		UM_GameServiceManager.Friends.Add(friend);
 		UM_GameServiceManager.PostScore(board, new UM_Player("rival-1", "Rival One"), 900);
 		UM_GameServiceManager.PostScore(board, friend, 150);
-		ScreenPlay.EndRun();
-		Host.Seconds(6f);
-		Console.WriteLine("Job 22 Game service: UIs shown [" + string.Join(", ", UM_GameServiceManager.ShownUIs) + "], after a run of " + Mathf.FloorToInt(TG_Statistic.instance.distanceCurrent)
-			+ " m achievements unlocked [" + string.Join(", ", UM_GameServiceManager.UnlockedAchievements) + "]");
-		ScreenPlay.Click(vars.challengesScreen.nextButton);
-		Host.Seconds(5f);
+		Console.WriteLine("Job 22 Game service: UIs shown [" + string.Join(", ", UM_GameServiceManager.ShownUIs) + "]");
+		ScreenPlay.ToResults();
 		ScreenPlay.Click(vars.resultScreen.playButton);
 		Host.Seconds(1.5f);
 		vars = TG_StaticVars.instance;
@@ -85,8 +81,8 @@ public static partial class Session
 		int coins = TG_Statistic.instance.coinWallet;
 		ScreenPlay.Click(ServicePanelButton(panel, "ShareButton"));
 		ScreenPlay.Click(ServicePanelButton(panel, "InviteButton"));
-		Host.Seconds(0.5f);
-		Console.WriteLine("Job 23 Facebook: shares " + FB.SharesDone + ", share bonus given " + facebook.GetBonusStatus() + " (wallet " + coins + " -> " + TG_Statistic.instance.coinWallet + "), invites " + FB.InvitesDone);
+		Host.Seconds(2f);
+		Console.WriteLine("Job 23 Facebook: shares " + FB.SharesDone + ", share bonus given " + facebook.GetBonusStatus() + ", bonus screen " + vars.shareBonusScreen.gameObject.activeSelf + " (wallet " + coins + " -> " + TG_Statistic.instance.coinWallet + "), invites " + FB.InvitesDone);
 
 		// Sound, through the settings' sound button.
 		TG_SoundManager sound = TG_SoundManager.instance;

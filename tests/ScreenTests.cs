@@ -34,11 +34,7 @@ public class ScreenTests
 	// The run to its end, past the lucky spin, the challenges' counting and on to the results.
 	static void ToResults()
 	{
-		ScreenPlay.EndRun();
-		ScreenPlay.Click(ScreenPlay.Field<Button>(Vars.luckySpinScreen, "skipButton"));
-		Host.Seconds(6f);
-		Assert.True(ScreenPlay.Click(Vars.challengesScreen.nextButton));
-		Host.Seconds(5f);
+		ScreenPlay.ToResults();
 		Assert.True(Vars.resultScreen.gameObject.activeSelf);
 	}
 
