@@ -11,6 +11,9 @@ public static class Program
 		// A first start: the phone has no saved progress yet, unless TG_DATA_PATH names one.
 		if (Environment.GetEnvironmentVariable("TG_DATA_PATH") == null)
 			Environment.SetEnvironmentVariable("TG_DATA_PATH", Path.Combine(Path.GetTempPath(), "tg_session", Guid.NewGuid().ToString("N")));
+		// The errors of every start of the game, each start clearing the log.
+		var errors = new System.Collections.Generic.List<string>();
+		Host.Resetting += () => errors.AddRange(Debug.errors);
 		Session.Run();
 		Session.TutorialAndBoards();
 		Session.Screens();
@@ -18,7 +21,8 @@ public static class Program
 		Session.Menus();
 		Session.SaveLoad();
 		Session.RandomHeroForANewPlayer();
-		Console.WriteLine("Script errors logged by the game: " + Debug.errors.Count);
-		foreach (string e in Debug.errors) Console.WriteLine("  " + e.Split('\n')[0]);
+		errors.AddRange(Debug.errors);
+		Console.WriteLine("Script errors logged by the game: " + errors.Count);
+		foreach (string e in errors) Console.WriteLine("  " + e.Split('\n')[0]);
 	}
 }

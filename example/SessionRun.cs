@@ -127,7 +127,7 @@ public static partial class Session
 			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
 		}
 		Host.Seconds(7f);
-		Console.WriteLine($"Job 12 Death: {stats.distanceCurrent - revived:0} m on, the party fell again (heroes left {players.allPlayers.Count}): revive offered {bar.reviveUI.activeSelf}, the run's end shown {vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf}; the end of the run is Session.Screens' part");
+		Console.WriteLine($"Job 12 Death: {stats.distanceCurrent - revived:0} m on, the party fell again (heroes left {players.allPlayers.Count}): revive offered {bar.reviveUI.activeSelf}, the run's end shown {vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf}");
 	}
 
 	// The costumes' own effects as the run goes on: the leader's fire and ghost trails, and the newcomer's
@@ -198,13 +198,14 @@ public static partial class Session
 		Scenes.Start();
 		vars = TG_StaticVars.instance;
 		RunPlayer.TutorialOff();
-		RunPlayer.Tap();
 		FBUser player = FB.LocalUser;
 		FB.LocalUser = new FBUser("3000", "Me");
 		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann") };
 		GameServer.BestDistances["2001"] = "120";
-		ServicePanelButton(vars.facebookPanel, "LoginButton").onClick.Invoke();
+		ScreenPlay.Click(vars.mainMenuBar.fbButtonObject.GetComponent<Button>());
+		ScreenPlay.Click(ServicePanelButton(vars.facebookPanel, "LoginButton"));
 		for (int i = 0; i < 300 && !TG_FacebookController.instance.doneLoadingData; i++) Host.Frame();
+		RunPlayer.Tap();
 		TG_Papan ann = vars.papans.Find(p => p.playerName.text == "Ann");
 		Console.WriteLine($"Job 09 Boards: signed in to Facebook, {ann.playerName.text}'s board at {ann.distance.text}");
 		var world = new RunPlayer.World();

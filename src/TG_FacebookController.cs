@@ -453,8 +453,9 @@ public class TG_FacebookController : MonoBehaviour
         {
             if (y.score != null || x.score != null)
             {
-                int scoreX = int.Parse(x.score);
-                int scoreY = int.Parse(y.score);
+                // Scores are best distances, sent and read back as floats.
+                float scoreX = float.Parse(x.score);
+                float scoreY = float.Parse(y.score);
 
                 int scoreComparison = scoreY.CompareTo(scoreX);
                 return scoreComparison;

@@ -237,7 +237,7 @@ public class RunTests
 		Stats.enemyNeededToBeKilledToGetNewHero = Stats.enemyKilledCountToGetNewHero + 1;
 		PlayUntil(world, () => Vars.newHeroJoinsUI.gameObject.activeSelf, 60);
 		RunPlayer.Click(Vars.newHeroJoinsUI, "Join");
-		PlayUntil(world, () => false, 5f);
+		PlayUntil(world, () => Host.Live<SpriteRenderer>().Any(r => r.name.StartsWith("Crack") && r.gameObject.activeInHierarchy), 40f);
 		TG_BatTrail bats = Players.allPlayers[1].GetComponent<TG_BatTrail>();
 		Assert.True(bats.surroundingBats.Count == 4 && bats.bats.Count > 0);
 		Assert.Contains(Host.Live<SpriteRenderer>(), r => r.name.StartsWith("Crack") && r.gameObject.activeInHierarchy);

@@ -122,13 +122,16 @@ public class ScreenTests
 	{
 		Menu();
 		Stat.coinWallet = 0;
-		TG_Challenge first = TG_ChallengeManager.instance.currentChallenges[0];
+		TG_Challenge[] slots = (TG_Challenge[])TG_ChallengeManager.instance.currentChallenges.Clone();
+		TG_Challenge first = slots[0];
 		ScreenPlay.EndRun();
 		Assert.True(Stat.distanceCurrent >= first.distanceOneTime);
+		int wallet = Stat.coinWallet;
 		Host.Seconds(6f);
-		// Slot 0 (a distance in one run, reached) is completed and pays its bonus; the next challenge takes the slot.
+		// Slot 0 (a distance in one run, reached) is completed and pays its bonus, as any other slot the run
+		// completed; the next challenge takes the slot.
 		Assert.True(first.completed);
-		Assert.Equal(first.bonusCoin, Stat.coinWallet);
+		Assert.Equal(wallet + slots.Where(c => c.completed).Sum(c => c.bonusCoin), Stat.coinWallet);
 		Assert.NotSame(first, TG_ChallengeManager.instance.currentChallenges[0]);
 		Assert.Equal("0/3", Vars.challengesScreen.challengeObjectsCurrent[0].GetComponent<TG_ChallengeItem>().currentProgress.text);
 		Assert.False(TG_ChallengeManager.instance.currentChallenges[1].completed);
@@ -184,8 +187,9 @@ public class ScreenTests
 		var pool = ScreenPlay.Field<List<GameObject>>(spin, "pooledBonuses");
 		Assert.Equal(2 * (Scenes.SpinBonuses.Length - 1), pool.Count);
 		Assert.DoesNotContain(pool, b => b.name == "Start3Heroes");
+		int wallet = Stat.coinWallet;
 		Assert.True(ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "spinButton")));
-		Assert.Equal(1000 - spin.coinPrice, Stat.coinWallet);
+		Assert.Equal(wallet - spin.coinPrice, Stat.coinWallet);
 		Host.Seconds(5f);
 		string won = ScreenPlay.SpinReward();
 		string[] items = { "Extra Life", "Shield", "Random Powerup", "Boost 250m", "Boost 500m", "Double Coins", "Triple Coin",

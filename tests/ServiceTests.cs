@@ -87,7 +87,8 @@ public class ServiceTests
 		FB.Friends = new List<FBUser> { new FBUser("2001", "Ann"), new FBUser("2002", "Bo") };
 		GameServer.BestDistances["2001"] = "350";
 		GameServer.BestDistances["2002"] = "80";
-		TG_Statistic.instance.distanceBest = 500;
+		// A best distance as runs make it, not a whole number.
+		TG_Statistic.instance.distanceBest = 500.5f;
 		GameObject panel = TG_StaticVars.instance.facebookPanel;
 		TG_FacebookController facebook = TG_FacebookController.instance;
 
@@ -96,13 +97,13 @@ public class ServiceTests
 		Assert.True(facebook.GetLoginStatus());
 		Assert.Equal("Local Player", facebook.myData.name);
 		Assert.Equal("1000,2001,2002", facebook.allIds);
-		Assert.Equal("500", GameServer.BestDistances["1000"]);
+		Assert.Equal("500.5", GameServer.BestDistances["1000"]);
 		Assert.Equal(2, TG_StaticVars.instance.papans.Count);
 		// Logged in, the button reads the data again: the ranking read after the player's own best reached the server.
 		Click(Session.ServicePanelButton(panel, "LoginButton"));
 		Assert.False(facebook.doneLoadingData);
 		Session.ServiceWait(() => facebook.doneLoadingData);
-		Assert.Equal(new[] { "Local Player 500", "Ann 350", "Bo 80" }, facebook.friendDatas.Select(d => d.name + " " + d.score));
+		Assert.Equal(new[] { "Local Player 500.5", "Ann 350", "Bo 80" }, facebook.friendDatas.Select(d => d.name + " " + d.score));
 
 		Click(Session.ServicePanelButton(panel, "ShareButton"));
 		Click(Session.ServicePanelButton(panel, "InviteButton"));

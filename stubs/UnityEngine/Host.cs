@@ -71,8 +71,8 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); kept.Clear();
 			pendingScene = null; activeSceneName = firstScene;
 			Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset(); PlayerPrefs.Forget();
-			Debug.errors.Clear();
 			Resetting?.Invoke();
+			Debug.errors.Clear();
 		}
 
 		// ---- objects ----
