@@ -43,14 +43,15 @@ public class TG_CreateGrounds : MonoBehaviour
         {
             CreateBuilding(grounds);
         }
-        // The tutorial's first lesson (where a tap does not jump yet): its enemy comes on the first roof
-        // with the tap that starts the run, as the run's other spawns do; on the menu it paused the game.
+        // The tutorial's first lesson (where a tap does not jump yet): its enemy comes with the tap that
+        // starts the run, as the run's other spawns do; on the menu it paused the game.
         TG_StaticVars vars = TG_StaticVars.instance;
         if (vars.tutorialOn && vars.tutorialStep == 0 && vars.gameStarted && vars.enemyTutorial == null)
         {
-            enemyCreator.CreateEnemies(grounds[0].GetComponent<TG_BuildingOrganizer>().roof, grounds[0]);
-            // Half way from the leader to the roof's end, so that it stands ahead.
-            vars.enemyTutorial.position = new Vector3((player.transform.position.x + RightEdge(grounds[0])) * 0.5f, vars.enemyTutorial.position.y, 0);
+            // On the roof under the leader, half way from the leader to the roof's end, so that it stands ahead.
+            GameObject under = grounds.Find(g => RightEdge(g) > player.transform.position.x);
+            enemyCreator.CreateEnemies(under.GetComponent<TG_BuildingOrganizer>().roof, under);
+            vars.enemyTutorial.position = new Vector3((player.transform.position.x + RightEdge(under)) * 0.5f, vars.enemyTutorial.position.y, 0);
         }
         // A building goes once its right edge has passed the left edge of the view.
         while (grounds.Count > 1 && Camera.main.WorldToViewportPoint(new Vector3(RightEdge(grounds[0]), grounds[0].transform.position.y, 0)).x < 0)
@@ -90,6 +91,13 @@ public class TG_CreateGrounds : MonoBehaviour
             if (top < vars.groundInitY)
             {
                 top = vars.groundInitY;
+            }
+            // On the menu, before the tap that starts the run, the roofs join flat and stay empty (below):
+            // the runner there never falls nor picks anything up, however long the menu waits.
+            if (!vars.gameStarted)
+            {
+                left = RightEdge(last);
+                top = last.transform.position.y;
             }
         }
         // The walls reach down to the line where a fallen character dies.
@@ -136,8 +144,9 @@ public class TG_CreateGrounds : MonoBehaviour
         PlacePiece(pieces.sideRight, building, 270, 2, wallTop - bottom, x + width * 0.5f, wallTop, 0);
 
         grounds.Add(building);
-        // The first building, where the run starts, stays empty; the tutorial's enemy comes with the tap (Update).
-        if (last == null)
+        // The first building, where the run starts, and those made on the menu stay empty; the tutorial's
+        // enemy comes with the tap (Update).
+        if (last == null || !vars.gameStarted)
         {
             return;
         }
@@ -150,7 +159,7 @@ public class TG_CreateGrounds : MonoBehaviour
             building.GetComponent<TG_BuildingTopCreator>().CreateTopBuilding(theme, building, part, length, top + insideBuildingHeight, last.transform.position);
         }
 
-        // In the tutorial the only enemy is the first lesson's (Update): one made here on the menu took its place.
+        // In the tutorial the only enemy is the first lesson's (Update): one made here would take its place.
         if (!vars.tutorialOn)
         {
             enemyCreator.CreateEnemies(roof, building);

@@ -189,14 +189,14 @@ public class RunTests
 	[Fact]
 	public void Job10_Tutorial_TheEnemyLessonPausesAndATapGoesOn()
 	{
-		// A new phone left on the menu: no lesson, no pause.
+		// A new phone left on the menu: no lesson, no pause, the runner still there; the lesson comes with the tap.
 		Game.Start();
 		Assert.True(Vars.tutorialOn);
 		Host.Seconds(10f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Vars.tutorialPaused || Vars.gameStarted);
 		Assert.Null(Vars.enemyTutorial);
-		Game.Start();
+		Assert.Single(Players.allPlayers);
 		RunPlayer.Tap();
 		float end = Time.realtimeSinceStartup + 30;
 		while (!Vars.tutorialPaused && Time.realtimeSinceStartup < end)
