@@ -205,7 +205,7 @@ public static partial class Session
 		ClosePanel();
 		Press(HqButton("Nav Item Shop"));
 		Host.Seconds(2f);
-		Console.WriteLine("Job 20 Headquarters: item shop open " + Scene() + ", equipped [" + string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name)) + "]");
+		Console.WriteLine("Job 20 Headquarters: item shop open " + Scene() + ", equipped [" + ScreenPlay.Equipped() + "]");
 		ClosePanel();
 
 		// The bank: its pack buttons go to billing, which answers unpaid.

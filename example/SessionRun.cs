@@ -108,11 +108,7 @@ public static partial class Session
 		Effects(world);
 
 		// The player stops tapping: the party falls into the next gap.
-		for (int i = 0; i < 10 && players.allPlayers.Count > 0; i++)
-		{
-			RunPlayer.Resume();
-			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
-		}
+		RunPlayer.StopTapping(world, 10);
 		Console.WriteLine($"Job 12 Death: party fell into a gap: heroes left {players.allPlayers.Count}, distance counting {vars.canAddDistance}");
 		Host.Seconds(2f);
 		TG_InGameMenuBar bar = vars.inGameMenuBar;
@@ -121,11 +117,7 @@ public static partial class Session
 		Host.Frames(2);
 		Console.WriteLine($"Job 12 Death: the ad watched -> heroes {players.allPlayers.Count}, offer shown {bar.reviveUI.activeSelf}, distance counting {vars.canAddDistance}");
 		float revived = stats.distanceCurrent;
-		for (int i = 0; i < 40 && players.allPlayers.Count > 0; i++)
-		{
-			RunPlayer.Resume();
-			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || players.allPlayers.Count == 0, jump: false);
-		}
+		RunPlayer.StopTapping(world, 40);
 		Host.Seconds(7f);
 		Console.WriteLine($"Job 12 Death: {stats.distanceCurrent - revived:0} m on, the party fell again (heroes left {players.allPlayers.Count}): revive offered {bar.reviveUI.activeSelf}, the run's end shown {vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf}");
 	}
@@ -253,6 +245,16 @@ public static class RunPlayer
 	{
 		foreach (Button b in Host.Live<Button>())
 			if (b.name == name && b.transform.parent == screen.transform) { ScreenPlay.Click(b); return; }
+	}
+
+	// The player stops tapping: the party runs on, its pauses answered, until it falls (at most rounds of 10 s).
+	public static void StopTapping(World world, int rounds)
+	{
+		for (int i = 0; i < rounds && TG_PlayerManager.instance.allPlayers.Count > 0; i++)
+		{
+			Resume();
+			Play(10f, world, () => Time.timeScale == 0 || TG_PlayerManager.instance.allPlayers.Count == 0, jump: false);
+		}
 	}
 
 	public static int Pooled(string name)

@@ -70,8 +70,7 @@ public static partial class Session
 		int beforeSpin = stat.coinWallet;
 		ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "spinButton"));
 		Host.Seconds(5f);
-		Console.WriteLine("Job 15 Lucky spin: paid " + (beforeSpin - stat.coinWallet) + ", won " + ScreenPlay.SpinReward() + ", equipped "
-			+ string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name)));
+		Console.WriteLine("Job 15 Lucky spin: paid " + (beforeSpin - stat.coinWallet) + ", won " + ScreenPlay.SpinReward() + ", equipped " + ScreenPlay.Equipped());
 		int beforeChallenges = stat.coinWallet;
 		ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "skipButton"));
 		Host.Seconds(6f);
@@ -216,6 +215,12 @@ public static class ScreenPlay
 	{
 		TG_StaticVars vars = TG_StaticVars.instance;
 		return vars.luckySpinScreen.gameObject.activeSelf || vars.challengesScreen.gameObject.activeSelf;
+	}
+
+	// The items the item shop has equipped for the next run.
+	public static string Equipped()
+	{
+		return string.Join(", ", TG_HqManager.instance.itemShopManager.itemsData.FindAll(d => d.isEquipped).ConvertAll(d => d.name));
 	}
 
 	public static string SpinReward()

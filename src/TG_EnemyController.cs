@@ -61,12 +61,7 @@ public class TG_EnemyController : MonoBehaviour
 
         TG_NewHeroJoins newHeroJoins = TG_StaticVars.instance.newHeroJoinsUI;
         newHeroJoins.ChangeHero();
-        // As the power-up's pop-up: a pause already saved keeps its time scale.
-        if (Time.timeScale > 0f)
-        {
-            TG_StaticVars.instance.savedTimeBeforePowerUp = Time.timeScale;
-        }
-        Time.timeScale = 0f;
+        TG_StaticVars.instance.PauseTime();
         newHeroJoins.uiAnimation.FadeIn();
         TG_SoundManager.instance.PlayPowerUpSound();
     }

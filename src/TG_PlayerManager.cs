@@ -159,13 +159,8 @@ public class TG_PlayerManager : MonoBehaviour
 		}
 		powerUpUI.gameObject.SetActive(true);
 		// The current time scale is saved before pausing, so the caller that closes the UI can
-		// restore it rather than assume 1. A second pop-up in the same pause (a new hero, a power-up)
-		// keeps the first one's, so that closing both lets the run go on.
-		if (Time.timeScale > 0f)
-		{
-			TG_StaticVars.instance.savedTimeBeforePowerUp = Time.timeScale;
-		}
-		Time.timeScale = 0f;
+		// restore it rather than assume 1.
+		TG_StaticVars.instance.PauseTime();
 		powerUpUI.uiAnimation.FadeIn();
 		TG_SoundManager.instance.PlayPowerUpSound();
 	}
@@ -175,11 +170,7 @@ public class TG_PlayerManager : MonoBehaviour
 		CreateHeroInFrontOfPos(TG_StaticVars.instance.lastPlayerPos);
 		TG_PowerUpUI extraLifeUI = TG_StaticVars.instance.extraLifeUI;
 		extraLifeUI.gameObject.SetActive(true);
-		if (Time.timeScale > 0f)
-		{
-			TG_StaticVars.instance.savedTimeBeforePowerUp = Time.timeScale;
-		}
-		Time.timeScale = 0f;
+		TG_StaticVars.instance.PauseTime();
 		extraLifeUI.uiAnimation.FadeIn();
 		TG_SoundManager.instance.PlayPowerUpSound();
 	}

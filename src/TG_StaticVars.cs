@@ -648,6 +648,18 @@ public class TG_StaticVars : MonoBehaviour {
         Time.timeScale = savedTimeBeforePowerUp;
     }
 
+    /// <summary>
+    /// Stops the time for a pop-up (a power-up, a new hero, an extra life), saving the time scale
+    /// that ResumeTime gives back. A second pop-up in the same pause keeps the first one's, so that
+    /// closing both lets the run go on.
+    /// </summary>
+    public void PauseTime(){
+        if (Time.timeScale > 0f){
+            savedTimeBeforePowerUp = Time.timeScale;
+        }
+        Time.timeScale = 0f;
+    }
+
     public void CreateNewHero(){
 		if (TG_PlayerManager.instance.mainCharControl.planeOn) {
 			TG_PlayerManager.instance.CreateHeroBehindOfLeader();

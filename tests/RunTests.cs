@@ -323,11 +323,7 @@ public class RunTests
 
 	static void FallIntoGap(RunPlayer.World world)
 	{
-		for (int i = 0; i < 10 && Players.allPlayers.Count > 0; i++)
-		{
-			RunPlayer.Resume();
-			RunPlayer.Play(10f, world, () => Time.timeScale == 0 || Players.allPlayers.Count == 0, jump: false);
-		}
+		RunPlayer.StopTapping(world, 10);
 		Assert.Empty(Players.allPlayers);
 		Host.Seconds(6f);
 	}
