@@ -78,26 +78,25 @@ public class TG_CreateGrounds : MonoBehaviour
         if (grounds.Count > 0)
         {
             last = grounds[grounds.Count - 1];
-            left = RightEdge(last) + Random.Range(vars.groundGapRangeMin, vars.groundGapRangeMax);
+            left = RightEdge(last);
             top = last.transform.position.y;
-            // The step goes up or down at random, keeping the roof between groundInitY and
-            // groundHeightDiffMax above it.
-            float step = Random.Range(vars.groundHeightDiffMin, vars.groundHeightDiffMax);
-            if (top + step > vars.groundInitY + vars.groundHeightDiffMax || (Random.Range(0, 2) == 0 && top - step >= vars.groundInitY))
-            {
-                step = -step;
-            }
-            top += step;
-            if (top < vars.groundInitY)
-            {
-                top = vars.groundInitY;
-            }
             // On the menu, before the tap that starts the run, the roofs join flat and stay empty (below):
             // the runner there never falls nor picks anything up, however long the menu waits.
-            if (!vars.gameStarted)
+            if (vars.gameStarted)
             {
-                left = RightEdge(last);
-                top = last.transform.position.y;
+                left += Random.Range(vars.groundGapRangeMin, vars.groundGapRangeMax);
+                // The step goes up or down at random, keeping the roof between groundInitY and
+                // groundHeightDiffMax above it.
+                float step = Random.Range(vars.groundHeightDiffMin, vars.groundHeightDiffMax);
+                if (top + step > vars.groundInitY + vars.groundHeightDiffMax || (Random.Range(0, 2) == 0 && top - step >= vars.groundInitY))
+                {
+                    step = -step;
+                }
+                top += step;
+                if (top < vars.groundInitY)
+                {
+                    top = vars.groundInitY;
+                }
             }
         }
         // The walls reach down to the line where a fallen character dies.
