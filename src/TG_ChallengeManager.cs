@@ -65,7 +65,7 @@ public class TG_ChallengeManager : MonoBehaviour
     }
 
     // Get achievement.
-    public void GetChallenge(int currentChallengeIndex)
+    public void GetChallenge(int currentChallengeIndex, bool afterReset = false)
     {
         // Get all achievements length.
         int allChallengesLen = allChallenges.Count;
@@ -125,16 +125,16 @@ public class TG_ChallengeManager : MonoBehaviour
         }
 
 
-        // When nothing is found, every challenge is reset and the search starts again from 0. If
-        // allChallenges is empty, or has fewer than three distinct types, nothing ever fits and
-        // the call repeats until the stack overflows.
-        if (!got)
+        // When nothing is found, every challenge is reset and the search starts again from 0, once.
+        // If allChallenges is empty, or has fewer than three distinct types, nothing fits then
+        // either and the slot keeps what it had.
+        if (!got && !afterReset)
         {
             // Reset all achievements.
             ResetChallenges();
 
             challengesCurrentIndex[currentChallengeIndex] = 0;
-            GetChallenge(currentChallengeIndex);
+            GetChallenge(currentChallengeIndex, true);
         }
     }
 
