@@ -74,9 +74,9 @@ public class TG_LuckySpin : MonoBehaviour
         }
         activateText.SetActive(false);
     }
-    void OnDisable()
+    void OnDestroy()
     {
-        // Awake adds the button listeners. They are all removed here when the object is disabled.
+        // Awake adds the button listeners. They are all removed here when the object is destroyed.
         spinButton.onClick.RemoveAllListeners();
         skipButton.onClick.RemoveAllListeners();
     }
@@ -92,6 +92,15 @@ public class TG_LuckySpin : MonoBehaviour
         if (tempCoinWallet >= coinPrice)
         {
             this.gameObject.SetActive(true);
+            // A spin before hid the wheel and the spin button, and left its reward shown.
+            wheelObject.SetActive(true);
+            spinButton.gameObject.SetActive(true);
+            spinButton.interactable = true;
+            activateText.SetActive(false);
+            for (int i = 0; i < rewardGO.Length; i++)
+            {
+                rewardGO[i].SetActive(false);
+            }
             this.gameObject.GetComponent<TG_UIAnimations>().FadeIn();
             TG_SoundManager.instance.PlayMenuMusic();
             if (TG_GoogleAnalyticManager.instance != null)
