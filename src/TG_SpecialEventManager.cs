@@ -56,29 +56,24 @@ public class TG_SpecialEventManager : MonoBehaviour
         }
 
         // Only the event named "Christmas" is checked. GetEventByName returns null when no entry
-        // has that name.
+        // has that name, and then nothing is checked.
         EventData xmasEvent = GetEventByName("Christmas");
         DateTime dateAtm = DateTime.Now;
 
         // Year fields are ignored, and the window runs from the start day to the end of the start
         // month, then into the end month. Example: start 20/12 and end 5/1 is active 20-31 Dec and
-        // 1-5 Jan. When the start and end months are the same, only the start-day test runs. A
-        // matching month with an out-of-range day leaves the flag as it was.
-        if (xmasEvent.repeatYearly)
+        // 1-5 Jan. When the start and end months are the same, the window runs from the start day
+        // to the end day. A matching month with an out-of-range day clears the flag.
+        if (xmasEvent != null && xmasEvent.repeatYearly)
         {
             if (dateAtm.Month == xmasEvent.eventStartMonth)
             {
-                if (dateAtm.Day >= xmasEvent.eventStartDay)
-                {
-                    xmasEvent.isEventActice = true;
-                }
+                xmasEvent.isEventActice = dateAtm.Day >= xmasEvent.eventStartDay
+                    && (xmasEvent.eventStartMonth != xmasEvent.eventEndMonth || dateAtm.Day <= xmasEvent.eventEndDay);
             }
             else if (dateAtm.Month == xmasEvent.eventEndMonth)
             {
-                if (dateAtm.Day <= xmasEvent.eventEndDay)
-                {
-                    xmasEvent.isEventActice = true;
-                }
+                xmasEvent.isEventActice = dateAtm.Day <= xmasEvent.eventEndDay;
             }
             else
                 xmasEvent.isEventActice = false;
