@@ -140,7 +140,7 @@ public class TG_CostumeManager : MonoBehaviour
 
 	/// <summary>
 	/// Gives each costume the half-open range [chanceMin, chanceMax) on a running total. For
-	/// chances 1, 3, 2 the ranges are [0,1), [1,4) and [4,6), and the total is 7.
+	/// chances 1, 3, 2 the ranges are [0,1), [1,4) and [4,6), and the total is 6.
 	/// </summary>
 	private void InitGatchableCostume() 
 	{
@@ -156,9 +156,7 @@ public class TG_CostumeManager : MonoBehaviour
 			costume.chanceMax = chanceMin;	
 		}
 		
-		// The +1 leaves one extra roll value beyond every range, so a roll of 6 in that example
-		// matches nothing.
-		gathcaTotalChance = chanceMin+1;
+		gathcaTotalChance = chanceMin;
 	}
 
 	public TG_Costume GetRandomGatchaCostume() 

@@ -71,7 +71,8 @@ public class TG_GatchaScreen : MonoBehaviour {
 		{
 			Hide();
 
-			if(heroSelectionScreen != null)
+			// Only when Hide closed the screen, not just the info panel.
+			if(heroSelectionScreen != null && !gameObject.activeSelf)
 				heroSelectionScreen.SetActive(true);
 		}
 	}

@@ -135,6 +135,7 @@ public class TG_SuperHeroNews : MonoBehaviour
         }
         else
         {
+            contentImage.sprite = image;
             StartCoroutine(DoShowPanel());
         }
     }
