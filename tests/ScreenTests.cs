@@ -145,6 +145,13 @@ public class ScreenTests
 		Assert.NotSame(skipped, TG_ChallengeManager.instance.currentChallenges[1]);
 		Assert.True(Data.skipTime > 86390);
 		Assert.False(ScreenPlay.Click(Vars.challengesScreen.challengeObjectsCurrent[2].GetComponent<TG_ChallengeItem>().skipButton));
+
+		// A list of two types fills two slots and leaves the third empty, after one search from the start.
+		TG_ChallengeManager two = Placeholder.Make<TG_ChallengeManager>("ChallengeManager");
+		two.allChallenges = TG_ChallengeManager.instance.allChallenges.GetRange(0, 2);
+		Placeholder.Activate();
+		Host.Frame();
+		Assert.Equal(new[] { two.allChallenges[0], two.allChallenges[1], null }, two.currentChallenges);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -201,6 +208,15 @@ public class ScreenTests
 		Assert.True(ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "skipButton")));
 		Host.Frames(2);
 		Assert.True(Vars.challengesScreen.gameObject.activeSelf);
+
+		// Shown again, it offers a new spin on the wheel, without the last reward.
+		spin.FadeIn();
+		Host.Frame();
+		Assert.Equal("nothing", ScreenPlay.SpinReward());
+		wallet = Stat.coinWallet;
+		Assert.True(ScreenPlay.Click(ScreenPlay.Field<Button>(spin, "spinButton")));
+		Assert.True(ScreenPlay.Field<GameObject>(spin, "wheelObject").activeSelf);
+		Assert.Equal(wallet - spin.coinPrice, Stat.coinWallet);
 
 		// With three heroes unlocked it is in.
 		Game.Start(again: true);
@@ -313,6 +329,23 @@ public class ScreenTests
 		DateTime now = DateTime.Now;
 		bool inside = (now.Month == 12 && now.Day >= 20) || (now.Month == 1 && now.Day <= 5);
 		Assert.Equal(inside, TG_SpecialEventManager.instance.GetEventByName("Christmas").isEventActice);
+
+		// A window in this month that ended, or one that starts or ends in it on another day, clears the
+		// flag that the scene holds; one of today sets it.
+		int m = now.Month, d = now.Day;
+		Assert.False(EventActive(m, d > 1 ? 1 : 2, m, d > 1 ? d - 1 : 28));
+		Assert.False(d > 1 ? EventActive(m == 1 ? 12 : m - 1, 20, m, d - 1) : EventActive(m, 2, m == 12 ? 1 : m + 1, 5));
+		Assert.True(EventActive(m, d, m, d));
+	}
+
+	// The special event manager as a scene holds it, with one window flagged active, woken today: its flag.
+	static bool EventActive(int startMonth, int startDay, int endMonth, int endDay)
+	{
+		TG_SpecialEventManager events = Placeholder.Make<TG_SpecialEventManager>("SpecialEventManager");
+		events.eventData = new[] { new TG_SpecialEventManager.EventData { eventName = "Christmas", repeatYearly = true, isEventActice = true,
+			eventStartMonth = startMonth, eventStartDay = startDay, eventEndMonth = endMonth, eventEndDay = endDay } };
+		Placeholder.Activate();
+		return events.eventData[0].isEventActice;
 	}
 
 	[Fact]
