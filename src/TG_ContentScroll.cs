@@ -72,10 +72,10 @@ public class TG_ContentScroll : MonoBehaviour
     
     private void Update()
     {
-        // Updates the countdown each frame; when it reaches zero the play image returns, but
-        // button interactability is left to SetPlayButtonUI.
+        // Updates the countdown each frame (the unlock-all entry keeps its own text); when it
+        // reaches zero the play image returns, but button interactability is left to SetPlayButtonUI.
         bool isSomeoneUpgrading = TG_HqManager.instance.trainingManger.IsSomeoneUpgrading();
-        if (isSomeoneUpgrading)
+        if (isSomeoneUpgrading && TG_CostumeManager.instance.allCostumes[chosenIndex].id != "unlockAll")
         {
             float timer = TG_HqManager.instance.trainingManger.currentTrainingTime;
             if (timer > 0)
@@ -317,7 +317,7 @@ public class TG_ContentScroll : MonoBehaviour
 
                     if (costumeAnimator.isActiveAndEnabled && CheckAnimatorParameter(costumeAnimator, "poseMode"))
                     {
-                        costumeAnimator.SetBool("poseMode", true);
+                        costumeAnimator.SetBool("poseMode", false);
                     }
 
                     SetPlayButtonUI(costume);
@@ -532,8 +532,8 @@ public class TG_ContentScroll : MonoBehaviour
             float offset = screenMid.x - child.position.x;
             Vector3 endPos = rectTransform.position;
             endPos.x += offset;
-            // animIndex ensures the snap tween is started once per newly chosen hero rather than
-            // every frame while offset is still shrinking.
+            // animIndex ensures the snap tween is started once per newly chosen hero or drag rather
+            // than every frame while offset is still shrinking.
             if (offset != 0 && animIndex != chosenIndex)
             {
                 rectTransform.DOMoveX(endPos.x, 0.2f);
@@ -543,6 +543,7 @@ public class TG_ContentScroll : MonoBehaviour
         else
         {
             rectTransform.DOKill(true);
+            animIndex = -1;
         }
     }
 

@@ -282,8 +282,8 @@ public class TG_ContentScrollHostage : MonoBehaviour {
 
 
 
-            // animIndex makes sure the snap tween starts once per newly chosen card instead of
-            // restarting every frame.
+            // animIndex makes sure the snap tween starts once per newly chosen card or drag instead
+            // of restarting every frame.
             if(diffX != 0 && animIndex != chosenIndex)
             {
                 rectTransform.DOMoveX (pos.x, 0.2f);
@@ -295,6 +295,7 @@ public class TG_ContentScrollHostage : MonoBehaviour {
             // While dragging or flinging fast, any running snap tween is completed at once so it
             // does not pull against the user.
             rectTransform.DOKill (true);
+            animIndex = -1;
         }
     }
 

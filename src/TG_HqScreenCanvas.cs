@@ -117,12 +117,16 @@ public class TG_HqScreenCanvas : MonoBehaviour
 			gemText.text = string.Empty + gem;
 		}
 		// Escape is ignored while the back button is disabled, which is the case during panel open
-		// and close animations, so a transition cannot be started twice.
+		// and close animations, and while an opening panel is not yet currentPanel (its first fade
+		// included), so a transition cannot be started twice.
 		if (Input.GetKeyUp(KeyCode.Escape) && backButton.interactable)
 		{
 			if (isPanelOpen)
 			{
-				ClosePanel(currentPanel);
+				if (currentPanel != null)
+				{
+					ClosePanel(currentPanel);
+				}
 			}
 			else
 			{
@@ -221,6 +225,7 @@ public class TG_HqScreenCanvas : MonoBehaviour
 			{
 				TG_Transition.instance.sceneName = "SelectHeroScene";
 				TG_Transition.instance.FadeIn();
+				break;
 			}
 			else if (uiPanel[i].name == name)
 			{

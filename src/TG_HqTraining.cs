@@ -50,6 +50,8 @@ public class TG_HqTraining : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
+		// Read again: a training may have started or ended while the panel was closed.
+		someoneIsUpgrading = TG_HqManager.instance.trainingManger.IsSomeoneUpgrading();
 		if (someoneIsUpgrading)
 		{
 			List<TrainingData> trainingDatas = TG_HqManager.instance.trainingManger.trainingDatas;
@@ -279,8 +281,9 @@ public class TG_HqTraining : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The one button changes role: instant pay while training, start training when affordable,
-	/// play when at maxLevel. Each role rebinds the listener; unaffordable rows only disable it.
+	/// The one button changes role: instant pay while training, start training when affordable
+	/// (usable while nobody trains), play when at maxLevel. Each role rebinds the listener;
+	/// unaffordable rows only disable it.
 	/// </summary>
 	private void SetUpgradeButton(TG_HqTrainingItem uiData, TrainingData data)
 	{
@@ -315,6 +318,7 @@ public class TG_HqTraining : MonoBehaviour
 					{
 						_UpgradeHero(data.id);
 					});
+					uiData.UpgradeButton.interactable = !someoneIsUpgrading;
 				}
 				else
 				{
@@ -338,6 +342,7 @@ public class TG_HqTraining : MonoBehaviour
 					{
 						_UpgradeHero(data.id);
 					});
+					uiData.UpgradeButton.interactable = !someoneIsUpgrading;
 				}
 				else
 				{
@@ -362,12 +367,12 @@ public class TG_HqTraining : MonoBehaviour
 
 	private void _UpgradeHero(string id)
 	{
-		// The flag is set before the manager call, so a refused upgrade still marks someone as
-		// training in this view.
-		someoneIsUpgrading = true;
+		// The flag is set only when the manager starts the training, so a refused upgrade marks
+		// nobody as training in this view.
 		TG_SoundManager.instance.PlayClickSound();
 		if (TG_HqManager.instance.trainingManger.UpgradeHero(id))
 		{
+			someoneIsUpgrading = true;
 			int currentLevel = TG_HqManager.instance.trainingManger.GetHeroById(id).currentLevel;
 			SetTimer(GetItemUIById(id), TG_HqManager.instance.trainingManger.GetHeroById(id));
 			// The timer is seeded from trainDuration at the new currentLevel as reported after

@@ -29,15 +29,22 @@ public class TG_HqTrainingItem : MonoBehaviour
 	public Text maxText;
 
 	/// <summary>
-	/// Rows deactivate themselves when off camera and reactivate when seen again.
+	/// Rows deactivate their contents when off camera and reactivate them when seen again; the row
+	/// itself stays active, as an inactive object gets no visibility callbacks.
 	/// </summary>
 	private void OnBecameInvisible()
 	{
-		base.gameObject.SetActive(false);
+		for (int i = 0; i < base.transform.childCount; i++)
+		{
+			base.transform.GetChild(i).gameObject.SetActive(false);
+		}
 	}
 
 	private void OnBecameVisible()
 	{
-		base.gameObject.SetActive(true);
+		for (int i = 0; i < base.transform.childCount; i++)
+		{
+			base.transform.GetChild(i).gameObject.SetActive(true);
+		}
 	}
 }

@@ -32,6 +32,14 @@ public class MenuTests
 		Host.Seconds(2f);
 	}
 
+	// A finger on the screen moves the row a little and lifts (the same card stays nearest): the row centres it again.
+	static void NudgeAndLift(MonoBehaviour scroll, int card)
+	{
+		Host.Tap(new Vector2(300, 300));
+		Session.Swipe(scroll, card);
+		Assert.Equal(Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f)).x, scroll.transform.GetChild(card).position.x, 2);
+	}
+
 	// Errors raised by these screens' scripts while the player was on them (other parts are not looked at).
 	static readonly string[] scripts = { "TG_ContentScroll", "TG_HeroSelection", "TG_HostageSelection", "TG_Hq", "TG_InAppManager", "TG_Transition", "TG_CostumeManager", "TG_HostageManager" };
 
@@ -55,6 +63,7 @@ public class MenuTests
 		Assert.Equal("???", scroll.heroDescText.text);
 		Assert.True(scroll.unlockButton.gameObject.activeSelf);
 		Assert.False(scroll.playButton.gameObject.activeSelf);
+		NudgeAndLift(scroll, 3);
 
 		Session.Press(scroll.restoreButton);
 		Host.Seconds(1f);
@@ -108,6 +117,7 @@ public class MenuTests
 		Assert.Equal("Teacher", gallery.heroNameText.text);
 		Assert.Equal("???", gallery.heroDescText.text);
 		Assert.False(gallery.rescuedText.gameObject.activeSelf);
+		NudgeAndLift(gallery, 2);
 		NoErrorsSince(errors);
 		Session.Press(gallery.backButton);
 		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
@@ -150,6 +160,16 @@ public class MenuTests
 		Assert.Equal(12f, TG_HqManager.instance.powerupManager.GetPowerupValue("Super Motor"));
 		Close();
 
+		// Escape while a panel fades in closes nothing; once it is open, Escape closes it.
+		Session.Press(HqButton("Nav Item Shop"));
+		Host.PressKey(KeyCode.Escape);
+		Host.Seconds(2f);
+		Assert.True(Session.Live<RectTransform>("Item Shop").gameObject.activeInHierarchy);
+		Host.PressKey(KeyCode.Escape);
+		Host.Seconds(2f);
+		Assert.Equal("HeadquarterScene", SceneManager.GetActiveScene().name);
+		Assert.DoesNotContain(Host.Live<RectTransform>(), t => t.name == "Item Shop" && t.gameObject.activeInHierarchy);
+
 		// A building's panel opens only while it stands.
 		Assert.True(HqButton("Nav Life Insurance").interactable);
 		TG_HqManager.instance.buildingManager.hqBuildingsData[5].isBuilt = false;
@@ -164,6 +184,36 @@ public class MenuTests
 		Session.Press(HqButton("backButton"));
 		Host.Seconds(1.5f);
 		Assert.Equal("InGame", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void Job20_Headquarters_WhileOneHeroTrainsTheOthersWaitAlsoWhenThePanelOpensAnew()
+	{
+		Game.Start();
+		UM_InAppPurchaseManager.Client.MarkBoughtForTest("hero5");
+		TG_InAppManager.instance.RestoreTransactions();
+		TG_HqManager.instance.trainingManger.Init();
+		TG_Statistic.instance.coinWallet = 3000;
+		TG_Statistic.instance.gem = 30;
+		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton);
+		Open("Training Center");
+		var rows = Session.Live<TG_HqTraining>().trainingUI;
+		Assert.True(Session.Press(rows[0].UpgradeButton));
+		Close();
+		// hero1's training ends while the panel is closed: hero5 may train next.
+		Host.Seconds(61f, 0.5f);
+		Open("Training Center");
+		Assert.True(Session.Press(rows[1].UpgradeButton));
+		Close();
+		// Back in the headquarters later, the panel's first opening while hero5 trains locks hero1.
+		Session.Press(HqButton("backButton"));
+		Host.Seconds(1.5f);
+		Session.FromMainMenu(TG_StaticVars.instance.mainMenuBar.headquarterButton);
+		Open("Training Center");
+		rows = Session.Live<TG_HqTraining>().trainingUI;
+		Assert.Equal("hero1", rows[0].id);
+		Assert.False(rows[0].UpgradeButton.interactable);
+		Assert.True(rows[1].UpgradeButton.interactable);
 	}
 
 	[Fact]
