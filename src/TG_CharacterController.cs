@@ -497,7 +497,7 @@ public class TG_CharacterController : MonoBehaviour {
 					
 
 
-				}else{
+				}else if(!IsInvoking("BackToPlace")){
 					Invoke("BackToPlace", 1.5f);
 				}
 			}else{
@@ -812,14 +812,13 @@ public class TG_CharacterController : MonoBehaviour {
 
 
 	/// <summary>
-	/// Splits the screen: a tap on the left half jumps and a tap on the right half attacks. The
-	/// counter and statistics are raised here as well as inside Jump, so each jump from this path
-	/// counts twice.
+	/// Splits the screen: a tap on the left half jumps and a tap on the right half attacks. Jump
+	/// raises the counter and statistics.
 	/// </summary>
 	public void JumpOrAttack(){
 		for (int i = 0; i < Input.touchCount; i++){
 			if (Input.GetTouch(i).phase == TouchPhase.Began){
-				if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()){
+				if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId)){
 		            return;
 		        }
 				if(TG_StaticVars.instance.mainMenuBar.showComplete){
@@ -829,8 +828,6 @@ public class TG_CharacterController : MonoBehaviour {
 					if(Input.GetTouch(i).position.x <= Screen.width*0.5f){
 						if(grounded || jumpCounter < jumpMaxNum){
 							Jump();
-							TG_Statistic.instance.jumpTimes ++;
-							jumpCounter ++;
 						}
 					}else{
 						Attack();
@@ -845,14 +842,11 @@ public class TG_CharacterController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On-screen jump button. As with JumpOrAttack, the counter and jump statistics are raised both
-	/// here and inside Jump.
+	/// On-screen jump button. As with JumpOrAttack, Jump raises the counter and jump statistics.
 	/// </summary>
 	public void JumpUI(){
 		if(grounded || jumpCounter < jumpMaxNum){
 			Jump();
-			jumpCounter++;
-			TG_Statistic.instance.jumpTimes++;
 		}
 	}
 
@@ -1478,9 +1472,11 @@ public class TG_CharacterController : MonoBehaviour {
 
 	public void PowerupBikeOn(){
 		animator.SetBool("bike", true);
-		// Doubles the current maximum and jumps straight to it. Off does not halve it back, and
+		// Doubles the maximum once, not again for a bike taken while one is on, and jumps
+		// straight to it. Off does not halve it back: PutPowerUpOff restores the saved speed, and
 		// followers copy hSpeedMax from their target every frame.
-		hSpeedMax *= 2f;
+		if(!bikeOn)
+			hSpeedMax *= 2f;
 		hSpeed = hSpeedMax;
 		TG_SoundManager.instance.PlayMotorSound();
 		if(bike != null)

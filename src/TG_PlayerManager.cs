@@ -179,7 +179,11 @@ public class TG_PlayerManager : MonoBehaviour
 	{
 		if (powerUpType == 0)
 		{
-			saveMaxSpeed = mainCharControl.hSpeedMax;
+			// A bike taken while one is on keeps the speed saved before the first.
+			if (!mainCharControl.bikeOn)
+			{
+				saveMaxSpeed = mainCharControl.hSpeedMax;
+			}
 			mainCharControl.PowerupBikeOn();
 		}
 		else if (powerUpType == 1)
@@ -197,8 +201,8 @@ public class TG_PlayerManager : MonoBehaviour
 		else if (powerUpType == 4)
 		{
 			mainCharControl.PowerupShootDroneOn();
-			// The shooting drone overwrites powerUpTime, and nothing here resets it, so later
-			// power-ups keep this duration.
+			// The shooting drone sets powerUpTime here; the bike, drone, plane and horsey set
+			// their own in their On methods.
 			float powerupValue = TG_HqManager.instance.powerupManager.GetPowerupValue("Shooting Drone");
 			powerUpTime = powerupValue;
 		}
@@ -673,8 +677,13 @@ public class TG_PlayerManager : MonoBehaviour
 			}
 		}
 		count = candidates.Count;
-		// Throws if every unlocked costume is already in use or excluded, because candidates is
-		// then empty.
+		// With every unlocked costume in use or excluded, index 0 is the fallback, as in
+		// PickRandomCostume.
+		if (count <= 0)
+		{
+			CreatePlayer(TG_CostumeManager.instance.allCostumes[0]);
+			return 0;
+		}
 		int index = Random.Range(0, count);
 		CreatePlayer(candidates[index]);
 		return index;

@@ -73,6 +73,22 @@ public class RunTests
 	}
 
 	[Fact]
+	public void Job03_Jump_TheJumpButtonJumpsTwiceCountingEachOnce()
+	{
+		var world = StartRun();
+		RunPlayer.Play(2f, world);
+		TG_CharacterController leader = Players.mainCharControl;
+		while (!leader.grounded || Time.timeScale == 0) { RunPlayer.Resume(); Host.Frame(); }
+		int jumps = Stats.jumpTimes;
+		TG_GameManager.instance.Jump();
+		Assert.Equal(jumps + 1, Stats.jumpTimes);
+		for (int i = 0; i < 300 && leader.rigidBody.velocity.y > 2; i++) Host.Frame();
+		TG_GameManager.instance.Jump();
+		Assert.Equal(jumps + 2, Stats.jumpTimes);
+		Assert.True(leader.animator.GetBool("doubleJump"));
+	}
+
+	[Fact]
 	public void Job04_Enemies_SmashedOnTouchAreCounted()
 	{
 		var world = StartRun();
@@ -142,6 +158,21 @@ public class RunTests
 		PlayUntil(world, () => !Players.powerUpOn);
 		Assert.False(Players.powerUpOn);
 		Assert.False(Players.mainCharControl.droneOn);
+	}
+
+	[Fact]
+	public void Job07_PowerUp_ABikeTakenOnABikeEndsAtTheSpeedBeforeIt()
+	{
+		var world = StartRun();
+		Players.isTestingPowerup = true;
+		Players.powerupCodeTest = 0;
+		float max = Players.mainCharControl.hSpeedMax;
+		PlayUntil(world, () => Players.powerUpOn && Players.mainCharControl.bikeOn && RunPlayer.PowerUpScreen() != null, 200);
+		Assert.Equal(2, Stats.getPowerUpCurrent);
+		RunPlayer.Resume();
+		Assert.Equal(max * 2, Players.mainCharControl.hSpeedMax);
+		PlayUntil(world, () => !Players.powerUpOn);
+		Assert.Equal(max, Players.mainCharControl.hSpeedMax);
 	}
 
 	[Fact]

@@ -212,6 +212,17 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void Job15_LuckySpin_StartTwoHeroesWonWithOneHeroUnlockedStartsTheNextRunWithTwo()
+	{
+		Menu();
+		// The spin's Start2Heroes reward, as GetReward equips it, for a player with one hero.
+		TG_HqManager.instance.itemShopManager.EquipItem("Start 2 Heroes", true);
+		Game.Start(again: true);
+		Assert.Equal(2, TG_PlayerManager.instance.allPlayers.Count);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
 	public void Job16_AdBonusAndShareBonus_PayCoins()
 	{
 		Menu();

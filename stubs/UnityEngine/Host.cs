@@ -243,6 +243,7 @@ namespace UnityEngine
 		}
 
 		internal static void AddInvoke(MonoBehaviour mb, string name, float delay) { invokes.Add((mb, name, Time.time + delay)); }
+		internal static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Exists(inv => ReferenceEquals(inv.mb, mb) && inv.name == name); }
 
 		static void RunInvokes()
 		{

@@ -8,5 +8,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
+		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 	}
 }
