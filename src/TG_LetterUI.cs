@@ -78,7 +78,7 @@ public class TG_LetterUI : MonoBehaviour {
         yield return new WaitForSeconds(2.2f);
 
         for (int i = 0; i < savedText.Count; i++) {
-            Destroy(savedText[i]);
+            Destroy(savedText[i].gameObject);
         }
 
         yield return null;

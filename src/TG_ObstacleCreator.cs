@@ -26,6 +26,7 @@ public class TG_ObstacleCreator : MonoBehaviour
             {
                 var prefab = theme.obstaclePrefabs[j];
                 var go2 = Instantiate(prefab);
+                go2.name = prefab.name;
                 go2.GetComponent<TG_ObstacleController>().Reset();
                 TG_ObjectPooler.instance.SaveGameObject(go2);
             }
@@ -85,6 +86,7 @@ public class TG_ObstacleCreator : MonoBehaviour
             if (item == null)
             {
                 item = Instantiate(obsPrefab) as GameObject;
+                item.name = objName;
             }
 
             item.GetComponent<TG_ObstacleController>().Reset();

@@ -91,6 +91,9 @@ public class RunTests
 		Assert.NotEmpty(live);
 		Assert.All(live, e => Assert.Contains(e.name, new[] { "Enemy", "EnemyPusher" }));
 		Assert.Equal(4, RunPlayer.Pooled("Enemy") + live.Count(e => e.name == "Enemy"));
+		TG_ObstacleController[] obstacles = Host.Live<TG_ObstacleController>().Where(o => o.gameObject.activeInHierarchy && o.name.StartsWith("Obstacle")).ToArray();
+		Assert.NotEmpty(obstacles);
+		Assert.Equal(4, RunPlayer.Pooled("Obstacle") + obstacles.Count(o => o.name == "Obstacle"));
 	}
 
 	[Fact]
@@ -156,6 +159,8 @@ public class RunTests
 		PlayUntil(world, () => !Players.mainCharControl.flyOn, 60);
 		Assert.False(Players.mainCharControl.flyOn);
 		Assert.True(Vars.textIndex < word.Length);
+		// The row is rebuilt for the new word: one entry a letter, the old ones gone.
+		Assert.Equal(Vars.textCurrent.Length, Vars.letterScreen.textParent.childCount);
 	}
 
 	[Fact]
