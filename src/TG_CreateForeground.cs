@@ -22,7 +22,9 @@ public class TG_CreateForeground : TG_CreateAnotherOnTheEnd {
 		// ... if there is any background.
 		if(transform.childCount > 0){
 			GameObject lastChild = transform.GetChild (transform.childCount - 1).gameObject;
-			float childWidth = lastChild.GetComponent<SpriteRenderer>().bounds.size.x;
+			// A hidden piece's renderer reports empty bounds, so the width comes from its sprite.
+			Sprite lastSprite = lastChild.GetComponent<SpriteRenderer>().sprite;
+			float childWidth = lastSprite.rect.width / lastSprite.pixelsPerUnit * lastChild.transform.lossyScale.x;
 			Vector3 newChildPos = lastChild.transform.position;
 			newChildPos.x += childWidth;
 			

@@ -809,6 +809,10 @@ public class TG_StaticVars : MonoBehaviour {
 	/// </summary>
 	IEnumerator TakeSnapShot(int width, int height) {
 		yield return new WaitForEndOfFrame();
+		// An earlier capture that did not become the snapshot is released before it is replaced.
+		if (tex2d != null && tex2d != snapShot) {
+			Destroy (tex2d);
+		}
 		tex2d = new Texture2D(width, height, TextureFormat.RGB24, false);
 		yield return new WaitForEndOfFrame();
 		tex2d.ReadPixels(new Rect(0, 0, width, height), 0, 0);
