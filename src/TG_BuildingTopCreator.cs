@@ -540,6 +540,14 @@ public class TG_BuildingTopCreator : MonoBehaviour
             // width, so it butts against the previous piece.
             if (i == mJumlahKiri - 1)
             {
+                // A single piece is both first and last: it is stretched to the ceiling and its
+                // centre taken back to the left edge first.
+                if (i == 0)
+                {
+                    locScale.Set(scale * xSizeCeiling / xsize, scale, 1);
+                    obj.transform.localScale = locScale;
+                    posX -= xsize;
+                }
                 posX += (xsize * 0.5f);
                 posX += obj.GetComponentInChildren<MeshRenderer>().bounds.size.x * 0.5f;
             }

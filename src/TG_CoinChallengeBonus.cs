@@ -24,6 +24,7 @@ public class TG_CoinChallengeBonus : MonoBehaviour
         // old fade-out turning it off.
         image.DOKill(false);
         star.DOKill(false);
+        transform.DOKill(false);
 
         // Set the value.
         text.text = "+" + value;
@@ -43,6 +44,10 @@ public class TG_CoinChallengeBonus : MonoBehaviour
         color = image.color;
         color.a = 0f;
         image.color = color;
+
+        color = star.color;
+        color.a = 0f;
+        star.color = color;
 
         // Animate the move up and fade to 0.
         transform.DOMove(endPos, 0.5f).OnComplete(FadeOut);

@@ -118,17 +118,17 @@ public class TG_GameManager : MonoBehaviour
 	
 	private void CalculateRatio()
 	{
-		float checkScale = Screen.width / normalScreenWidth;
+		float checkScale = (float)Screen.width / normalScreenWidth;
 		float checkHeight = normalScreenHeight * checkScale;
 
 		if(checkHeight > Screen.height)
 		{
-			checkScale = Screen.height / normalScreenHeight;
+			checkScale = (float)Screen.height / normalScreenHeight;
 		}
 
 		scale = checkScale;
-		scaleX = Screen.width / normalScreenWidth;
-		scaleY = Screen.height / normalScreenHeight;
+		scaleX = (float)Screen.width / normalScreenWidth;
+		scaleY = (float)Screen.height / normalScreenHeight;
 
 		scaleRounded = Mathf.FloorToInt(scale);
 		scaleXRounded = Mathf.FloorToInt(scaleX);

@@ -44,7 +44,7 @@ public class TG_MobileResolution : MonoBehaviour
 
 			yield return (null);
 
-			if(currentHeight % 1 != 0 || currentWidth % 1 != 0)
+			if(currentHeight % 1 != 0 || currentWidth % 1 != 0 || currentWidth < minimumWidth || currentHeight < minimumHeight)
 			{
 				Debug.Log("is Decimal");
 

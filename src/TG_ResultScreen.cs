@@ -606,7 +606,11 @@ public class TG_ResultScreen : MonoBehaviour
 		else
 		{
 			EndOfAnimatingCoin();
-			EndOfAnimatingDestination();
+			// Zero coins goes on to the slider's count-up; only a skip ends it at once.
+			if (isTouching() || animationComplete)
+			{
+				EndOfAnimatingDestination();
+			}
 		}
 	}
 

@@ -99,6 +99,10 @@ public class TG_SoundManager : MonoBehaviour
 
     private float sfxBreakGlassSourceVolume = -1;
 
+    private float sfxLetterSourceVolume = -1;
+
+    private float sfxMultifunctionSourceVolume = -1;
+
     private float musicSourceVolume = -1;
     private float menuMusicSourceVolume = -1;
 	
@@ -168,6 +172,10 @@ public class TG_SoundManager : MonoBehaviour
 
             sfxBreakGlassSourceVolume = sfxBreakGlassSound.volume;
 
+            sfxLetterSourceVolume = sfxLetterSound.volume;
+
+            sfxMultifunctionSourceVolume = sfxMultifunction.volume;
+
             musicSourceVolume = musicSource.volume;
             menuMusicSourceVolume = menuMusicSource.volume;
         }
@@ -222,9 +230,9 @@ public class TG_SoundManager : MonoBehaviour
 
         sfxBreakGlassSound.volume = sfxBreakGlassSourceVolume;
 
-        sfxLetterSound.volume = sfxBreakGlassSourceVolume;
+        sfxLetterSound.volume = sfxLetterSourceVolume;
 
-        sfxMultifunction.volume = sfxBreakGlassSourceVolume;
+        sfxMultifunction.volume = sfxMultifunctionSourceVolume;
 
         musicSource.volume = musicSourceVolume;
         menuMusicSource.volume = menuMusicSourceVolume;
