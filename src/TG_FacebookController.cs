@@ -2,6 +2,7 @@ using Facebook.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class TG_FacebookController : MonoBehaviour
@@ -381,7 +382,7 @@ public class TG_FacebookController : MonoBehaviour
             {
                 if (i == 0)
                 {
-                    myData.script.realDistance = float.Parse(bestDistances[i]);
+                    myData.script.realDistance = float.Parse(bestDistances[i], CultureInfo.InvariantCulture);
                     myData.script.distance.text = string.Empty+myData.script.realDistance+"m";
                     myData.score = string.Empty + myData.script.realDistance;
                 }
@@ -389,7 +390,7 @@ public class TG_FacebookController : MonoBehaviour
                 {
                     if (i < size)
                     {
-                        friendDatas[i - 1].script.realDistance = float.Parse(bestDistances[i]);
+                        friendDatas[i - 1].script.realDistance = float.Parse(bestDistances[i], CultureInfo.InvariantCulture);
                         friendDatas[i - 1].script.distance.text = string.Empty + friendDatas[i - 1].script.realDistance + "m";
                         friendDatas[i - 1].score = string.Empty + friendDatas[i - 1].script.realDistance;
                     }
@@ -426,7 +427,7 @@ public class TG_FacebookController : MonoBehaviour
             string os = string.Empty;
             os = "android";
             form.AddField("os", os);
-            form.AddField("bestDistance", string.Empty + TG_Statistic.instance.distanceBest);
+            form.AddField("bestDistance", TG_Statistic.instance.distanceBest.ToString(CultureInfo.InvariantCulture));
 
             myData.script.realDistance = TG_Statistic.instance.distanceBest;
 
@@ -453,9 +454,9 @@ public class TG_FacebookController : MonoBehaviour
         {
             if (y.score != null || x.score != null)
             {
-                // Scores are best distances, sent and read back as floats.
-                float scoreX = float.Parse(x.score);
-                float scoreY = float.Parse(y.score);
+                // Scores are best distances, sent and read back as floats; no score yet counts as 0m, as its board shows.
+                float scoreX = x.score != null ? float.Parse(x.score) : 0;
+                float scoreY = y.score != null ? float.Parse(y.score) : 0;
 
                 int scoreComparison = scoreY.CompareTo(scoreX);
                 return scoreComparison;
