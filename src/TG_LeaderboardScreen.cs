@@ -78,6 +78,8 @@ public class TG_LeaderboardScreen : MonoBehaviour {
 		#if UNI_SOCIAL
 		UM_GameServiceManager.ActionScoresListLoaded -= HandleGlobalData;
 		UM_GameServiceManager.ActionScoresListLoaded -= HandleFriendsData;
+		UM_GameServiceManager.ActionScoresListLoaded -= HandleMyScoreThenGlobal;
+		UM_GameServiceManager.ActionScoresListLoaded -= HandleMyScoreThenFriend;
 		#endif
 	}
 
@@ -152,6 +154,8 @@ public class TG_LeaderboardScreen : MonoBehaviour {
 	private int SortFunction(UM_Score a, UM_Score b){
 		if (a.Rank < b.Rank)
 			return -1;
+		if (a.Rank == b.Rank)
+			return 0;
 		return 1;
 	}
 	#endif
@@ -298,6 +302,7 @@ public class TG_LeaderboardScreen : MonoBehaviour {
 						if (tempLeaderData != null){
 							AsssignPicture(tempLeaderData);
 						}
+						globalPhotoLoadedCounter++;
 					}
 					
 					globalLeaderboardData.Add(tempLeaderData);
@@ -397,6 +402,7 @@ public class TG_LeaderboardScreen : MonoBehaviour {
 						if (tempLeaderData != null){
 							AsssignPicture(tempLeaderData);
 						}
+						friendPhotoLoadedCounter++;
 					}
 					
 					friendsLeaderboardData.Add(tempLeaderData);
@@ -513,6 +519,10 @@ public class TG_LeaderboardScreen : MonoBehaviour {
 				}
 			}
 		} else {
+			// Fewer rows than players: the hidden rows of the last list go, and a full set is made.
+			for (int i=0; i<leaderboardContents.Count; i++)
+				Destroy (leaderboardContents[i].gameObject);
+			leaderboardContents.Clear ();
 			for (int i=0; i<playerSize; i++){
 				GameObject tempPrefab = Instantiate(contentPrefab) as GameObject;
 				tempPrefab.SetActive(true);
