@@ -55,6 +55,13 @@ public class TG_MobileManager : MonoBehaviour
         RegisterDevice();
     }
 
+    void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+        UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
+    }
+
     void OnLevelWasLoaded()
     {
         Invoke("Save",1);
@@ -147,11 +154,11 @@ public class TG_MobileManager : MonoBehaviour
     public void RegisterDevice()
     {
         SA.Common.Pattern.Singleton<GoogleCloudMessageService>.Instance.Init();
-        UM_NotificationController.OnPushIdLoadResult += OnPushIdLoaded;
+        UM_NotificationController.OnPushIdLoadResult += res => StartCoroutine(OnPushIdLoaded(res));
         SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.RetrieveDevicePushId();
     }
 
-    void OnPushIdLoaded(UM_PushRegistrationResult res)
+    IEnumerator OnPushIdLoaded(UM_PushRegistrationResult res)
     {
         if ((res.IsSucceeded))
         {
@@ -164,13 +171,16 @@ public class TG_MobileManager : MonoBehaviour
                 form.AddField("oldDeviceID", oldDeviceID);
                 form.AddField("os", os);
                 WWW download = new WWW(url, form);
+                yield return download;
                 if (download.error != null)
                 {
                     Debug.Log(download.error);
                 }
-
-                oldDeviceID = res.deviceId;
-                TG_SaveLoad.Save();
+                else
+                {
+                    oldDeviceID = res.deviceId;
+                    TG_SaveLoad.Save();
+                }
             }
         }
     }

@@ -26,8 +26,10 @@ public class TG_TestConnection : MonoBehaviour
             webRequest.Timeout = 5000;
             webRequest.Credentials = CredentialCache.DefaultNetworkCredentials;
             HttpWebResponse response = (HttpWebResponse)webRequest.GetResponse();
+            HttpStatusCode status = response.StatusCode;
+            response.Close();
 
-            if (response.StatusCode == HttpStatusCode.OK)
+            if (status == HttpStatusCode.OK)
             {
                 TG_StaticVars.instance.checkInternetScreen.SetActive(false);
                 return true;
