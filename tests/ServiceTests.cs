@@ -38,6 +38,13 @@ public class ServiceTests
 		Assert.Equal(new[] { "1 Player 420", "2 Friend One 150" }, Rows(screen));
 		Assert.Equal(Color.red, screen.leaderboardContents[0].nameText.color);
 
+		// A new score since: the global tab shows one row more, in one set of rows with none left hidden beside it.
+		UM_GameServiceManager.PostScore(mobile.androidLeaderBoardID, new UM_Player("rival-2", "Rival Two"), 600);
+		Click(ScreenPlay.Field<Button>(screen, "globalButton"));
+		Host.Frames(3);
+		Assert.Equal(new[] { "1 Rival One 900", "2 Rival Two 600", "3 Player 420", "4 Friend One 150" }, Rows(screen));
+		Assert.Equal(4, screen.leaderboardContents.Count);
+
 		Click(ScreenPlay.Field<Button>(screen, "backButton"));
 		Host.Frames(2);
 		Assert.False(screen.gameObject.activeSelf);
@@ -104,6 +111,21 @@ public class ServiceTests
 		Assert.False(facebook.doneLoadingData);
 		Session.ServiceWait(() => facebook.doneLoadingData);
 		Assert.Equal(new[] { "Local Player 500.5", "Ann 350", "Bo 80" }, facebook.friendDatas.Select(d => d.name + " " + d.score));
+		// A phone that writes decimals with a comma sends and reads the same best distances.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+		try
+		{
+			Click(Session.ServicePanelButton(panel, "LoginButton"));
+			Session.ServiceWait(() => facebook.doneLoadingData);
+			Host.Seconds(0.5f);
+			Assert.Equal("500.5", GameServer.BestDistances["1000"]);
+			Assert.Equal(new[] { 500.5f, 350f, 80f }, facebook.friendDatas.Select(d => d.script.realDistance));
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 
 		Click(Session.ServicePanelButton(panel, "ShareButton"));
 		Click(Session.ServicePanelButton(panel, "InviteButton"));
@@ -340,8 +362,14 @@ public class ServiceTests
 			Assert.Equal("android", GameServer.DeviceIds[first]);
 			Assert.Equal(first, TG_MobileManager.instance.oldDeviceID);
 
-			// The next start on a phone whose push id changed replaces the old id on the server.
+			// A new push id while the server is down: the failed upload does not count as sent.
 			UM_NotificationController.DeviceId = "device-2";
+			TG_MobileManager.instance.basePhpUrl = "http://127.0.0.1:1";
+			TG_MobileManager.instance.RegisterDevice();
+			Host.Seconds(1f);
+			Assert.Equal(first, TG_MobileManager.instance.oldDeviceID);
+
+			// The next start on a phone whose push id changed replaces the old id on the server.
 			Game.Start(again: true);
 			Session.ServiceWait(() => GameServer.DeviceIds.ContainsKey("device-2"));
 			Assert.False(GameServer.DeviceIds.ContainsKey(first));
