@@ -246,6 +246,7 @@ public class TG_FacebookController : MonoBehaviour
         {
             Debug.Log("error");
             Debug.Log(result.Error);
+            return;
         }
 
         myDataDict = Util.DeserializeJSONMe(result.RawResult);
@@ -429,7 +430,8 @@ public class TG_FacebookController : MonoBehaviour
             form.AddField("os", os);
             form.AddField("bestDistance", TG_Statistic.instance.distanceBest.ToString(CultureInfo.InvariantCulture));
 
-            myData.script.realDistance = TG_Statistic.instance.distanceBest;
+            if (myData.script != null)
+                myData.script.realDistance = TG_Statistic.instance.distanceBest;
 
             WWW download = new WWW(url, form);
             yield return download;
