@@ -317,17 +317,18 @@ public class TG_ChallengesScreen : MonoBehaviour {
 			currentScript.currentProgress.text = "" + currentCounter + "/" + currentChallenge.nextCounter;
 			currentScript.slider.value = (float)currentCounter / (float)currentChallenge.nextCounter;
 			// Ends the tween as soon as the target is reached, so EndOfAnimatingChallenge runs
-			// from this frame. Only the slot at currentIndex is killed, which assumes index and
+			// from this frame, once: a kill on the final step would still run OnComplete, so it is
+			// cleared. Only the slot at currentIndex is killed, which assumes index and
 			// currentIndex match.
 			if (currentCounter >= currentChallenge.currentCounter) {
 				if (currentIndex < challengeTweens.Length && challengeTweens [currentIndex] != null) {
-					challengeTweens [currentIndex].Kill ();
+					challengeTweens [currentIndex].OnComplete (null).Kill ();
 				}
 				EndOfAnimatingChallenge ();
 			}
 		} else {
 			if (currentIndex < challengeTweens.Length && challengeTweens [currentIndex] != null) {
-				challengeTweens [currentIndex].Kill ();
+				challengeTweens [currentIndex].OnComplete (null).Kill ();
 			}
 			EndOfAnimatingChallenge ();
 		}

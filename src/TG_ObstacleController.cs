@@ -46,8 +46,8 @@ public class TG_ObstacleController : MonoBehaviour
         CheckDying();
 
         // Velocity is left alone for the first second after Start. After that, a live obstacle has
-        // its velocity zeroed every frame so contacts cannot push it. initCounter is never reset,
-        // so a reused obstacle skips that grace second.
+        // its velocity zeroed every frame so contacts cannot push it. Reset starts that grace
+        // second again for a reused obstacle.
         if (initCounter > 1)
         {
             if (!dead)
@@ -64,6 +64,7 @@ public class TG_ObstacleController : MonoBehaviour
             blobProjector.SetActive(true);
         }
         canHit = true;
+        initCounter = 0;
     }
 
     void CheckOutsideViewPort()

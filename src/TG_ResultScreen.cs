@@ -399,7 +399,7 @@ public class TG_ResultScreen : MonoBehaviour
 		}
 		else
 		{
-			destTween.Kill();
+			destTween.OnComplete(null).Kill();
 			EndOfAnimatingDestination();
 		}
 	}
@@ -572,7 +572,7 @@ public class TG_ResultScreen : MonoBehaviour
 		}
 		else
 		{
-			distTween.Kill();
+			distTween.OnComplete(null).Kill();
 			EndOfAnimatingDistance();
 		}
         TG_SoundManager.instance.PlayScoreCalcSound();
@@ -623,7 +623,7 @@ public class TG_ResultScreen : MonoBehaviour
         }
 		else
 		{
-			coinTween.Kill();
+			coinTween.OnComplete(null).Kill();
 			EndOfAnimatingCoin();
 		}
 	}

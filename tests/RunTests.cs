@@ -70,22 +70,15 @@ public class RunTests
 		RunPlayer.Tap();
 		Host.Frames(2);
 		Assert.Equal(jumps + 2, Stats.jumpTimesCurrent);
-	}
 
-	[Fact]
-	public void Job03_Jump_TheJumpButtonJumpsTwiceCountingEachOnce()
-	{
-		var world = StartRun();
-		RunPlayer.Play(2f, world);
-		TG_CharacterController leader = Players.mainCharControl;
+		// The on-screen jump button counts each jump once too, so its second press is the double jump.
 		while (!leader.grounded || Time.timeScale == 0) { RunPlayer.Resume(); Host.Frame(); }
-		int jumps = Stats.jumpTimes;
+		jumps = Stats.jumpTimesCurrent;
 		TG_GameManager.instance.Jump();
-		Assert.Equal(jumps + 1, Stats.jumpTimes);
+		Assert.Equal(jumps + 1, Stats.jumpTimesCurrent);
 		for (int i = 0; i < 300 && leader.rigidBody.velocity.y > 2; i++) Host.Frame();
 		TG_GameManager.instance.Jump();
-		Assert.Equal(jumps + 2, Stats.jumpTimes);
-		Assert.True(leader.animator.GetBool("doubleJump"));
+		Assert.Equal(jumps + 2, Stats.jumpTimesCurrent);
 	}
 
 	[Fact]

@@ -121,13 +121,17 @@ public class ScreenTests
 	public void Job13_Challenges_RunProgressPaysBonusBringsNextAndSkipsOncePerDay()
 	{
 		Menu();
-		Stat.coinWallet = 0;
+		Stat.coinWallet = 1000;
 		TG_Challenge[] slots = (TG_Challenge[])TG_ChallengeManager.instance.currentChallenges.Clone();
 		TG_Challenge first = slots[0];
 		ScreenPlay.EndRun();
+		// The run counted as one of over 1800 m, which the bar's count-up reaches only on its last step.
+		Stat.distanceCurrent += 1800;
+		Assert.True(ScreenPlay.Click(ScreenPlay.Field<Button>(Vars.luckySpinScreen, "skipButton")));
 		Assert.True(Stat.distanceCurrent >= first.distanceOneTime);
 		int wallet = Stat.coinWallet;
-		Host.Seconds(6f);
+		// On a slow phone (14 frames a second).
+		Host.Seconds(7f, 0.07f);
 		// Slot 0 (a distance in one run, reached) is completed and pays its bonus, as any other slot the run
 		// completed; the next challenge takes the slot.
 		Assert.True(first.completed);

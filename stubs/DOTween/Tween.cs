@@ -58,7 +58,7 @@ namespace DG.Tweening
 			if (done) position = Total;
 			Apply(EasedAt(position));
 			if (onUpdate != null) onUpdate();
-			if (done && alive) Finish();        // killed in OnUpdate: no OnComplete
+			if (done) Finish();                 // as in DOTween, a kill in OnUpdate still lets the final step's OnComplete run
 		}
 
 		internal void Complete()
