@@ -456,10 +456,10 @@ public class TG_ChallengesScreen : MonoBehaviour {
 		//switch challenge position to make it smoother
 
 		TG_ChallengeItem currentChallengeItem = challengeScriptsCurrent [index];
-		TG_ChallengeItem currentChallengeItem2 = challengeScriptsNext [index];
+		TG_ChallengeItem nextChallengeItem = challengeScriptsNext [index];
 
 		currentChallengeItem.GetComponent<DOTweenAnimation>().DOPlayById("headOut");
-		currentChallengeItem2.GetComponent<DOTweenAnimation>().DOPlayById("headIn");
+		nextChallengeItem.GetComponent<DOTweenAnimation>().DOPlayById("headIn");
 
 	}
 
@@ -478,14 +478,14 @@ public class TG_ChallengesScreen : MonoBehaviour {
 
 	public void PositionBack2(int index){
 
-		TG_ChallengeItem currentChallengeItem2 = challengeScriptsNext [index];
+		TG_ChallengeItem nextChallengeItem = challengeScriptsNext [index];
 		// This refreshes the current slot, not the next one, before the next item is moved back
 		// off-screen to x = 500. Then the challenge sequence continues.
 		GetChallengeCurrent (index);
 
-		Vector3 targetPos = currentChallengeItem2.transform.localPosition;
+		Vector3 targetPos = nextChallengeItem.transform.localPosition;
 		targetPos.x = 500;
-		currentChallengeItem2.transform.localPosition = targetPos;
+		nextChallengeItem.transform.localPosition = targetPos;
 
 
 		CheckNextChallenge ();
