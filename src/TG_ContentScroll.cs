@@ -253,17 +253,17 @@ public class TG_ContentScroll : MonoBehaviour
         pageNumberText.text = TG_CostumeManager.instance.GetRealUnlockedCostume() + "/" + TG_CostumeManager.instance.GetRealAllCostume();
 
         int allCostumeCount = TG_CostumeManager.instance.allCostumes.Count;
-        int unlockedCount = 0;
+        int costumeIndex = 0;
         
         // Child i of this transform is assumed to match allCostumes[i]; PutAllCostumes creates
         // them in that order and nothing else may be parented here.
-        for (unlockedCount = 0; unlockedCount < allCostumeCount; unlockedCount++)
+        for (costumeIndex = 0; costumeIndex < allCostumeCount; costumeIndex++)
         {
-            TG_Costume costume = TG_CostumeManager.instance.allCostumes[unlockedCount];
+            TG_Costume costume = TG_CostumeManager.instance.allCostumes[costumeIndex];
 
             if (costume.isLocked == true)
             {
-                Transform costumeTransform = transform.GetChild(unlockedCount);
+                Transform costumeTransform = transform.GetChild(costumeIndex);
                 SpriteRenderer costumeSpriteRendeerer = costumeTransform.GetComponentInChildren<SpriteRenderer>();
                 TG_HeroSelection costumeHero = costumeTransform.GetComponent<TG_HeroSelection>();
                 Animator costumeAnimator = costumeTransform.GetComponentInChildren<Animator>();
@@ -281,7 +281,7 @@ public class TG_ContentScroll : MonoBehaviour
                     costumeAnimator.SetBool("poseMode", true);
                 }
 
-                if(unlockedCount == chosenIndex)
+                if(costumeIndex == chosenIndex)
                 {
                     unlockButton.gameObject.SetActive(true);
                     playButton.gameObject.SetActive(false);
@@ -296,7 +296,7 @@ public class TG_ContentScroll : MonoBehaviour
             }
             else
             {
-                Transform costumeTransform = transform.GetChild(unlockedCount);
+                Transform costumeTransform = transform.GetChild(costumeIndex);
                 SpriteRenderer costumeSpriteRendeerer = costumeTransform.GetComponentInChildren<SpriteRenderer>();
                 TG_HeroSelection costumeHero = costumeTransform.GetComponent<TG_HeroSelection>();
                 Animator costumeAnimator = costumeTransform.GetComponentInChildren<Animator>();
@@ -310,7 +310,7 @@ public class TG_ContentScroll : MonoBehaviour
                     costumeAnimator.SetBool("poseMode", true);
                 }
 
-                if (unlockedCount == chosenIndex)
+                if (costumeIndex == chosenIndex)
                 {
                     unlockButton.gameObject.SetActive(false);
                     playButton.gameObject.SetActive(true);
