@@ -213,8 +213,7 @@ public class TG_ContentScroll : MonoBehaviour
             // Picks uniformly among unlocked costumes; Random.Range with ints excludes the upper
             // bound, so every index is valid when the list is non-empty.
             var unlockedCostumes = TG_CostumeManager.instance.GetUnlockedCostumes();
-            var randomRangeList = unlockedCostumes.Count;
-            var randomIndex = Random.Range(0, randomRangeList);
+            var randomIndex = Random.Range(0, unlockedCostumes.Count);
             TG_CostumeManager.instance.selectedCostume = unlockedCostumes[randomIndex];
             // Remembered so that the next visit to this screen opens on the first entry instead of
             // the randomly picked hero.
