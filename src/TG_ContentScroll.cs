@@ -566,10 +566,10 @@ public class TG_ContentScroll : MonoBehaviour
         // a hero from a half-moved container.
         rectTransform.DOMoveX(endPos.x, 0.2f).OnComplete(MakeReadyTrue);
         transform.GetChild(chosenIndex).DOScale(maxScale, 0.2f);
-        Animator costumeAnimMirror = transform.GetChild(chosenIndex).GetComponentInChildren<Animator>();
-        if(CheckAnimatorParameter(costumeAnimMirror, "poseMode"))
+        Animator chosenAnimator = transform.GetChild(chosenIndex).GetComponentInChildren<Animator>();
+        if(CheckAnimatorParameter(chosenAnimator, "poseMode"))
         {
-            costumeAnimMirror.SetBool("poseMode",false);
+            chosenAnimator.SetBool("poseMode",false);
         }
         prevIndex = index;
 
