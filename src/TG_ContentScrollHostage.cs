@@ -235,8 +235,8 @@ public class TG_ContentScrollHostage : MonoBehaviour {
         for(int i = 0; i < childCount; i++)
         {
             RectTransform child = this.transform.GetChild(i).GetComponent<RectTransform>();
-            float xPos = screenMid.x - child.position.x;
-            float xAbs = Mathf.Abs (xPos);
+            float diffX = screenMid.x - child.position.x;
+            float xAbs = Mathf.Abs (diffX);
 
             if(xAbs < closestX)
             {   
