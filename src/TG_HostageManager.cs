@@ -112,9 +112,7 @@ public class TG_HostageManager : MonoBehaviour
 		int totalAllHostage = allHostages.Count;
 		int rand = Random.Range(0 , totalAllHostage);
 
-		TG_Hostage hostage = allHostages[rand];
-		
-		return hostage;
+		return allHostages[rand];
 	}
 
 	/// <summary>
