@@ -120,8 +120,8 @@ public class TG_HostageManager : MonoBehaviour
 	/// </summary>
 	public int IdInsideUnlockedHostages(string id)
 	{
-		int totalAllHostage = unlockedHostages.Count;
-		for ( int i = 0; i < totalAllHostage; i++) {
+		int totalUnlockedHostage = unlockedHostages.Count;
+		for ( int i = 0; i < totalUnlockedHostage; i++) {
 			TG_Hostage hostage = unlockedHostages[i];
 			if ( id == hostage.id ) {
 				return i;
