@@ -45,8 +45,7 @@ public class TG_ChallengeItem : MonoBehaviour
         TG_StaticVars.instance.challengesScreen.ChangeChallenge(index);
 
         // 60*60*24 = 86400 seconds, or one day, stored as skipTime.
-        int skipTimeSec = (int)(60*60*24);
-        TG_DataFunction.instance.gameData.skipTime = skipTimeSec;
+        TG_DataFunction.instance.gameData.skipTime = 60*60*24;
     }
 
     public void Restart()
