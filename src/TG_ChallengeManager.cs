@@ -179,12 +179,12 @@ public class TG_ChallengeManager : MonoBehaviour
     public TG_Challenge FindChallengeByID(string id)
     {
         int allChallengeCount = allChallenges.Count;
-        int cnt = 0;
-        for (cnt = 0; cnt < allChallengeCount; cnt++)
+        int i = 0;
+        for (i = 0; i < allChallengeCount; i++)
         {
-            if (allChallenges[cnt].id == id)
+            if (allChallenges[i].id == id)
             {
-                return allChallenges[cnt];
+                return allChallenges[i];
             }
         }
         return null;
