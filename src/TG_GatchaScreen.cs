@@ -304,8 +304,7 @@ public class TG_GatchaScreen : MonoBehaviour {
 	{
 		whiteImage.DOFade(0f, 0.2f).OnComplete(ScaleHero);
 		phoneBooth.gameObject.SetActive(false);
-		Color c = new Color(1f, 1f, 1f, 1f);
-		checkerBG.color = c;
+		checkerBG.color = new Color(1f, 1f, 1f, 1f);
 	}
 
 	void ScaleHero()
