@@ -204,7 +204,7 @@ public class TG_HqScreenCanvas : MonoBehaviour
 				GameObject gameObject = Object.Instantiate(uiPanel[index].prefab);
 				gameObject.name = uiPanel[index].prefab.name;
 				RectTransform component = gameObject.GetComponent<RectTransform>();
-				component.SetParent(base.transform, false);
+				component.SetParent(transform, false);
 				uiPanel[index].go = gameObject;
 				uiPanel[index].go.SetActive(false);
 			}
@@ -234,7 +234,7 @@ public class TG_HqScreenCanvas : MonoBehaviour
 					GameObject gameObject = Object.Instantiate(uiPanel[i].prefab);
 					gameObject.name = uiPanel[i].prefab.name;
 					RectTransform component = gameObject.GetComponent<RectTransform>();
-					component.SetParent(base.transform, false);
+					component.SetParent(transform, false);
 					uiPanel[i].go = gameObject;
 					uiPanel[i].go.SetActive(false);
 				}

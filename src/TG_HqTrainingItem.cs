@@ -34,17 +34,17 @@ public class TG_HqTrainingItem : MonoBehaviour
 	/// </summary>
 	private void OnBecameInvisible()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			base.transform.GetChild(i).gameObject.SetActive(false);
+			transform.GetChild(i).gameObject.SetActive(false);
 		}
 	}
 
 	private void OnBecameVisible()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			base.transform.GetChild(i).gameObject.SetActive(true);
+			transform.GetChild(i).gameObject.SetActive(true);
 		}
 	}
 }
