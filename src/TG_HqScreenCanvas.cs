@@ -161,9 +161,9 @@ public class TG_HqScreenCanvas : MonoBehaviour
 		for (int i = 0; i < uiPanel.Length; i++)
 		{
 			int index = i;
-			UiPanel uiPanel = this.uiPanel[i];
-			uiPanel.navButton.onClick.RemoveAllListeners();
-			uiPanel.navButton.onClick.AddListener(delegate
+			UiPanel panel = uiPanel[i];
+			panel.navButton.onClick.RemoveAllListeners();
+			panel.navButton.onClick.AddListener(delegate
 			{
 				ShowPanel(index);
 			});
@@ -179,8 +179,8 @@ public class TG_HqScreenCanvas : MonoBehaviour
 		List<TG_HqBuildingData> hqBuildingsData = TG_HqManager.instance.buildingManager.hqBuildingsData;
 		for (int i = 0; i < hqBuildingsData.Count; i++)
 		{
-			UiPanel uiPanel = this.uiPanel[i];
-			uiPanel.navButton.interactable = hqBuildingsData[i].isBuilt;
+			UiPanel panel = uiPanel[i];
+			panel.navButton.interactable = hqBuildingsData[i].isBuilt;
 		}
 	}
 
@@ -201,11 +201,11 @@ public class TG_HqScreenCanvas : MonoBehaviour
 		{
 			if (!uiPanel[index].go)
 			{
-				GameObject gameObject = Object.Instantiate(uiPanel[index].prefab);
-				gameObject.name = uiPanel[index].prefab.name;
-				RectTransform component = gameObject.GetComponent<RectTransform>();
-				component.SetParent(transform, false);
-				uiPanel[index].go = gameObject;
+				GameObject panelObject = Object.Instantiate(uiPanel[index].prefab);
+				panelObject.name = uiPanel[index].prefab.name;
+				RectTransform panelRect = panelObject.GetComponent<RectTransform>();
+				panelRect.SetParent(transform, false);
+				uiPanel[index].go = panelObject;
 				uiPanel[index].go.SetActive(false);
 			}
 			StartCoroutine(DoShowPanel(uiPanel[index]));
@@ -231,11 +231,11 @@ public class TG_HqScreenCanvas : MonoBehaviour
 			{
 				if (!uiPanel[i].go)
 				{
-					GameObject gameObject = Object.Instantiate(uiPanel[i].prefab);
-					gameObject.name = uiPanel[i].prefab.name;
-					RectTransform component = gameObject.GetComponent<RectTransform>();
-					component.SetParent(transform, false);
-					uiPanel[i].go = gameObject;
+					GameObject panelObject = Object.Instantiate(uiPanel[i].prefab);
+					panelObject.name = uiPanel[i].prefab.name;
+					RectTransform panelRect = panelObject.GetComponent<RectTransform>();
+					panelRect.SetParent(transform, false);
+					uiPanel[i].go = panelObject;
 					uiPanel[i].go.SetActive(false);
 				}
 				StartCoroutine(DoShowPanel(uiPanel[i]));
