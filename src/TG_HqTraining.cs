@@ -143,20 +143,20 @@ public class TG_HqTraining : MonoBehaviour
 			TrainingData trainingData = TG_HqManager.instance.trainingManger.trainingDatas[i];
 			if (!trainingData.isLocked)
 			{
-				GameObject gameObject = Object.Instantiate(panelPrefab);
-				RectTransform component = gameObject.GetComponent<RectTransform>();
-				component.SetParent(contentHolder, false);
-				TG_HqTrainingItem component2 = gameObject.GetComponent<TG_HqTrainingItem>();
-				component2.id = trainingData.id;
-				component2.nameText.text = trainingData.name;
+				GameObject panelObject = Object.Instantiate(panelPrefab);
+				RectTransform panelRect = panelObject.GetComponent<RectTransform>();
+				panelRect.SetParent(contentHolder, false);
+				TG_HqTrainingItem item = panelObject.GetComponent<TG_HqTrainingItem>();
+				item.id = trainingData.id;
+				item.nameText.text = trainingData.name;
 				// Indexed by the data position i, not by the count of created rows, so locked
 				// entries still consume a sprite slot.
-				component2.heroImage.sprite = heroesSprite[i];
-				component2.heroImage.SetNativeSize();
-				SetHeroLevel(component2, trainingData.currentLevel);
-				SetTimer(component2, trainingData);
-				SetUpgradeButton(component2, trainingData);
-				trainingUI.Add(component2);
+				item.heroImage.sprite = heroesSprite[i];
+				item.heroImage.SetNativeSize();
+				SetHeroLevel(item, trainingData.currentLevel);
+				SetTimer(item, trainingData);
+				SetUpgradeButton(item, trainingData);
+				trainingUI.Add(item);
 			}
 		}
 	}
