@@ -249,35 +249,35 @@ public class TG_HqTraining : MonoBehaviour
 	/// </summary>
 	private string TimerFormat(TrainingData data)
 	{
-		int num = Mathf.CeilToInt(data.currentTrainDuration);
-		int num2 = Mathf.CeilToInt(num % 60);
-		int num3 = Mathf.CeilToInt(num % 3600 / 60);
-		int num4 = Mathf.CeilToInt(num / 3600);
-		string text = string.Empty + num4;
-		if (num4 < 10)
+		int totalSeconds = Mathf.CeilToInt(data.currentTrainDuration);
+		int seconds = Mathf.CeilToInt(totalSeconds % 60);
+		int minutes = Mathf.CeilToInt(totalSeconds % 3600 / 60);
+		int hours = Mathf.CeilToInt(totalSeconds / 3600);
+		string hoursText = string.Empty + hours;
+		if (hours < 10)
 		{
-			text = "0" + num4;
+			hoursText = "0" + hours;
 		}
-		int num5 = num3;
-		if (num3 < 59)
+		int shownMinutes = minutes;
+		if (minutes < 59)
 		{
-			num5 = num3;
+			shownMinutes = minutes;
 		}
-		string text2 = string.Empty + num5;
-		if (num5 < 10)
+		string minutesText = string.Empty + shownMinutes;
+		if (shownMinutes < 10)
 		{
-			text2 = "0" + num5;
+			minutesText = "0" + shownMinutes;
 		}
-		string text3 = string.Empty + num2;
-		if (num2 < 10)
+		string secondsText = string.Empty + seconds;
+		if (seconds < 10)
 		{
-			text3 = "0" + num2;
+			secondsText = "0" + seconds;
 		}
-		if (num4 > 0)
+		if (hours > 0)
 		{
-			return text + "h:" + text2 + "m";
+			return hoursText + "h:" + minutesText + "m";
 		}
-		return text2 + ":" + text3;
+		return minutesText + ":" + secondsText;
 	}
 
 	/// <summary>
