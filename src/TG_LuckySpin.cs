@@ -152,7 +152,7 @@ public class TG_LuckySpin : MonoBehaviour
                 {
                     continue;
                 }
-                GameObject bonus = Instantiate(bonuses[i]) as GameObject;
+                GameObject bonus = Instantiate(bonuses[i]);
                 // Instantiate adds "(Clone)" to the name. Copying the prefab name keeps it
                 // matching the case labels in GetReward.
                 bonus.name = bonuses[i].name;
