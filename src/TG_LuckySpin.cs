@@ -40,8 +40,8 @@ public class TG_LuckySpin : MonoBehaviour
         activeBonuses = new List<GameObject>();
         pooledBonuses = new List<GameObject>();
         PoolBonus();
-        RectTransform test = bonuses[0].GetComponent<RectTransform>();
-        bonusFrameWidth = test.sizeDelta.x;
+        RectTransform frameRect = bonuses[0].GetComponent<RectTransform>();
+        bonusFrameWidth = frameRect.sizeDelta.x;
         spinButton.onClick.AddListener(_Spin);
         skipButton.onClick.AddListener(_Skip);
         isSpining = false;
@@ -55,17 +55,17 @@ public class TG_LuckySpin : MonoBehaviour
     }
     void Start()
     {
-        int tempI;
+        int spawnCount;
         // Spawns at least four items so the visible strip is filled even when few prefabs are set.
         if (bonuses.Length < 4)
         {
-            tempI = 4;
+            spawnCount = 4;
         }
         else
         {
-            tempI = bonuses.Length;
+            spawnCount = bonuses.Length;
         }
-        for (int i = 0; i < tempI; i++)
+        for (int i = 0; i < spawnCount; i++)
         {
             // Lays the strip out starting one frame left of centre, so the second item sits in the
             // middle. With width 200 the positions are -200, 0, 200, 400.
@@ -233,11 +233,11 @@ public class TG_LuckySpin : MonoBehaviour
             for (int i = 0; i < activeBonuses.Count; i++)
             {
                 RectTransform bonuseRect = activeBonuses[i].GetComponent<RectTransform>();
-                Vector3 tempPos2 = bonuseRect.localPosition;
+                Vector3 bonusPos = bonuseRect.localPosition;
                 // Uses unscaled time so the strip still moves while the game's time scale is
                 // paused.
-                tempPos2.x -= spinSpeed * Time.unscaledDeltaTime;
-                bonuseRect.localPosition = tempPos2;
+                bonusPos.x -= spinSpeed * Time.unscaledDeltaTime;
+                bonuseRect.localPosition = bonusPos;
             }
             spinTime -= Time.unscaledDeltaTime;
             if (spinTime == 0)
