@@ -17,12 +17,12 @@ public class TG_RollingImage : MonoBehaviour
 
     private void Update()
     {
-        Quaternion temp = myRectTransform.localRotation;
-        Vector3 temp2 = temp.eulerAngles;
+        Quaternion rotation = myRectTransform.localRotation;
+        Vector3 eulerAngles = rotation.eulerAngles;
         // Unscaled time, so it keeps spinning while Time.timeScale is 0.
-        temp2.z += rotationSpeed * Time.unscaledDeltaTime;
-        temp.eulerAngles = temp2;
+        eulerAngles.z += rotationSpeed * Time.unscaledDeltaTime;
+        rotation.eulerAngles = eulerAngles;
 
-        myRectTransform.localRotation = temp;
+        myRectTransform.localRotation = rotation;
     }
 }
