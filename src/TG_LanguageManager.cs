@@ -100,9 +100,9 @@ public class TG_LanguageManager : MonoBehaviour {
 
 		Debug.Log ("Detecting Language using JAVA");
 
-		string obj = GetLanguage();
+		string languageCode = GetLanguage();
 
-		switch (obj) {
+		switch (languageCode) {
 
 		case "en":
 			SetManualLanguage("English");
