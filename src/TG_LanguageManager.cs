@@ -158,9 +158,7 @@ public class TG_LanguageManager : MonoBehaviour {
 		try{
 			AndroidJavaClass cls = new AndroidJavaClass("java.util.Locale");
 			AndroidJavaObject locale = cls.CallStatic<AndroidJavaObject>("getDefault");
-			string lang = locale.Call<string>("getLanguage");
-
-			return lang;
+			return locale.Call<string>("getLanguage");
 		} catch(System.Exception e){
 			Debug.Log (e.Message);
 			return "Error";
