@@ -46,8 +46,7 @@ public class TG_Transition : MonoBehaviour {
     //get the current scene name based on sceneManager 
     string GetCurrentSceneName()
     {
-        string currentScene = SceneManager.GetActiveScene().name;
-        return currentScene;
+        return SceneManager.GetActiveScene().name;
     }
 
     //changeScene
