@@ -115,7 +115,7 @@ public class TG_SuperHeroNews : MonoBehaviour
                 }
                 else
                 {
-                    Texture2D texture = www.texture as Texture2D;
+                    Texture2D texture = www.texture;
                     image = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                     contentImage.sprite = image;
 
