@@ -85,7 +85,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject roof = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (roof == null)
         {
-            roof = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].roof);
+            roof = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].roof);
         }
         roof.name = gameObjectName;
         roof.transform.SetParent(currBuilding.transform, false);
@@ -174,7 +174,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontTop);
+            obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontTop);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(currBuilding.transform, false);
@@ -218,7 +218,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopLeft);
+            obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopLeft);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(currBuilding.transform, false);
@@ -261,7 +261,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopRight);
+            obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopRight);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(currBuilding.transform, false);
@@ -302,7 +302,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject ceiling = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if(ceiling == null)
         {
-            ceiling = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].roof);
+            ceiling = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].roof);
         }
         
         ceiling.name = gameObjectName;
@@ -357,7 +357,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
             GameObject lamp = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
             if (lamp == null)
             {
-                lamp = (GameObject)Instantiate(TG_StaticVars.instance.lampPlayerPrefab);
+                lamp = Instantiate(TG_StaticVars.instance.lampPlayerPrefab);
             }
             lamp.name = gameObjectName;
 
@@ -365,7 +365,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
             GameObject lampWall = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
             if (lampWall == null)
             {
-                lampWall = (GameObject)Instantiate(TG_StaticVars.instance.lampWallPrefab);
+                lampWall = Instantiate(TG_StaticVars.instance.lampWallPrefab);
             }
             lampWall.name = gameObjectName;
 
@@ -409,7 +409,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject glassLeft = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (glassLeft == null)
         {
-            glassLeft = (GameObject)Instantiate(TG_StaticVars.instance.glassPrefab);
+            glassLeft = Instantiate(TG_StaticVars.instance.glassPrefab);
         }
         glassLeft.name = gameObjectName;
         //right
@@ -417,7 +417,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject glassRight = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (glassRight == null)
         {
-            glassRight = (GameObject)Instantiate(TG_StaticVars.instance.glassPrefab);
+            glassRight = Instantiate(TG_StaticVars.instance.glassPrefab);
         }
         glassRight.name = gameObjectName;
 
@@ -460,7 +460,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].insideWalls[chosen]);
+            obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].insideWalls[chosen]);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(currBuilding.transform, false);
@@ -506,7 +506,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
                 obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
                 if (obj == null)
                 {
-                    obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].insideWalls[chosen]);
+                    obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].insideWalls[chosen]);
                 }
                 obj.name = gameObjectName;
                 obj.transform.SetParent(currBuilding.transform, false);
@@ -577,7 +577,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject frontTop = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (frontTop == null)
         {
-            frontTop = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontTop);
+            frontTop = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontTop);
         }
         frontTop.name = gameObjectName;
         frontTop.transform.SetParent(currBuilding.transform, false);
@@ -618,7 +618,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject sideTopLeft = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (sideTopLeft == null)
         {
-            sideTopLeft = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopLeft);
+            sideTopLeft = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopLeft);
         }
         sideTopLeft.name = gameObjectName;
         sideTopLeft.transform.SetParent(currBuilding.transform, false);
@@ -660,7 +660,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideLeft);
+            obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideLeft);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(currBuilding.transform, false);
@@ -711,7 +711,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject sideTopRight = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (sideTopRight == null)
         {
-            sideTopRight = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopRight);
+            sideTopRight = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideTopRight);
         }
         sideTopRight.name = gameObjectName;
         sideTopRight.transform.SetParent(currBuilding.transform, false);
@@ -751,7 +751,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideRight);
+            obj = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].sideRight);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(currBuilding.transform, false);
@@ -804,7 +804,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject frontMidG = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (frontMidG == null)
         {
-            frontMidG = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontMid);
+            frontMidG = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontMid);
 
         }
         frontMidG.name = gameObjectName;
@@ -854,7 +854,7 @@ public class TG_BuildingTopCreator : MonoBehaviour
         GameObject frontLeft = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (frontLeft == null)
         {
-            frontLeft = (GameObject)Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontLeft);
+            frontLeft = Instantiate(theme.groundPrefabs[chosenIndexBuildingPart].frontLeft);
         }
         frontLeft.name = gameObjectName;
         frontLeft.transform.SetParent(currBuilding.transform, false);

@@ -64,7 +64,7 @@ public class TG_CreateAnotherOnTheEnd : MonoBehaviour {
 			string prefabName = prefab.name;
 			lastChild = TG_ObjectPooler.instance.GetGameObject (prefabName);
 			if(lastChild == null){
-				lastChild = (GameObject)Instantiate (prefab);
+				lastChild = Instantiate (prefab);
 			}
 
 			lastChild.name = prefabName;
@@ -77,7 +77,7 @@ public class TG_CreateAnotherOnTheEnd : MonoBehaviour {
 			string prefabName = prefab.name;
 			GameObject pooledPrefab = TG_ObjectPooler.instance.GetGameObject (prefabName);
 			if(pooledPrefab == null){
-				pooledPrefab = (GameObject)Instantiate (prefab);
+				pooledPrefab = Instantiate (prefab);
 			}
 			pooledPrefab.name = prefabName;
 			pooledPrefab.transform.SetParent (transform, false);

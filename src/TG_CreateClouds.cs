@@ -40,7 +40,7 @@ public class TG_CreateClouds : TG_CreateAnotherOnTheEnd {
 			string prefabName = prefab.name;
 			GameObject pooledPrefab = TG_ObjectPooler.instance.GetGameObject (prefabName);
 			if(pooledPrefab == null){
-				pooledPrefab = (GameObject)Instantiate (prefab);
+				pooledPrefab = Instantiate (prefab);
 			}
 			pooledPrefab.name = prefabName;
 			
@@ -60,7 +60,7 @@ public class TG_CreateClouds : TG_CreateAnotherOnTheEnd {
 			newPos.x =  cam.ViewportToWorldPoint(cloudViewportPos).x;
 			
 			float randomYPos = Random.Range (TG_StaticVars.instance.cloudYMin, TG_StaticVars.instance.cloudYMax);
-			newPos.y = (float)randomYPos;
+			newPos.y = randomYPos;
 			
 			pooledPrefab.transform.position = newPos;
 			pooledPrefab.GetComponent<TG_Cloud>().speed = Random.Range (TG_StaticVars.instance.cloudSpeedMin, TG_StaticVars.instance.cloudSpeedMax);
@@ -73,7 +73,7 @@ public class TG_CreateClouds : TG_CreateAnotherOnTheEnd {
 		string prefabName = prefab.name;
 		GameObject pooledPrefab = TG_ObjectPooler.instance.GetGameObject (prefabName);
 		if(pooledPrefab == null){
-			pooledPrefab = (GameObject)Instantiate (prefab);
+			pooledPrefab = Instantiate (prefab);
 		}
 		pooledPrefab.name = prefabName;
 		pooledPrefab.transform.SetParent (transform, false);
@@ -91,7 +91,7 @@ public class TG_CreateClouds : TG_CreateAnotherOnTheEnd {
 		Vector3 newPos = pooledPrefab.transform.position;
 		// Centred half a width past the right edge, so the cloud starts fully off screen.
 		newPos.x = xPos + cloudWidth * 0.5f;
-		newPos.y = (float)randomYPos;
+		newPos.y = randomYPos;
 		pooledPrefab.transform.position = newPos;
 		pooledPrefab.GetComponent<TG_Cloud> ().speed = Random.Range (TG_StaticVars.instance.cloudSpeedMin, TG_StaticVars.instance.cloudSpeedMax);
 	}

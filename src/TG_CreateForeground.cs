@@ -32,7 +32,7 @@ public class TG_CreateForeground : TG_CreateAnotherOnTheEnd {
 			string prefabName = prefab.name;
 			lastChild = TG_ObjectPooler.instance.GetGameObject (prefabName);
 			if(lastChild == null){
-				lastChild = (GameObject)Instantiate (prefab);
+				lastChild = Instantiate (prefab);
 			}
 			
 			lastChild.name = prefabName;
@@ -61,7 +61,7 @@ public class TG_CreateForeground : TG_CreateAnotherOnTheEnd {
 			string prefabName = prefab.name;
 			GameObject pooledPrefab = TG_ObjectPooler.instance.GetGameObject (prefabName);
 			if(pooledPrefab == null){
-				pooledPrefab = (GameObject)Instantiate (prefab);
+				pooledPrefab = Instantiate (prefab);
 			}
 			pooledPrefab.name = prefabName;
 			pooledPrefab.transform.SetParent (transform, false);

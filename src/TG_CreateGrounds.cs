@@ -179,7 +179,7 @@ public class TG_CreateGrounds : MonoBehaviour
         GameObject obj = TG_ObjectPooler.instance.GetGameObject(gameObjectName);
         if (obj == null)
         {
-            obj = (GameObject)Instantiate(prefab);
+            obj = Instantiate(prefab);
         }
         obj.name = gameObjectName;
         obj.transform.SetParent(parent.transform, false);
@@ -230,7 +230,7 @@ public class TG_CreateGrounds : MonoBehaviour
             GameObject item = TG_ObjectPooler.instance.GetGameObject(prefab.name);
             if (item == null)
             {
-                item = (GameObject)Instantiate(prefab);
+                item = Instantiate(prefab);
             }
             item.name = prefab.name;
             item.transform.rotation = Quaternion.identity;
@@ -269,7 +269,7 @@ public class TG_CreateGrounds : MonoBehaviour
         GameObject letter = TG_ObjectPooler.instance.GetGameObject(vars.textPrefab.name);
         if (letter == null)
         {
-            letter = (GameObject)Instantiate(vars.textPrefab);
+            letter = Instantiate(vars.textPrefab);
         }
         letter.name = vars.textPrefab.name;
         letter.transform.SetParent(building.transform, false);
