@@ -135,7 +135,7 @@ public class TG_CharacterController : MonoBehaviour {
 	/// Last health value drawn by SetHealth. Update compares it with charaHealth to redraw only
 	/// after a change.
 	/// </summary>
-	private int tempHealth;
+	private int drawnHealth;
 	public GameObject[] healthObj;
 
 	void Awake(){
@@ -180,7 +180,7 @@ public class TG_CharacterController : MonoBehaviour {
 			}
 			
 		}
-		tempHealth = charaHealth;
+		drawnHealth = charaHealth;
 		
 	}
 	//When Get Prefab
@@ -262,7 +262,7 @@ public class TG_CharacterController : MonoBehaviour {
 
 			// Health can change from outside, for example through GotHit, so the icons are redrawn
 			// whenever it differs from the last drawn value.
-			if(tempHealth != charaHealth){
+			if(drawnHealth != charaHealth){
 				SetHealth();
 			}
 		}
@@ -957,9 +957,9 @@ public class TG_CharacterController : MonoBehaviour {
 		bool found = Physics.Linecast(pos, endPos, out hit , TG_StaticVars.instance.layerMaskGround);
 		if(found){
 			//check for storey building length
-			TG_Building gObj = hit.collider.transform.parent.gameObject.GetComponent<TG_Building>();
-			if(gObj != null){
-				flyTarget = gObj.posMid;
+			TG_Building building = hit.collider.transform.parent.gameObject.GetComponent<TG_Building>();
+			if(building != null){
+				flyTarget = building.posMid;
 			}else{
 				flyTarget = hit.collider.transform.position;
 			}
