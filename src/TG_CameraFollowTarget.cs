@@ -240,13 +240,13 @@ public class TG_CameraFollowTarget : MonoBehaviour
             Vector3 destination = transform.position + offset;
             destination.y = transform.position.y;
 
-            Vector3 newVector = destination - transform.position;
+            Vector3 direction = destination - transform.position;
             // The direction is normalized, so the camera moves at a constant cameraSpeed units per
             // second instead of easing in.
-            newVector.Normalize();
+            direction.Normalize();
 
             // Move to the destination with the speed.
-            transform.position = transform.position + (newVector * (cameraSpeed * Time.deltaTime));
+            transform.position = transform.position + (direction * (cameraSpeed * Time.deltaTime));
 
             float distance = Vector3.Distance(transform.position, destination);
 
@@ -255,7 +255,7 @@ public class TG_CameraFollowTarget : MonoBehaviour
             {
                 changingTarget = false;
             }
-            else if (newVector.x > 0f)
+            else if (direction.x > 0f)
             {
                 changingTarget = false;
             }
