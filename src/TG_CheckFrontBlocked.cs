@@ -10,7 +10,7 @@ public class TG_CheckFrontBlocked: MonoBehaviour {
 		Vector3 pos;
 		Transform tr;
 		GameObject roof;
-		TG_BuildingOrganizer b;
+		TG_BuildingOrganizer organizer;
 
         if (other.tag == "Ground")
         {
@@ -39,12 +39,12 @@ public class TG_CheckFrontBlocked: MonoBehaviour {
             // they hit.
             if (charController != null && !charController.leader && other.transform != null && other.transform.parent != null)
             {
-                b = other.transform.parent.GetComponentInParent<TG_BuildingOrganizer>();
-                if (b != null)
+                organizer = other.transform.parent.GetComponentInParent<TG_BuildingOrganizer>();
+                if (organizer != null)
                 {
-                    if (b.roof != null)
+                    if (organizer.roof != null)
                     {
-                        roof = b.roof;
+                        roof = organizer.roof;
 
                         tr = transform.parent.transform.parent.transform;
                         pos = tr.position;
