@@ -38,11 +38,11 @@ public class TG_PosXLimiter : MonoBehaviour
 	private void Update()
 	{
 		// If maxX is 0 or less, this fires every frame.
-		if (base.transform.position.x >= maxX)
+		if (transform.position.x >= maxX)
 		{
-			Vector3 position = base.transform.position;
+			Vector3 position = transform.position;
 			position.x -= maxX;
-			base.transform.position = position;
+			transform.position = position;
 			// Every cached x has to move by the same amount, or the camera, fly targets and spawn
 			// checks would jump by maxX.
 			TG_StaticVars.instance.prevPlayerPos.x -= maxX;
