@@ -19,7 +19,7 @@ public class TG_EnemyCreator : MonoBehaviour
 			for(j = 0; j < jMax; j++){
 
 				GameObject obj = TG_EnemyManager.instance.enemyPrefabs[j];
-				GameObject newObj = UnityEngine.Object.Instantiate(obj) as GameObject;
+				GameObject newObj = UnityEngine.Object.Instantiate(obj);
 				newObj.name = obj.name;
 				TG_ObjectPooler.instance.SaveGameObject(newObj);
 
@@ -29,7 +29,7 @@ public class TG_EnemyCreator : MonoBehaviour
 			for(j = 0; j < jMax; j++){
 
 				GameObject obj = TG_EnemyManager.instance.enemyBarrelPrefabs[j];
-				GameObject newObj = UnityEngine.Object.Instantiate(obj) as GameObject;
+				GameObject newObj = UnityEngine.Object.Instantiate(obj);
 				newObj.name = obj.name;
 				TG_EnemyPushBarrel pushBarrel = newObj.GetComponent<TG_EnemyPushBarrel>();
 				// The barrel is pooled alongside its pusher, so each prewarmed barrel enemy adds
@@ -66,7 +66,7 @@ public class TG_EnemyCreator : MonoBehaviour
 			GameObject prefab = TG_EnemyManager.instance.enemyPrefabs[prefabIndex];
 			string prefabName = prefab.name;
 			GameObject obj = TG_ObjectPooler.instance.GetGameObject(prefabName);
-			if(obj == null) obj = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			if(obj == null) obj = UnityEngine.Object.Instantiate(prefab);
 
 			obj.transform.rotation = Quaternion.identity;
 			obj.transform.SetParent(TG_StaticVars.instance.ObjectParent.transform, false);
@@ -119,7 +119,7 @@ public class TG_EnemyCreator : MonoBehaviour
 			GameObject prefab = TG_EnemyManager.instance.enemyBarrelPrefabs[prefabIndex];
 			string prefabName = prefab.name;
 			GameObject obj = TG_ObjectPooler.instance.GetGameObject(prefabName);
-			if(obj == null) obj = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			if(obj == null) obj = UnityEngine.Object.Instantiate(prefab);
 
 			obj.transform.rotation = Quaternion.identity;
 			obj.transform.SetParent(TG_StaticVars.instance.ObjectParent.transform, false);

@@ -27,7 +27,7 @@ public class TG_LetterUI : MonoBehaviour {
         int length = str.Length;
 
         for (int i = 0; i < length; i++) {
-            GameObject g  = Instantiate(basetextPrefab) as GameObject;
+            GameObject g  = Instantiate(basetextPrefab);
             RectTransform r   = g.GetComponent<RectTransform>();
             // Passing false keeps the prefab's local layout rather than its world position.
             r.SetParent(textParent, false);

@@ -103,7 +103,7 @@ public class TG_MissileManager : MonoBehaviour
 
         if (go == null)
         {
-            go = Instantiate(prefabSign) as GameObject;
+            go = Instantiate(prefabSign);
         }
 
         go.name = name;
@@ -121,7 +121,7 @@ public class TG_MissileManager : MonoBehaviour
         GameObject go = TG_ObjectPooler.instance.GetGameObject(name);
         if (go == null)
         {
-            go = Instantiate(prefabMissile) as GameObject;
+            go = Instantiate(prefabMissile);
         }
         go.name = name;
         go.GetComponent<TG_Missile>().Reset();

@@ -14,7 +14,7 @@ public class TG_NewHeroJoins : MonoBehaviour {
 		Vector3 pos = holder.GetComponent<RectTransform>().anchoredPosition;
 		Destroy(holder.gameObject);
 
-		GameObject costumeObject = (GameObject) Instantiate( TG_PlayerManager.instance.lastCostumePicked.costumeSelectionPrefab ) ;
+		GameObject costumeObject = Instantiate( TG_PlayerManager.instance.lastCostumePicked.costumeSelectionPrefab ) ;
 		
 		Vector3 scale = costumeObject.transform.localScale;
 		// Scale 200 suits the prefab shown inside UI; z stays 1.

@@ -85,7 +85,7 @@ public class TG_ObstacleCreator : MonoBehaviour
 
             if (item == null)
             {
-                item = Instantiate(obsPrefab) as GameObject;
+                item = Instantiate(obsPrefab);
                 item.name = objName;
             }
 

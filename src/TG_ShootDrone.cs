@@ -59,7 +59,7 @@ public class TG_ShootDrone : MonoBehaviour
         GameObject bulletGO = TG_ObjectPooler.instance.GetGameObject(prefabBullet.name);
         if (bulletGO == null)
         {
-            bulletGO = Instantiate(prefabBullet) as GameObject;
+            bulletGO = Instantiate(prefabBullet);
         }
 
         TG_Bullet bullet = bulletGO.GetComponent<TG_Bullet>();

@@ -461,7 +461,7 @@ public class TG_StaticVars : MonoBehaviour {
 
     public GameObject CreatePapan()
     {
-        GameObject papanInstant = Instantiate(prefabPapanFoto) as GameObject;
+        GameObject papanInstant = Instantiate(prefabPapanFoto);
         Vector3 posPapan = papanInstant.transform.position;
         posPapan.y = 0f;
         posPapan.z = 0.9f;
@@ -704,7 +704,7 @@ public class TG_StaticVars : MonoBehaviour {
 		string nameParticle = particlePuff.name;
 		GameObject go = TG_ObjectPooler.instance.GetGameObject (nameParticle);
 		if (go == null) {
-			go = Instantiate (particlePuff) as GameObject;
+			go = Instantiate (particlePuff);
 		}
 		go.transform.position = pos;
 		go.name = nameParticle;
@@ -720,7 +720,7 @@ public class TG_StaticVars : MonoBehaviour {
             GameObject go = TG_ObjectPooler.instance.GetGameObject(nameParticle);
             if (go == null)
             {
-                go = Instantiate(particleCrash) as GameObject;
+                go = Instantiate(particleCrash);
             }
             go.name = nameParticle;
             go.transform.position = pos;
@@ -738,7 +738,7 @@ public class TG_StaticVars : MonoBehaviour {
         GameObject go = TG_ObjectPooler.instance.GetGameObject(nameParticle);
         if (go == null)
         {
-            go = Instantiate(particleBoom) as GameObject;
+            go = Instantiate(particleBoom);
         }
         go.name = nameParticle;
         go.transform.position = pos;
