@@ -381,10 +381,10 @@ public class TG_ResultScreen : MonoBehaviour
 		// A new touch, or an already finished sequence, jumps straight to the final values.
 		if (!isTouching() && !animationComplete)
 		{
-			destinationValue.text ="" + Mathf.Floor((float)destinationCurrent) + "/" + Mathf.Floor((float)TG_Statistic.instance.destinationCurrent) + " M";
+			destinationValue.text ="" + Mathf.Floor((float)destinationCurrent) + "/" + Mathf.Floor(TG_Statistic.instance.destinationCurrent) + " M";
 
 			float value = (float)destinationCurrent / TG_Statistic.instance.destinationCurrent;
-			slider.value = (float)value;
+			slider.value = value;
 
 			if (slider.value >= 1.0f)
 			{
@@ -406,9 +406,9 @@ public class TG_ResultScreen : MonoBehaviour
 
 	private void EndOfAnimatingDestination()
 	{
-		destinationValue.text ="" + Mathf.FloorToInt(TG_Statistic.instance.distanceLast) + "/" + Mathf.Floor((float)TG_Statistic.instance.destinationCurrent) + " M";
-		float value = (float)TG_Statistic.instance.distanceLast / TG_Statistic.instance.destinationCurrent;
-        slider.value = (float)value;
+		destinationValue.text ="" + Mathf.FloorToInt(TG_Statistic.instance.distanceLast) + "/" + Mathf.Floor(TG_Statistic.instance.destinationCurrent) + " M";
+		float value = TG_Statistic.instance.distanceLast / TG_Statistic.instance.destinationCurrent;
+        slider.value = value;
 
 		// EndOfAnimatingDestination can be reached more than once from the skip paths, but the
 		// fadingIn guard in ShowPrincess blocks a second advance within 0.7 s.
