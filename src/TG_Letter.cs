@@ -26,9 +26,9 @@ public class TG_Letter : MonoBehaviour
             if (targetDrone != null)
             {
                 var theDroneTargetPos = targetDrone.position;
-                var theDistances = Vector2.Distance(transform.position, theDroneTargetPos);
+                var theDistance = Vector2.Distance(transform.position, theDroneTargetPos);
 
-                if (theDistances <= 1)
+                if (theDistance <= 1)
                 {
                     coinDroneSave = false;
                     GetLetter();
@@ -38,15 +38,15 @@ public class TG_Letter : MonoBehaviour
                     direction = theDroneTargetPos - transform.position;
                     direction.Normalize();
 
-                    var enLerps = transform.position;
+                    var pos = transform.position;
                     var step = speed * Time.deltaTime;
-                    if (step > theDistances)
+                    if (step > theDistance)
                     {
-                        step = theDistances;
+                        step = theDistance;
                     }
-                    enLerps.x += direction.x * step;
-                    enLerps.y += direction.y * step;
-                    transform.position = enLerps;
+                    pos.x += direction.x * step;
+                    pos.y += direction.y * step;
+                    transform.position = pos;
                 }
             }
         }
@@ -65,8 +65,8 @@ public class TG_Letter : MonoBehaviour
         if (TG_StaticVars.instance.textIndex >= TG_StaticVars.instance.textCurrent.Length)
         {
             TG_SoundManager.instance.PlayCompletedLetterSound();
-            var multiplier = TG_StaticVars.instance.textCurrent.Length * 100;
-            TG_PlayerManager.instance.MakePlayerFlyOn(multiplier);
+            var flyDistance = TG_StaticVars.instance.textCurrent.Length * 100;
+            TG_PlayerManager.instance.MakePlayerFlyOn(flyDistance);
             DOVirtual.DelayedCall(1, RandomTextAgain);
 
             TG_StaticVars.instance.letterScreen.ResetText();
