@@ -140,15 +140,15 @@ public class TG_MissileManager : MonoBehaviour
         if (TG_PlayerManager.instance.mainCharControl != null)
         {
             Vector3 playerPos = TG_PlayerManager.instance.mainCharControl.transform.position;
-            Vector3 playerPosScreenPos = cam.WorldToViewportPoint(playerPos);
+            Vector3 playerViewportPos = cam.WorldToViewportPoint(playerPos);
             // Viewport x 1.1 is 10% past the right edge, at the player's screen height and depth,
             // so the missile enters from off screen in line with the player.
-            Vector3 missilePos2 = cam.ViewportToWorldPoint(new Vector3(1.1f, playerPosScreenPos.y, playerPosScreenPos.z));
+            Vector3 missilePos = cam.ViewportToWorldPoint(new Vector3(1.1f, playerViewportPos.y, playerViewportPos.z));
 
-            missilePos2.y += 1.3f;
+            missilePos.y += 1.3f;
             // The depth is forced to -3, whatever the projection gave.
-            missilePos2.z = -3;
-            go.transform.position = missilePos2;
+            missilePos.z = -3;
+            go.transform.position = missilePos;
 
             TG_SoundManager.instance.PlayMissileSound();
         }

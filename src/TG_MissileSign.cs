@@ -23,9 +23,9 @@ public class TG_MissileSign : MonoBehaviour
         {
             if (!TG_PlayerManager.instance.mainCharControl.dead)
             {
-				Vector3 playerPosScreenPos = cam.WorldToViewportPoint(TG_PlayerManager.instance.mainCharControl.transform.position);
-				Vector3 missilePos2 = cam.ViewportToWorldPoint(new Vector3(0.95f, playerPosScreenPos.y, playerPosScreenPos.z - 2));
-				transform.position = missilePos2;
+				Vector3 playerViewportPos = cam.WorldToViewportPoint(TG_PlayerManager.instance.mainCharControl.transform.position);
+				Vector3 signPos = cam.ViewportToWorldPoint(new Vector3(0.95f, playerViewportPos.y, playerViewportPos.z - 2));
+				transform.position = signPos;
             }
         }
     }
