@@ -72,9 +72,9 @@ public class TG_ObstacleController : MonoBehaviour
         if (!dead)
         {
             Camera cam = Camera.main;
-            Vector3 screen_point = cam.WorldToViewportPoint(transform.position);
+            Vector3 viewportPos = cam.WorldToViewportPoint(transform.position);
             // Only leaving past the left or bottom edge counts, with a 0.2 viewport margin.
-            if (screen_point.x < -0.2f || screen_point.y < -0.2f)
+            if (viewportPos.x < -0.2f || viewportPos.y < -0.2f)
             {
                 dead = true;
                 // Starting the counter at deadAfterXSec makes CheckDying recycle the obstacle on

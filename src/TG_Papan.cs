@@ -22,8 +22,8 @@ public class TG_Papan : MonoBehaviour
 
     void Update()
     {
-        var enem = cam.WorldToViewportPoint(transform.position);
-        if (enem.x < -0.2 || enem.y < -0.2)
+        var viewportPos = cam.WorldToViewportPoint(transform.position);
+        if (viewportPos.x < -0.2 || viewportPos.y < -0.2)
         {
             TG_StaticVars.instance.papans.Remove(gameObject.GetComponent<TG_Papan>());
             Destroy(gameObject);
