@@ -25,10 +25,10 @@ public class TG_ObstacleCreator : MonoBehaviour
             for (j = 0; j < count; j++)
             {
                 var prefab = theme.obstaclePrefabs[j];
-                var go2 = Instantiate(prefab);
-                go2.name = prefab.name;
-                go2.GetComponent<TG_ObstacleController>().Reset();
-                TG_ObjectPooler.instance.SaveGameObject(go2);
+                var obstacle = Instantiate(prefab);
+                obstacle.name = prefab.name;
+                obstacle.GetComponent<TG_ObstacleController>().Reset();
+                TG_ObjectPooler.instance.SaveGameObject(obstacle);
             }
         }
     }
@@ -45,7 +45,7 @@ public class TG_ObstacleCreator : MonoBehaviour
             }
         }
 
-        TG_Building _Building = building.GetComponent<TG_Building>();
+        TG_Building buildingBehaviour = building.GetComponent<TG_Building>();
         // The integer Random.Range leaves out maxTotal, so total is minTotal..maxTotal-1.
         var total = Random.Range(TG_ObstacleManager.instance.minTotal, TG_ObstacleManager.instance.maxTotal);
 
@@ -109,7 +109,7 @@ public class TG_ObstacleCreator : MonoBehaviour
 
             count++;
 
-            _Building.obstacles.Add(item);
+            buildingBehaviour.obstacles.Add(item);
 
             if (TG_StaticVars.instance.tutorialOn)
             {
