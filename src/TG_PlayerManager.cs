@@ -203,8 +203,7 @@ public class TG_PlayerManager : MonoBehaviour
 			mainCharControl.PowerupShootDroneOn();
 			// The shooting drone sets powerUpTime here; the bike, drone, plane and horsey set
 			// their own in their On methods.
-			float powerupValue = TG_HqManager.instance.powerupManager.GetPowerupValue("Shooting Drone");
-			powerUpTime = powerupValue;
+			powerUpTime = TG_HqManager.instance.powerupManager.GetPowerupValue("Shooting Drone");
 		}
 		else if (powerUpType == 5)
 		{

@@ -92,8 +92,7 @@ public class TG_Statistic : MonoBehaviour
 			{
 				// Adds only this frame's x change from prevPlayerPos, so moving left subtracts
 				// distance.
-				float num = TG_StaticVars.instance.player.transform.position.x - TG_StaticVars.instance.prevPlayerPos.x;
-				distanceCurrent += num;
+				distanceCurrent += TG_StaticVars.instance.player.transform.position.x - TG_StaticVars.instance.prevPlayerPos.x;
 			}
 			else
 			{
