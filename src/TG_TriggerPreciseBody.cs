@@ -6,9 +6,9 @@ public class TG_TriggerPreciseBody : MonoBehaviour
 	{
 		if (other.tag == "Coin")
 		{
-			TG_Coin component = other.gameObject.GetComponent<TG_Coin>();
+			TG_Coin coin = other.gameObject.GetComponent<TG_Coin>();
 			// Any collider tagged Coin must carry TG_Coin, or this throws.
-			component.coinSave = true;
+			coin.coinSave = true;
 		}
 		else if (other.tag == "PowerUp")
 		{
