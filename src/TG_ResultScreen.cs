@@ -137,7 +137,7 @@ public class TG_ResultScreen : MonoBehaviour
         }
         else
         {
-            int temp = TG_StaticVars.instance.gatchaScreen.price - TG_Statistic.instance.coinWallet;
+            int coinsShort = TG_StaticVars.instance.gatchaScreen.price - TG_Statistic.instance.coinWallet;
             bonusButton.gatchaButton.gameObject.SetActive(true);
             bonusButton.gatchaIcon.gameObject.SetActive(false);
             bonusButton.gatchaDescText.gameObject.SetActive(false);
@@ -147,7 +147,7 @@ public class TG_ResultScreen : MonoBehaviour
 
             bonusButton.gatchaButton.interactable = false;
 
-            bonusButton.gatchaRemaining.text = "" + temp;
+            bonusButton.gatchaRemaining.text = "" + coinsShort;
         }
         #endregion
         #region gift
@@ -332,9 +332,9 @@ public class TG_ResultScreen : MonoBehaviour
 	{
 		if (!fadingIn)
 		{
-			Vector3 temp = iconCage.gameObject.transform.localScale;
-			temp.Set(1, 1, 1);
-			iconCage.gameObject.transform.localScale = temp;
+			Vector3 scale = iconCage.gameObject.transform.localScale;
+			scale.Set(1, 1, 1);
+			iconCage.gameObject.transform.localScale = scale;
 
 			TG_Statistic.instance.distanceLast = 0;
 			TG_Statistic.instance.destinationCounter++;
@@ -697,9 +697,9 @@ public class TG_ResultScreen : MonoBehaviour
 
         var current = Instantiate(TG_CostumeManager.instance.selectedCostume.costumeSelectionPrefab);
 
-        Vector3 temp = current.transform.localScale;
-        temp.Set(1, 1, 1);
-        current.transform.localScale = temp;
+        Vector3 scale = current.transform.localScale;
+        scale.Set(1, 1, 1);
+        current.transform.localScale = scale;
 
         var script = current.GetComponent<TG_HeroSelection>();
         script.ForResultScreen();
