@@ -503,8 +503,8 @@ public class TG_StaticVars : MonoBehaviour {
             // The boards are never removed here; placedPos keeps each one from being moved again.
             if (papans.Count > 0)
             {
-                int index = papans.Count;
-                for (int i = index - 1; i >= 0; i--)
+                int count = papans.Count;
+                for (int i = count - 1; i >= 0; i--)
                 {
                     if (papans[i] != null && !papans[i].placedPos && papans[i].realDistance > 0)
                     {
@@ -552,8 +552,8 @@ public class TG_StaticVars : MonoBehaviour {
 
             if (papans.Count > 0)
             {
-                int index = papans.Count;
-                for (int i = index - 1; i >= 0; i--)
+                int count = papans.Count;
+                for (int i = count - 1; i >= 0; i--)
                 {
                     if (papans[i] != null && !papans[i].passed && papans[i].realDistance > 0)
                     {
