@@ -3,11 +3,6 @@ using UnityEngine;
 
 public class TG_EnemyCreator : MonoBehaviour
 {
-
-    public TG_EnemyCreator()
-    {
-    }
-
     public void InitPooler()
 	{
 		// Each pass pools one copy of every enemy and barrel prefab, so the pool starts with four
