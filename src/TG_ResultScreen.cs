@@ -360,8 +360,7 @@ public class TG_ResultScreen : MonoBehaviour
 		destinationValue.text ="" + Mathf.Floor(valueInitial) + "/" + Mathf.Floor(valueEnd) + " M";
 
 		// Fraction of the goal, e.g. 300 / 1000 sets the slider to 0.3.
-		float dist = valueInitial / valueEnd;
-		slider.value = dist;
+		slider.value = valueInitial / valueEnd;
 	}
 
 	public void StartAnimatingSlider()
