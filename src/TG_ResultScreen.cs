@@ -137,7 +137,7 @@ public class TG_ResultScreen : MonoBehaviour
         }
         else
         {
-            int temp = TG_StaticVars.instance.gatchaScreen.price - TG_Statistic.instance.coinWallet;
+            int coinsShort = TG_StaticVars.instance.gatchaScreen.price - TG_Statistic.instance.coinWallet;
             bonusButton.gatchaButton.gameObject.SetActive(true);
             bonusButton.gatchaIcon.gameObject.SetActive(false);
             bonusButton.gatchaDescText.gameObject.SetActive(false);
@@ -147,7 +147,7 @@ public class TG_ResultScreen : MonoBehaviour
 
             bonusButton.gatchaButton.interactable = false;
 
-            bonusButton.gatchaRemaining.text = "" + temp;
+            bonusButton.gatchaRemaining.text = "" + coinsShort;
         }
         #endregion
         #region gift
@@ -332,9 +332,9 @@ public class TG_ResultScreen : MonoBehaviour
 	{
 		if (!fadingIn)
 		{
-			Vector3 temp = iconCage.gameObject.transform.localScale;
-			temp.Set(1, 1, 1);
-			iconCage.gameObject.transform.localScale = temp;
+			Vector3 scale = iconCage.gameObject.transform.localScale;
+			scale.Set(1, 1, 1);
+			iconCage.gameObject.transform.localScale = scale;
 
 			TG_Statistic.instance.distanceLast = 0;
 			TG_Statistic.instance.destinationCounter++;
@@ -360,8 +360,7 @@ public class TG_ResultScreen : MonoBehaviour
 		destinationValue.text ="" + Mathf.Floor(valueInitial) + "/" + Mathf.Floor(valueEnd) + " M";
 
 		// Fraction of the goal, e.g. 300 / 1000 sets the slider to 0.3.
-		float dist = valueInitial / valueEnd;
-		slider.value = dist;
+		slider.value = valueInitial / valueEnd;
 	}
 
 	public void StartAnimatingSlider()
@@ -381,10 +380,10 @@ public class TG_ResultScreen : MonoBehaviour
 		// A new touch, or an already finished sequence, jumps straight to the final values.
 		if (!isTouching() && !animationComplete)
 		{
-			destinationValue.text ="" + Mathf.Floor((float)destinationCurrent) + "/" + Mathf.Floor((float)TG_Statistic.instance.destinationCurrent) + " M";
+			destinationValue.text ="" + Mathf.Floor((float)destinationCurrent) + "/" + Mathf.Floor(TG_Statistic.instance.destinationCurrent) + " M";
 
 			float value = (float)destinationCurrent / TG_Statistic.instance.destinationCurrent;
-			slider.value = (float)value;
+			slider.value = value;
 
 			if (slider.value >= 1.0f)
 			{
@@ -406,9 +405,9 @@ public class TG_ResultScreen : MonoBehaviour
 
 	private void EndOfAnimatingDestination()
 	{
-		destinationValue.text ="" + Mathf.FloorToInt(TG_Statistic.instance.distanceLast) + "/" + Mathf.Floor((float)TG_Statistic.instance.destinationCurrent) + " M";
-		float value = (float)TG_Statistic.instance.distanceLast / TG_Statistic.instance.destinationCurrent;
-        slider.value = (float)value;
+		destinationValue.text ="" + Mathf.FloorToInt(TG_Statistic.instance.distanceLast) + "/" + Mathf.Floor(TG_Statistic.instance.destinationCurrent) + " M";
+		float value = TG_Statistic.instance.distanceLast / TG_Statistic.instance.destinationCurrent;
+        slider.value = value;
 
 		// EndOfAnimatingDestination can be reached more than once from the skip paths, but the
 		// fadingIn guard in ShowPrincess blocks a second advance within 0.7 s.
@@ -697,9 +696,9 @@ public class TG_ResultScreen : MonoBehaviour
 
         var current = Instantiate(TG_CostumeManager.instance.selectedCostume.costumeSelectionPrefab);
 
-        Vector3 temp = current.transform.localScale;
-        temp.Set(1, 1, 1);
-        current.transform.localScale = temp;
+        Vector3 scale = current.transform.localScale;
+        scale.Set(1, 1, 1);
+        current.transform.localScale = scale;
 
         var script = current.GetComponent<TG_HeroSelection>();
         script.ForResultScreen();

@@ -461,7 +461,7 @@ public class TG_StaticVars : MonoBehaviour {
 
     public GameObject CreatePapan()
     {
-        GameObject papanInstant = Instantiate(prefabPapanFoto) as GameObject;
+        GameObject papanInstant = Instantiate(prefabPapanFoto);
         Vector3 posPapan = papanInstant.transform.position;
         posPapan.y = 0f;
         posPapan.z = 0.9f;
@@ -503,8 +503,8 @@ public class TG_StaticVars : MonoBehaviour {
             // The boards are never removed here; placedPos keeps each one from being moved again.
             if (papans.Count > 0)
             {
-                int index = papans.Count;
-                for (int i = index - 1; i >= 0; i--)
+                int count = papans.Count;
+                for (int i = count - 1; i >= 0; i--)
                 {
                     if (papans[i] != null && !papans[i].placedPos && papans[i].realDistance > 0)
                     {
@@ -552,8 +552,8 @@ public class TG_StaticVars : MonoBehaviour {
 
             if (papans.Count > 0)
             {
-                int index = papans.Count;
-                for (int i = index - 1; i >= 0; i--)
+                int count = papans.Count;
+                for (int i = count - 1; i >= 0; i--)
                 {
                     if (papans[i] != null && !papans[i].passed && papans[i].realDistance > 0)
                     {
@@ -704,7 +704,7 @@ public class TG_StaticVars : MonoBehaviour {
 		string nameParticle = particlePuff.name;
 		GameObject go = TG_ObjectPooler.instance.GetGameObject (nameParticle);
 		if (go == null) {
-			go = Instantiate (particlePuff) as GameObject;
+			go = Instantiate (particlePuff);
 		}
 		go.transform.position = pos;
 		go.name = nameParticle;
@@ -720,7 +720,7 @@ public class TG_StaticVars : MonoBehaviour {
             GameObject go = TG_ObjectPooler.instance.GetGameObject(nameParticle);
             if (go == null)
             {
-                go = Instantiate(particleCrash) as GameObject;
+                go = Instantiate(particleCrash);
             }
             go.name = nameParticle;
             go.transform.position = pos;
@@ -738,7 +738,7 @@ public class TG_StaticVars : MonoBehaviour {
         GameObject go = TG_ObjectPooler.instance.GetGameObject(nameParticle);
         if (go == null)
         {
-            go = Instantiate(particleBoom) as GameObject;
+            go = Instantiate(particleBoom);
         }
         go.name = nameParticle;
         go.transform.position = pos;
