@@ -26,7 +26,7 @@ public class TG_PlayGamesUI : MonoBehaviour
 	private Text disabledCloudText;
 	private void Awake()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		playServiceButton.onClick.AddListener(_OpenPanel);
 		achievementButton.onClick.AddListener(_Achievement);
 		leaderboardButton.onClick.AddListener(_Leaderboard);
@@ -51,8 +51,7 @@ public class TG_PlayGamesUI : MonoBehaviour
 
 	private void DisplayUI()
 	{
-		bool connected = TG_MobileManager.instance.connected;
-        if (connected)
+		if (TG_MobileManager.instance.connected)
 		{
 			achievementButton.gameObject.SetActive(true);
 			leaderboardButton.gameObject.SetActive(true);
