@@ -70,15 +70,13 @@ public class TG_MobileManager : MonoBehaviour
     void OnApplicationQuit()
     {
         TG_SaveLoad.Save();
-        TG_DataFunction objects = TG_DataFunction.instance;
-        objects.SaveOnline();
+        TG_DataFunction.instance.SaveOnline();
     }
 
     void Save()
     {
         TG_SaveLoad.Save();
-        TG_DataFunction objects = TG_DataFunction.instance;
-        objects.SaveOnline();
+        TG_DataFunction.instance.SaveOnline();
     }
 
     public void CheckUpdate()
