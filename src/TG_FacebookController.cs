@@ -82,8 +82,7 @@ public class TG_FacebookController : MonoBehaviour
 
     public void LoginFB()
     {
-        bool loggedin = GetLoginStatus();
-        if (loggedin)
+        if (GetLoginStatus())
         {
             FBGetMyData();
             Debug.Log("called from static vars, is login, get mydata");
@@ -98,8 +97,7 @@ public class TG_FacebookController : MonoBehaviour
 
     public bool GetLoginStatus()
     {
-        bool status = FB.IsLoggedIn;
-        return status;
+        return FB.IsLoggedIn;
     }
 
     public void FBInit()
@@ -305,8 +303,7 @@ public class TG_FacebookController : MonoBehaviour
 
         for (int i = 0; i < friendList.Count; i++)
         {
-            object person = friendList[i];
-            var values = (Dictionary<string, object>)person;
+            var values = (Dictionary<string, object>)friendList[i];
             FBData newData = new FBData();
             newData.name = values["name"].ToString();
             newData.id = values["id"].ToString();
@@ -460,8 +457,7 @@ public class TG_FacebookController : MonoBehaviour
                 float scoreX = x.score != null ? float.Parse(x.score) : 0;
                 float scoreY = y.score != null ? float.Parse(y.score) : 0;
 
-                int scoreComparison = scoreY.CompareTo(scoreX);
-                return scoreComparison;
+                return scoreY.CompareTo(scoreX);
             }
             else
             {
