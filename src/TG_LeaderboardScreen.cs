@@ -524,7 +524,7 @@ public class TG_LeaderboardScreen : MonoBehaviour {
 				Destroy (leaderboardContents[i].gameObject);
 			leaderboardContents.Clear ();
 			for (int i=0; i<playerSize; i++){
-				GameObject tempPrefab = Instantiate(contentPrefab) as GameObject;
+				GameObject tempPrefab = Instantiate(contentPrefab);
 				tempPrefab.SetActive(true);
 				
 				RectTransform tempRect = tempPrefab.GetComponent<RectTransform> ();
