@@ -109,8 +109,7 @@ public class TG_AdScreen : MonoBehaviour
     {
         whiteImage.DOFade(0.0f, 0.2f).OnComplete(ScaleBonus);
 
-        Color c = new Color(1, 1, 1, 1);
-        checkerBG.color = c;
+        checkerBG.color = new Color(1, 1, 1, 1);
     }
 
     void ScaleBonus()
