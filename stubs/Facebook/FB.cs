@@ -91,10 +91,10 @@ namespace Facebook.Unity
 		{
 			var result = new Result();
 			string path = query.TrimStart('/');
-			string args = "";
-			int q = path.IndexOf('?');
-			if (q >= 0) { args = path.Substring(q + 1); path = path.Substring(0, q); }
-			Dictionary<string, string> arg = args.Split('&').Where(a => a.Contains('='))
+			string queryString = "";
+			int queryStart = path.IndexOf('?');
+			if (queryStart >= 0) { queryString = path.Substring(queryStart + 1); path = path.Substring(0, queryStart); }
+			Dictionary<string, string> parameters = queryString.Split('&').Where(a => a.Contains('='))
 				.ToDictionary(a => a.Substring(0, a.IndexOf('=')), a => a.Substring(a.IndexOf('=') + 1));
 
 			if (!IsLoggedIn)
@@ -103,12 +103,12 @@ namespace Facebook.Unity
 				result.RawResult = JsonSerializer.Serialize(new { id = LocalUser.id, name = LocalUser.name });
 			else if (path == "me/friends")
 			{
-				int limit = arg.ContainsKey("limit") ? int.Parse(arg["limit"]) : Friends.Count;
+				int limit = parameters.ContainsKey("limit") ? int.Parse(parameters["limit"]) : Friends.Count;
 				result.RawResult = JsonSerializer.Serialize(new { data = Friends.Take(limit).Select(f => new { id = f.id, name = f.name }) });
 			}
 			else if (path.EndsWith("/picture"))
 			{
-				result.Texture = new Texture2D(int.Parse(arg["width"]), int.Parse(arg["height"]));
+				result.Texture = new Texture2D(int.Parse(parameters["width"]), int.Parse(parameters["height"]));
 				result.RawResult = "";
 			}
 			else if (path == "me/scores" && method == HttpMethod.POST)
