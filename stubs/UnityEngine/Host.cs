@@ -207,13 +207,13 @@ namespace UnityEngine
 
 		static bool Ready(Coroutine co, bool endOfFrame)
 		{
-			object w = co.waitingFor;
-			if (w is WaitForEndOfFrame) return endOfFrame && !(co.yieldedAtEndOfFrame && co.yieldedFrame == Time.frameCount);
+			object waitingFor = co.waitingFor;
+			if (waitingFor is WaitForEndOfFrame) return endOfFrame && !(co.yieldedAtEndOfFrame && co.yieldedFrame == Time.frameCount);
 			if (endOfFrame) return false;
-			if (w is Coroutine other) return other.done;
+			if (waitingFor is Coroutine other) return other.done;
 			if (co.yieldedFrame == Time.frameCount) return false;
-			if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
-			if (w is WaitForSeconds) return Time.time >= co.resumeAt;
+			if (waitingFor is CustomYieldInstruction custom) return !custom.keepWaiting;
+			if (waitingFor is WaitForSeconds) return Time.time >= co.resumeAt;
 			return true;
 		}
 
@@ -232,12 +232,12 @@ namespace UnityEngine
 					if (co.stack.Count == 0) co.done = true;
 					continue;
 				}
-				object y = top.Current;
-				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-				co.waitingFor = y;
+				object yielded = top.Current;
+				if (yielded is IEnumerator nested) { co.stack.Push(nested); continue; }
+				co.waitingFor = yielded;
 				co.yieldedFrame = Time.frameCount;
 				co.yieldedAtEndOfFrame = endOfFramePhase;
-				if (y is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
+				if (yielded is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
 				return;
 			}
 		}

@@ -17,8 +17,8 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public static bool operator ==(Object a, Object b)
 		{
-			bool an = IsNull(a), bn = IsNull(b);
-			if (an || bn) return an && bn;
+			bool aIsNull = IsNull(a), bIsNull = IsNull(b);
+			if (aIsNull || bIsNull) return aIsNull && bIsNull;
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
@@ -49,17 +49,17 @@ namespace UnityEngine
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
+			GameObject source = original is Component originalComponent ? originalComponent.gameObject : original as GameObject;
 			if (source == null) throw new ArgumentException("Cannot instantiate " + original.GetType().Name);
 
 			var map = new Dictionary<Object, Object>();
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject copy = CopyTree(source, null, map, pairs);
 			copy.name = source.name + "(Clone)";
-			Transform st = source.transform, ct = copy.transform;
-			ct.localPosition = position ?? st.position;
-			ct.localRotation = rotation ?? st.rotation;
-			ct.localScale = st.localScale;
+			Transform sourceTransform = source.transform, copyTransform = copy.transform;
+			copyTransform.localPosition = position ?? sourceTransform.position;
+			copyTransform.localRotation = rotation ?? sourceTransform.rotation;
+			copyTransform.localScale = sourceTransform.localScale;
 			foreach (var p in pairs) CopyFields(p.Key, p.Value, map);
 			foreach (var p in pairs) Host.Attach(p.Value);
 			if (copy.activeSelf) GameObject.Activate(copy);
@@ -79,11 +79,11 @@ namespace UnityEngine
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;
-				var nc = (Component)Activator.CreateInstance(c.GetType(), true);
-				nc.gameObject = go;
-				go.components.Add(nc);
-				map[c] = nc;
-				pairs.Add(new KeyValuePair<Component, Component>(c, nc));
+				var componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+				componentCopy.gameObject = go;
+				go.components.Add(componentCopy);
+				map[c] = componentCopy;
+				pairs.Add(new KeyValuePair<Component, Component>(c, componentCopy));
 			}
 			for (int i = 0; i < src.transform.childCount; i++)
 				CopyTree(src.transform.GetChild(i).gameObject, go.transform, map, pairs);
@@ -117,23 +117,23 @@ namespace UnityEngine
 			if (value is Object o) return map.TryGetValue(o, out Object n) ? n : value;
 			if (value != null && ByValue(value.GetType()))
 			{
-				object c = Activator.CreateInstance(value.GetType());
+				object copy = Activator.CreateInstance(value.GetType());
 				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					f.SetValue(c, Remap(f.GetValue(value), map));
-				return c;
+					f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
 			}
 			if (value is Array arr && (typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()) || ByValue(arr.GetType().GetElementType())))
 			{
-				var na = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
-				for (int i = 0; i < arr.Length; i++) na.SetValue(Remap(arr.GetValue(i), map), i);
-				return na;
+				var arrayCopy = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
+				for (int i = 0; i < arr.Length; i++) arrayCopy.SetValue(Remap(arr.GetValue(i), map), i);
+				return arrayCopy;
 			}
 			if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
 				&& (typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]) || ByValue(value.GetType().GetGenericArguments()[0])))
 			{
-				var nl = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object e in list) nl.Add(Remap(e, map));
-				return nl;
+				var listCopy = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object e in list) listCopy.Add(Remap(e, map));
+				return listCopy;
 			}
 			return value;
 		}

@@ -157,15 +157,15 @@ namespace UnityEngine
 			for (int i = 0; i < colliders.Count; i++)
 			{
 				if (colliders[i].isTrigger || !ReferenceEquals(body[i], rb)) continue;
-				colliders[i].GetBox(out Vector3 omin, out Vector3 omax);
+				colliders[i].GetBox(out Vector3 ownMin, out Vector3 ownMax);
 				for (int j = 0; j < colliders.Count; j++)
 				{
 					if (colliders[j].isTrigger || ReferenceEquals(body[j], rb)) continue;
 					Vector3 lo = min[j], hi = max[j];
 					if (body[j] != null) colliders[j].GetBox(out lo, out hi);
-					if (omin.x >= hi.x || lo.x >= omax.x || omin.z > hi.z || lo.z > omax.z) continue;
+					if (ownMin.x >= hi.x || lo.x >= ownMax.x || ownMin.z > hi.z || lo.z > ownMax.z) continue;
 					// bottom below the top now, and at or above it before the move
-					if (omin.y < hi.y && omin.y + fall >= hi.y - 1e-4f) lift = Math.Max(lift, hi.y - omin.y);
+					if (ownMin.y < hi.y && ownMin.y + fall >= hi.y - 1e-4f) lift = Math.Max(lift, hi.y - ownMin.y);
 				}
 			}
 			if (lift > 0)

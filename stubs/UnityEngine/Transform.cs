@@ -62,8 +62,8 @@ namespace UnityEngine
 			{
 				position = pos;
 				rotation = rot;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				localScale = new Vector3(Div(scl.x, ps.x), Div(scl.y, ps.y), Div(scl.z, ps.z));
+				Vector3 parentScale = p == null ? Vector3.one : p.lossyScale;
+				localScale = new Vector3(Div(scl.x, parentScale.x), Div(scl.y, parentScale.y), Div(scl.z, parentScale.z));
 			}
 			bool nowActive = gameObject.activeInHierarchy;
 			if (!wasActive && nowActive) GameObject.Activate(gameObject);
