@@ -228,7 +228,7 @@ public class TG_PlayerManager : MonoBehaviour
 	/// </summary>
 	public void CreateCoinWhileStartingFly()
 	{
-		if (!(mainCharControl == null))
+		if (mainCharControl != null)
 		{
 			Vector3 position = mainCharControl.transform.position;
 			float step = 2f;
@@ -281,7 +281,7 @@ public class TG_PlayerManager : MonoBehaviour
 	/// </summary>
 	private void CreateCoinWhileStartingPlane()
 	{
-		if (!(mainCharControl == null))
+		if (mainCharControl != null)
 		{
 			Vector3 position = mainCharControl.transform.position;
 			float step = 2f;
@@ -429,8 +429,7 @@ public class TG_PlayerManager : MonoBehaviour
 		// at y between 16 and 30.
 		if (obsCounter > 10f && Random.Range(0f, 10f) < 1.5f)
 		{
-			Vector3 obstaclePos = default(Vector3);
-			obstaclePos = new Vector3();
+			Vector3 obstaclePos = new Vector3();
 			obstaclePos.x = spawnX;
 			obstaclePos.y = Random.Range(baseY + 3f * step, baseY + 10f * step);
 			CreateAirObstacle(obstaclePos);

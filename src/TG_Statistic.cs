@@ -86,7 +86,7 @@ public class TG_Statistic : MonoBehaviour
 
 	private void UpdateDistanceCurrent()
 	{
-		if (!(TG_StaticVars.instance == null) && !(TG_StaticVars.instance.player == null) && TG_StaticVars.instance.canAddDistance)
+		if (TG_StaticVars.instance != null && TG_StaticVars.instance.player != null && TG_StaticVars.instance.canAddDistance)
 		{
 			if (TG_StaticVars.instance.gameStarted && !TG_StaticVars.instance.tutorialOn)
 			{
